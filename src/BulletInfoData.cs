@@ -1,0 +1,9 @@
+/// <summary>
+/// Plain record pairing an integer bullet ID with a count.
+/// </summary>
+public class BulletInfoData
+{
+	public int id;
+
+	public int num;
+}

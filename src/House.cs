@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// 房子
+/// </summary>
+public class House : MonoBehaviour
+{
+    //房顶
+    public GameObject roof;
+    //房子id
+    public int id;
+    //兄弟房id
+    public List<int> brotherIDList = new List<int>();
+    private void OnTriggerEnter(Collider other)
+    {
+        Role actor = other.GetComponent<Role>();
+        if (actor != null)
+        {
+            //只是本人房子收集
+            if (actor == GameMain.Instance.localPlayerActor)
+            {
+                GameMain.Instance.localPlayerActor.houseIDList.Add(id);
+                if (roof != null)
+                {
+                    roof.SetActive(false);
+                }
+            }
+        }
+    }
+
+    private void OnTriggerExit(Collider other)
+    {
+        Role actor = other.GetComponent<Role>();
+        if (actor != null)
+        {
+            //只是本人房子收集
+            if (actor == GameMain.Instance.localPlayerActor)
+            {
+                if (GameMain.Instance.localPlayerActor.houseIDList.Contains(id))
+                {
+                    GameMain.Instance.localPlayerActor.houseIDList.Remove(id);
+                }
+
+                if (brotherIDList.Count == 0)
+                {
+                    if (roof != null)
+                    {
+                        roof.SetActive(true);
+                    }
+                }
+                else
+                {
+                    bool isinHouse = true;
+                    foreach (int houseId in brotherIDList)
+                    {
+                        if (GameMain.Instance.localPlayerActor.houseIDList.Contains(houseId))
+                        {
+                            isinHouse = false;
+                            break;
+                        }
+                    }
+                    if (roof != null)
+                    {
+                        roof.SetActive(isinHouse);
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,82 @@
+using System.Collections;
+using ProtoCode;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.UI;
+public class PlayerAccountBind : MonoBehaviour
+{
+    public InputField accountInput;
+    public Text accountPlaceHolder;
+    public Text accountError;
+    public InputField passwordInput;
+    public Text passwordInputPlaceHolder;
+    public Text passwordError;
+    public InputField confirmPasswordInput;
+    public Text confirmPasswordPlaceHolder;
+    public Text confirmPasswordError;
+    //绑定回调
+    private void CallBack_Protobuf_AccountBind(HttpCommand.NetResponse msg)
+    {
+        if (msg.Succeeded)
+        {
+            Singleton<UIMessageBox>.Instance.StopLoadingMessage();
+            ProtoCode.S2CAccountBind s2CAccountLogin = SocketManager.ProtoBuf_Deserialize<ProtoCode.S2CAccountBind>(msg.msgData);
+            if (s2CAccountLogin.errorCode > 0)
+            {
+                Singleton<UIMessageBox>.Instance.ShowMessageContent(Utils.GetErrorIDS(s2CAccountLogin.errorCode), MB_TYPE.MB_SCALE_TEXT);
+            }
+            else
+            {
+                //正常情况
+                Singleton<UIMessageBox>.Instance.ShowMessageContent(EldaTec.Localization.Get("IDS_DES_BOUND_SUCCESS"), MB_TYPE.MB_SCALE_TEXT);
+                string lastLoginInfo = PlayerPrefs.GetString("LastLoginInfo");
+                Hashtable parameters = EvroLio.Utils.FCJson.jsonDecode(lastLoginInfo) as Hashtable;
+                parameters["username"] = accountInput.text.ToString();
+                parameters["password"] = passwordInput.text;
+                parameters["loginMethod"] = U8SDKInterface.LoginMethod.Account_EvroLio_UI.ToString();
+                string value = EvroLio.Utils.FCJson.jsonEncode(parameters);
+                PlayerPrefs.SetString("LastLoginInfo", value);
+                Singleton<UIManager>.Instance.OpenUI(EnumUIType.Setting);
+                this.gameObject.SetActive(false);
+            }
+        }
+        else
+        {
+            Singleton<UIMessageBox>.Instance.ShowMessageContent(msg.errorCode.ToString(), MB_TYPE.MB_SCALE_TEXT);
+        }
+    }
+
+    //用户名密码点击绑定按钮
+    public void OnClickBindButton()
+    {
+        if (UILogin.IsValidAccount(accountInput, accountError) && UILogin.IsValidPassword(passwordInput, passwordError) && IsValidConfirmPassword())
+        {
+            Singleton<UIMessageBox>.Instance.ShowLoadingMessage();
+            C2SAccountBind c2SAccountLogin = new C2SAccountBind();
+            c2SAccountLogin.guestAccount = PlayerData.Instance.userAccount;
+            c2SAccountLogin.account = accountInput.text;
+            c2SAccountLogin.pwd = passwordInput.text;
+            HttpManager.Instance.SendMessage(ProtocolCommand.protobuf_AccountBind, c2SAccountLogin, new ServerCallbackDelegate(CallBack_Protobuf_AccountBind), false);
+        }
+    }
+
+    /// <summary>
+    /// 检查再次输入的密码是否相同
+    /// </summary>
+    /// <returns></returns>
+    private bool IsValidConfirmPassword()
+    {
+        if (confirmPasswordInput.text == passwordInput.text)
+        {
+            return true;
+        }
+        confirmPasswordError.text = EldaTec.Localization.Get("Confirm password");
+        return false;
+    }
+
+    //关闭绑定界面
+    public void OnClickCloseButton()
+    {
+        Singleton<UIManager>.Instance.OpenUI(EnumUIType.Setting);
+    }
+}

@@ -1,0 +1,961 @@
+using System.Collections.Generic;
+
+using UnityEngine;
+
+using EldaTec;
+
+public class PlayerActor : Role
+{
+	private float _elapsedTime;
+
+	public float showRoleInfoTime;
+
+	private float _poisonTime;
+
+	public Vector3 curPos = Vector3.zero;
+
+	public Quaternion curRotation = Quaternion.identity;
+
+	public Transform myTransform;
+
+	private bool isInSafeRegion = true;
+
+	private float costTime;
+
+	public List<int> aiIdList = new List<int>();
+
+	public List<int> otherAiIdList = new List<int>();
+
+	public EnumAttackDir opModel = EnumAttackDir.Forward;
+
+	private void Awake()
+	{
+		myTransform = base.transform;
+		InitData();
+		if (PlayerData.Instance.isAIModel || base.photonView.isMine)
+		{
+			AddCallbackListner();
+			GameMain.Instance.cameraFollow.InitCamera(base.transform);
+			GameMain.Instance.InitNormalSkill(this);
+		}
+		else
+		{
+			InitServerRoleData();
+			roleInfo.gameObject.SetActive(false);
+			isShowRoleInfo = false;
+		}
+		InitKillInfoData();
+		GameMain.Instance.RefreshAliveNum(0);
+		actor.OnOpenFireCallback += OnOpenFire;
+		actor.OnOpenFireOverCallback += OnOpenFireOver;
+	}
+
+	private void Start()
+	{
+	}
+
+	private void InitServerRoleData()
+	{
+		if (GameMain.Instance.serverPlayerActorDict.ContainsKey(roleData.id))
+		{
+			GameMain.Instance.serverPlayerActorDict.Remove(roleData.id);
+		}
+		GameMain.Instance.serverPlayerActorDict.Add(roleData.id, this);
+	}
+
+	private void InitKillInfoData()
+	{
+		if (GameMain.Instance.killInfoDict.ContainsKey(roleData.id))
+		{
+			GameMain.Instance.killInfoDict.Remove(roleData.id);
+		}
+		GameMain.Instance.killInfoDict.Add(roleData.id, new List<string>());
+	}
+
+	public void SetActorWeaponModel(string itemId)
+	{
+		actor.SetActorWeaponModel(itemId, roleData.sex);
+	}
+
+	private void AddCallbackListner()
+	{
+		Joystick.OnJoystickHolding += OnJoystickHolding;
+		Joystick.OnJoystickMoveStart += OnJoystickMoveStart;
+		Joystick.OnJoystickMoveEnd += OnJoystickMoveEnd;
+		Joystick.OnJoystickPress += OnJoystickPress;
+	}
+
+	public void RemoveCallbackListener()
+	{
+		Joystick.OnJoystickHolding -= OnJoystickHolding;
+		Joystick.OnJoystickMoveStart -= OnJoystickMoveStart;
+		Joystick.OnJoystickMoveEnd -= OnJoystickMoveEnd;
+		Joystick.OnJoystickPress -= OnJoystickPress;
+		actor.OnOpenFireCallback -= OnOpenFire;
+		actor.OnOpenFireOverCallback -= OnOpenFireOver;
+	}
+
+	private void InitData()
+	{
+		roleData = new RoleData();
+		roleData.initData((RoleSex)Singleton<DataManager>.Instance.itemDataList.GetData(PlayerData.Instance.role_mine.modelID).var1);
+		roleData.isAI = false;
+		if (!PlayerData.Instance.isAIModel)
+		{
+			roleData.id = base.photonView.viewID;
+			string[] array = base.photonView.owner.NickName.Split(',');
+			if (array != null && array.Length == 2)
+			{
+				roleData.nickName = array[0];
+			}
+			else
+			{
+				roleData.nickName = base.photonView.owner.NickName;
+			}
+		}
+		else
+		{
+			roleData.id = 9999;
+			roleData.nickName = PlayerData.Instance.nickName;
+		}
+		roleInfo.nameLabel.text = roleData.nickName;
+		roleInfo.RefeshHp(roleData.propDict[RolePropKey.Hp]);
+		if (!PlayerData.Instance.isAIModel && base.photonView.isMine)
+		{
+			base.photonView.owner.NickName = roleData.nickName;
+		}
+	}
+
+	public void RemoveSniperInfrared()
+	{
+		if (actor.myTransform.Find("Weapon_Gun_SniperRifle_RedThread(Clone)") != null)
+		{
+			UnityEngine.Object.Destroy(actor.myTransform.Find("Weapon_Gun_SniperRifle_RedThread(Clone)").gameObject);
+		}
+	}
+
+	public void SetOpenFireOpModel(EnumAttackDir op)
+	{
+		opModel = op;
+	}
+
+	public void ReadyOpenFire(Vector3 joyDir)
+	{
+		if (actor != null)
+		{
+			Vector3 vector = actor.myTransform.forward;
+			if (opModel == EnumAttackDir.Joystick)
+			{
+				vector = joyDir;
+			}
+			else if (opModel == EnumAttackDir.Enemy)
+			{
+				vector = bulletDir;
+			}
+			opModel = EnumAttackDir.Forward;
+			ReadyOpenFireLoc(vector, roleData.skillID);
+			if (roleData.skillID != 6000)
+			{
+				Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX(Singleton<DataManager>.Instance.skillInfoList.GetData(roleData.skillID).bulletSfx);
+			}
+			if (!PlayerData.Instance.isAIModel)
+			{
+				base.photonView.RPC("ReadyOpenFireRPC", PhotonTargets.Others, vector, roleData.skillID, roleData.scopePosition, (float)roleData.sniperRange);
+			}
+		}
+	}
+
+	private void OnOpenFire()
+	{
+		actor.OpenMuzzleEffect(roleData.skillID);
+		Singleton<SkillManager>.Instance.ShootBullet(actor.muzzle, bulletDir, this, (int)actor.curAction);
+	}
+
+	private void OnOpenFireOver()
+	{
+	}
+
+	public void AIDoRollLogicLoc(int aiID, string itemID, Vector3 dir)
+	{
+		base.photonView.RPC("AIDoRollLogicLocRPC", PhotonTargets.Others, aiID, itemID, dir);
+	}
+
+	public void AIOnOpenFire(int aiID, Vector3 vec, string useWeaponID, float distance, Vector3 targetPos)
+	{
+		if (this != null)
+		{
+			base.photonView.RPC("AIOnOpenFireRPC", PhotonTargets.Others, aiID, vec, useWeaponID, distance, targetPos);
+		}
+	}
+
+	public void AIExitGame(int aiID, int killerID = 0, int skillID = 0, string hitSTR = "", string killName = "notoxic circle")
+	{
+		if (this != null)
+		{
+			base.photonView.RPC("AIExitGameRPC", PhotonTargets.Others, aiID, killerID, skillID, hitSTR, killName);
+		}
+	}
+
+	public void AIRefreshHp(int aiID, int hp)
+	{
+		if (this != null)
+		{
+			base.photonView.RPC("AIRefreshHpRPC", PhotonTargets.Others, aiID, hp);
+		}
+	}
+
+	private void OnJoystickPress(Joystick joystick)
+	{
+	}
+
+	public void ShowSKillAssist(int skillID)
+	{
+		GameMain.Instance.ShowSkillAssist(myTransform.position, skillID);
+	}
+
+	private void OnJoystickHolding(Joystick joystick)
+	{
+		GameMain.Instance.InterruptionSupply();
+		if (joystick.joystickType != EnumJoystickType.Move || (!PlayerData.Instance.isAIModel && !base.photonView.isMine))
+		{
+			return;
+		}
+		if (actor.curAction == EnumRoleAction.ROLL || actor.curAction == EnumRoleAction.ATK_SNIPER_START)
+		{
+			return;
+		}
+		if (actor.curAction == EnumRoleAction.IDLE || (actor.curAction >= EnumRoleAction.HIDE && actor.curAction <= EnumRoleAction.ELIMINATE))
+		{
+			actor.SetAction(EnumRoleAction.RUN);
+		}
+		Vector2 joystickAxis = joystick.joystickAxis;
+		Vector2 vector = new Vector2(joystickAxis.x, joystickAxis.y);
+		vector.Normalize();
+		Vector3 dir = new Vector3(vector.x, 0f, vector.y);
+		Move(dir);
+	}
+
+	private void OnJoystickMoveStart(Joystick joystick)
+	{
+		GameMain.Instance.InterruptionSupply();
+		if (joystick.joystickType == EnumJoystickType.Move && (PlayerData.Instance.isAIModel || base.photonView.isMine) && actor.curAction != EnumRoleAction.ROLL && actor.curAction != EnumRoleAction.ATK_SNIPER_START && (actor.curAction < EnumRoleAction.SENSITIVE || actor.curAction > EnumRoleAction.REALIZEMOVE))
+		{
+			actor.SetAction(EnumRoleAction.RUN);
+		}
+	}
+
+	private void OnJoystickMoveEnd(Joystick joystick)
+	{
+		if (joystick.joystickType == EnumJoystickType.Move && actor.curAction != EnumRoleAction.ATK_SNIPER_START)
+		{
+			actor.SetAction(EnumRoleAction.IDLE);
+		}
+	}
+
+	[PunRPC]
+	public void ReadyOpenFireRPC(Vector3 vec, int skillID, Vector3 _scopePosition, float _sniperRange)
+	{
+		roleData.scopePosition = _scopePosition;
+		roleData.sniperRange = (EvroLio.RuntimeDataProtection.EncryptFloat)_sniperRange;
+		ReadyOpenFireLoc(vec, skillID);
+	}
+
+	private void ReadyOpenFireLoc(Vector3 vec, int skillID)
+	{
+		roleData.skillID = skillID;
+		SkillInfoData data = Singleton<DataManager>.Instance.skillInfoList.GetData(skillID);
+		bulletDir = vec;
+		actor.myTransform.rotation = Quaternion.LookRotation(bulletDir);
+		actor.ShowCurWeaponModel(data.itemId, roleData.sex, true);
+		if (data.atkRange == 4)
+		{
+			InitRollLogic(data.atkRangeVar);
+		}
+		else
+		{
+			actor.SetAction(data.action);
+		}
+	}
+
+	private void WriteAIData(PhotonStream stream)
+	{
+		int count = aiIdList.Count;
+		stream.SendNext(count);
+		foreach (int aiId in aiIdList)
+		{
+			if (GameMain.Instance.aiActorDict.ContainsKey(aiId))
+			{
+				stream.SendNext(1);
+				AIActor aIActor = GameMain.Instance.aiActorDict[aiId];
+				stream.SendNext(aiId);
+				stream.SendNext((int)aIActor.actor.curAction);
+				stream.SendNext((int)aIActor.roleData.propDict[RolePropKey.Hp]);
+				stream.SendNext(aIActor.actor.myTransform.position);
+				stream.SendNext(aIActor.actor.myTransform.rotation);
+				stream.SendNext((int)aIActor.roleData.propDict[RolePropKey.Durability]);
+			}
+			else
+			{
+				stream.SendNext(0);
+			}
+		}
+	}
+
+	private void ReadAIData(PhotonStream stream)
+	{
+		int num = (int)stream.ReceiveNext();
+		for (int i = 0; i < num; i++)
+		{
+			int num2 = (int)stream.ReceiveNext();
+			if (num2 != 1)
+			{
+				continue;
+			}
+			int num3 = (int)stream.ReceiveNext();
+			EnumRoleAction enumRoleAction = (EnumRoleAction)(int)stream.ReceiveNext();
+			int num4 = (int)stream.ReceiveNext();
+			Vector3 position = (Vector3)stream.ReceiveNext();
+			Quaternion rotation = (Quaternion)stream.ReceiveNext();
+			int num5 = (int)stream.ReceiveNext();
+			if (!GameMain.Instance.aiActorDict.ContainsKey(num3))
+			{
+				continue;
+			}
+			AIActor aIActor = GameMain.Instance.aiActorDict[num3];
+			aIActor.actor.SetAction(enumRoleAction);
+			aIActor.actor.prvAction = enumRoleAction;
+			aIActor.curPos = position;
+			aIActor.curRotation = rotation;
+			if (num4 != (int)aIActor.roleData.propDict[RolePropKey.Hp])
+			{
+				aIActor.roleData.propDict[RolePropKey.Hp] = (EvroLio.RuntimeDataProtection.EncryptInt)num4;
+				aIActor.roleInfo.RefeshHp(aIActor.roleData.propDict[RolePropKey.Hp]);
+			}
+		}
+	}
+
+	private void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
+	{
+		if (PlayerData.Instance.isAIModel)
+		{
+			return;
+		}
+		if (stream.isWriting)
+		{
+			curPos = myTransform.position;
+			curRotation = actor.myTransform.rotation;
+			stream.SendNext((int)actor.curAction);
+			stream.SendNext((int)roleData.propDict[RolePropKey.Hp]);
+			stream.SendNext(myTransform.position);
+			stream.SendNext(actor.myTransform.rotation);
+			stream.SendNext((int)roleData.propDict[RolePropKey.Durability]);
+			WriteAIData(stream);
+			return;
+		}
+		EnumRoleAction enumRoleAction = (EnumRoleAction)(int)stream.ReceiveNext();
+		EvroLio.RuntimeDataProtection.EncryptInt encryptInt = (EvroLio.RuntimeDataProtection.EncryptInt)(int)stream.ReceiveNext();
+		if (encryptInt != roleData.propDict[RolePropKey.Hp])
+		{
+			roleData.propDict[RolePropKey.Hp] = encryptInt;
+			roleInfo.RefeshHp(roleData.propDict[RolePropKey.Hp]);
+		}
+		actor.SetAction(enumRoleAction);
+		actor.prvAction = enumRoleAction;
+		curPos = (Vector3)stream.ReceiveNext();
+		curRotation = (Quaternion)stream.ReceiveNext();
+		EvroLio.RuntimeDataProtection.EncryptInt encryptInt2 = (EvroLio.RuntimeDataProtection.EncryptInt)(int)stream.ReceiveNext();
+		if (encryptInt2 != roleData.propDict[RolePropKey.Durability])
+		{
+			string key = roleData.weaponIconStateDict[6];
+			if (roleData.uiButtonDict.ContainsKey(key))
+			{
+				roleData.uiButtonDict[key].RefreshNum((int)encryptInt2);
+			}
+		}
+		if (curPos == Vector3.zero)
+		{
+			if (base.gameObject.activeSelf)
+			{
+				base.gameObject.SetActive(false);
+			}
+		}
+		else if (!base.gameObject.activeSelf)
+		{
+			base.gameObject.SetActive(true);
+		}
+		ReadAIData(stream);
+	}
+
+	public override void OnLeftRoom()
+	{
+	}
+
+	[PunRPC]
+	private void RefreshHpRPC(int id, int skillID, int hp, string hitSTR, bool isHit = false)
+	{
+		GameMain.Instance.RefreshHp(id, skillID, hp, hitSTR, isHit);
+	}
+
+	[PunRPC]
+	public void RefreshRoomPlayersRPC(int killerID, string killName, string nickName, string skillName = "")
+	{
+		GameMain.Instance.RefreshRoomPlayers(killerID, killName, nickName, skillName);
+	}
+
+	[PunRPC]
+	private void ExitGameRPC(int killerID, int skillID, string hitSTR, string killName)
+	{
+		ExitGame(killerID, skillID, hitSTR, killName);
+	}
+
+	[PunRPC]
+	private void AIDoRollLogicLocRPC(int aiID, string itemID, Vector3 dir)
+	{
+		if (GameMain.Instance.aiActorDict.ContainsKey(aiID))
+		{
+			GameMain.Instance.aiActorDict[aiID].DoRollLogicRPC(itemID, dir);
+		}
+	}
+
+	[PunRPC]
+	private void AIOnOpenFireRPC(int aiID, Vector3 vec, string useWeaponID, float distance, Vector3 targetPos)
+	{
+		if (GameMain.Instance.aiActorDict.ContainsKey(aiID))
+		{
+			GameMain.Instance.aiActorDict[aiID].ReadyOpenFireRPC(vec, useWeaponID, distance, targetPos);
+		}
+	}
+
+	[PunRPC]
+	private void AIExitGameRPC(int aiID, int killerID = 0, int skillID = 0, string hitSTR = "", string killName = "notoxic circle")
+	{
+		if (GameMain.Instance.aiActorDict.ContainsKey(aiID))
+		{
+			GameMain.Instance.aiActorDict[aiID].AIExitGameRPC(killerID, skillID, hitSTR, killName);
+		}
+	}
+
+	[PunRPC]
+	private void AIRefreshHpRPC(int aiID, int hp)
+	{
+		if (GameMain.Instance.aiActorDict.ContainsKey(aiID))
+		{
+			GameMain.Instance.aiActorDict[aiID].AIRefreshHpRPC(hp);
+		}
+	}
+
+	[PunRPC]
+	private void AllotAIActorRPC(int oriMasterID, int newMasterID)
+	{
+		AllotAIActorLoc(oriMasterID, newMasterID);
+	}
+
+	private void AllotAIActorLoc(int oriMasterID, int newMasterID, bool isMaster = false)
+	{
+		foreach (AIActor value in GameMain.Instance.aiActorDict.Values)
+		{
+			if (value.roleData.masterID != oriMasterID)
+			{
+				continue;
+			}
+			value.roleData.masterID = newMasterID;
+			if (!isMaster)
+			{
+				continue;
+			}
+			if (!aiIdList.Contains(value.roleData.id))
+			{
+				value.isLocAI = true;
+				value.ResetMaster();
+				aiIdList.Add(value.roleData.id);
+			}
+			if (otherAiIdList.Contains(value.roleData.id))
+			{
+				otherAiIdList.Remove(value.roleData.id);
+			}
+		}
+	}
+
+	[PunRPC]
+	private void GetAllotAIActorRPC(int oriMasterID)
+	{
+		AllotAIActorLoc(oriMasterID, GameMain.Instance.localPlayerActor.roleData.id, true);
+		base.photonView.RPC("AllotAIActorRPC", PhotonTargets.Others, oriMasterID, GameMain.Instance.localPlayerActor.roleData.id);
+	}
+
+	private void ExitGame(int killerID = 0, int skillID = 0, string hitSTR = "", string killName = "notoxic circle")
+	{
+		GameMain.Instance.umDeadWay = skillID;
+		roleData.isDead = true;
+		if (roleData.itemNumDict.Count > 0 || (int)roleData.Durability > 0)
+		{
+			GameMain.Instance.DropBoxMasterClient(myTransform.position, roleData.itemNumDict, (int)roleData.Durability);
+		}
+		roleInfo.RefeshHp((EvroLio.RuntimeDataProtection.EncryptInt)0);
+		if (hitSTR != string.Empty)
+		{
+			roleData.hitLogList.Add(hitSTR);
+		}
+		if (skillID != 0 && Singleton<DataManager>.Instance.skillInfoList.GetData(skillID).itemId == "grenade")
+		{
+			GameMain.Instance.PlayCameraShake();
+		}
+		GameMain.Instance.GameResult(false, killName);
+		GameMain.Instance.RefreshAliveNum(1);
+		string empty = string.Empty;
+		if (killerID != 0)
+		{
+			SkillInfoData data = Singleton<DataManager>.Instance.skillInfoList.GetData(skillID);
+			empty = data.name;
+			GameMain.Instance.ShowKillInfo(string.Format(Localization.Get("IDS_DES_KILL_REMINDER"), killName, roleData.nickName, Localization.Get(empty)));
+			Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX(data.bulletHitSfx);
+		}
+		else
+		{
+			GameMain.Instance.ShowKillInfo(string.Format(Localization.Get("IDS_DES_DIE_WAY"), roleData.nickName));
+		}
+		base.photonView.RPC("RefreshRoomPlayersRPC", PhotonTargets.Others, killerID, killName, roleData.nickName, empty);
+		PhotonNetwork.LeaveRoom();
+		UnityEngine.Object.Destroy(base.gameObject);
+	}
+
+	private void Move(Vector3 dir)
+	{
+		if (actor.curAction == EnumRoleAction.IDLE || actor.curAction == EnumRoleAction.RUN || actor.curAction == EnumRoleAction.CASTING)
+		{
+			actor.myTransform.rotation = Quaternion.LookRotation(dir);
+		}
+		ac.SimpleMove(dir * ((int)roleData.MoveSpeed * (float)roleData.MoveSpeedPercent));
+		GameMain.Instance.MoveSkillAssist(myTransform.position);
+	}
+
+	private void CheckPoisonLogic()
+	{
+		if (_poisonTime >= 0.1f)
+		{
+			_poisonTime -= 0.1f;
+			if (Singleton<PoisonRingManager>.Instance != null)
+			{
+				float sqrMagnitude = (myTransform.position - Singleton<PoisonRingManager>.Instance.bPosSpr.transform.position).sqrMagnitude;
+				if (Singleton<PoisonRingManager>.Instance.maxRing != 0 && sqrMagnitude >= Singleton<PoisonRingManager>.Instance.CurScale * Singleton<PoisonRingManager>.Instance.CurScale)
+				{
+					GameMain.Instance.ShowPoisonEffect();
+					isInSafeRegion = false;
+				}
+				else
+				{
+					GameMain.Instance.HidePoisonEffect();
+					isInSafeRegion = true;
+					_elapsedTime = 0f;
+				}
+				Singleton<PoisonRingManager>.Instance.RefreshPoisonDistanceInfo(myTransform.position);
+				DoPoisonRingHurtLogic();
+			}
+		}
+		_poisonTime += Time.deltaTime;
+	}
+
+	private void DoPoisonRingHurtLogic()
+	{
+		if (isInSafeRegion)
+		{
+			return;
+		}
+		if (_elapsedTime >= (float)Singleton<PoisonRingManager>.Instance.bigRingInfoData.hurtTime)
+		{
+			_elapsedTime -= (float)Singleton<PoisonRingManager>.Instance.bigRingInfoData.hurtTime;
+			Dictionary<RolePropKey, EvroLio.RuntimeDataProtection.EncryptInt> propDict = roleData.propDict;
+			RolePropKey key = RolePropKey.Hp;
+			propDict[key] = (EvroLio.RuntimeDataProtection.EncryptInt)((int)propDict[key] - Singleton<PoisonRingManager>.Instance.bigRingInfoData.hurtValue);
+			if ((int)GameMain.Instance.localPlayerActor.roleData.propDict[RolePropKey.Hp] < 0)
+			{
+				GameMain.Instance.localPlayerActor.roleInfo.RefeshHp((EvroLio.RuntimeDataProtection.EncryptInt)0);
+			}
+			else
+			{
+				GameMain.Instance.localPlayerActor.roleInfo.RefeshHp(GameMain.Instance.localPlayerActor.roleData.propDict[RolePropKey.Hp]);
+			}
+			if (!roleData.isDead && (int)roleData.propDict[RolePropKey.Hp] <= 0)
+			{
+				if (!PlayerData.Instance.isAIModel)
+				{
+					foreach (PhotonPlayer item in PhotonNetwork.playerList)
+					{
+						if (item.NickName != roleData.nickName)
+						{
+							base.photonView.RPC("GetAllotAIActorRPC", item, roleData.id);
+							break;
+						}
+					}
+				}
+				string text = Localization.Get("IDS_NAME_POISON");
+				ExitGame(0, 0, string.Empty, text);
+			}
+		}
+		_elapsedTime += 0.1f;
+	}
+
+	public override void BazookaHurtLogic(int skillID, Vector3 pos)
+	{
+		if (GameMain.Instance.localPlayerActor != this)
+		{
+			return;
+		}
+		bool flag = false;
+		SkillInfoData data = Singleton<DataManager>.Instance.skillInfoList.GetData(skillID);
+		foreach (PlayerActor item in GameMain.Instance.serverPlayerActorDict.Values)
+		{
+			if (!(item != null))
+			{
+				continue;
+			}
+			float num = Vector3.Distance(pos, item.myTransform.position);
+			if (!(num > 3f))
+			{
+				item.isShowRoleInfo = true;
+				item.showRoleInfoTime = 0f;
+				item.roleInfo.gameObject.SetActive(true);
+				item.HurtLogic(roleData, skillID, num);
+				flag = true;
+			}
+		}
+		List<int> list = new List<int>();
+		foreach (AIActor value in GameMain.Instance.aiActorDict.Values)
+		{
+			if (!(value != null))
+			{
+				continue;
+			}
+			float num2 = Vector3.Distance(pos, value.myTransform.position);
+			if (!(num2 > 3f))
+			{
+				value.isShowRoleInfo = true;
+				value.showRoleInfoTime = 0f;
+				value.roleInfo.gameObject.SetActive(true);
+				if (value.HurtLogic(roleData, skillID, num2))
+				{
+					list.Add(value.roleData.id);
+				}
+			}
+		}
+		if (list.Count > 0)
+		{
+			flag = true;
+			foreach (int item2 in list)
+			{
+				GameMain.Instance.aiActorDict.Remove(item2);
+			}
+			GameMain.Instance.RefreshKillNumber();
+			GameMain.Instance.RefreshAliveNum(0);
+			GameMain.Instance.CheckGameOver();
+		}
+		if (flag)
+		{
+			GameMain.Instance.UMSetCurHitData(data.itemId);
+		}
+	}
+
+	public override void GrenadeHurtLogic(int skillID)
+	{
+		if (GameMain.Instance.localPlayerActor != this)
+		{
+			return;
+		}
+		bool flag = false;
+		SkillInfoData data = Singleton<DataManager>.Instance.skillInfoList.GetData(skillID);
+		int atkRangeVar = data.atkRangeVar;
+		foreach (PlayerActor item in GameMain.Instance.serverPlayerActorDict.Values)
+		{
+			if (!(item != null))
+			{
+				continue;
+			}
+			float num = Vector3.Distance(roleData.scopePosition, item.myTransform.position);
+			if (!(num > (float)atkRangeVar))
+			{
+				item.isShowRoleInfo = true;
+				item.showRoleInfoTime = 0f;
+				item.roleInfo.gameObject.SetActive(true);
+				item.HurtLogic(roleData, skillID, num);
+				flag = true;
+			}
+		}
+		List<int> list = new List<int>();
+		foreach (AIActor value in GameMain.Instance.aiActorDict.Values)
+		{
+			if (!(value != null))
+			{
+				continue;
+			}
+			float num2 = Vector3.Distance(roleData.scopePosition, value.myTransform.position);
+			if (!(num2 > (float)atkRangeVar))
+			{
+				value.isShowRoleInfo = true;
+				value.showRoleInfoTime = 0f;
+				value.roleInfo.gameObject.SetActive(true);
+				if (value.HurtLogic(roleData, skillID, num2))
+				{
+					list.Add(value.roleData.id);
+				}
+			}
+		}
+		if (list.Count > 0)
+		{
+			flag = true;
+			PlayerData.Instance.grenadeKillNum += list.Count;
+			foreach (int item2 in list)
+			{
+				GameMain.Instance.aiActorDict.Remove(item2);
+			}
+			GameMain.Instance.RefreshKillNumber();
+			GameMain.Instance.RefreshAliveNum(0);
+			GameMain.Instance.CheckGameOver();
+		}
+		if (flag)
+		{
+			GameMain.Instance.UMSetCurHitData(data.itemId);
+		}
+	}
+
+	private void OnTriggerEnter(Collider other)
+	{
+		Bullet component = other.transform.GetComponent<Bullet>();
+		if (component == null || component.isStop)
+		{
+			return;
+		}
+		Role role = component.sender;
+		if (role == null || role == this)
+		{
+			return;
+		}
+		if (role.roleData.skillID == 3005)
+		{
+			Singleton<SkillManager>.Instance.DoBazookaBullet(component, component.transform.position);
+			return;
+		}
+		Singleton<SkillManager>.Instance.PlayEffectHit(myTransform.position);
+		if (GameMain.Instance.localPlayerActor != this)
+		{
+			isShowRoleInfo = true;
+			showRoleInfoTime = 0f;
+			roleInfo.gameObject.SetActive(true);
+		}
+		if (role.roleData.isAI && role.roleData.masterID == GameMain.Instance.localPlayerActor.roleData.id)
+		{
+			RoleData roleData = role.roleData;
+			int id = component.skillID;
+			bool isAtkMySelf = role.roleData.masterID == this.roleData.id;
+			HurtLogic(roleData, id, 0f, isAtkMySelf, component.comboCount);
+		}
+		else if (role.roleData.id == GameMain.Instance.localPlayerActor.roleData.id)
+		{
+			GameMain.Instance.UMSetCurHitData(Singleton<DataManager>.Instance.skillInfoList.GetData(component.skillID).itemId);
+			RoleData roleData2 = role.roleData;
+			int num = component.skillID;
+			int comboCount = component.comboCount;
+			HurtLogic(roleData2, num, 0f, false, comboCount);
+		}
+		component.gameObject.SetActive(false);
+	}
+
+	public void HurtLogic(RoleData data, int skillID, float distance = 0f, bool isAtkMySelf = false, int comboCount = 0)
+	{
+		SkillInfoData data2 = Singleton<DataManager>.Instance.skillInfoList.GetData(skillID);
+		int num = 0;
+		int num2 = 0;
+		if (data2.isCombo == 0)
+		{
+			num = int.Parse(data2.atk);
+		}
+		else
+		{
+			string[] array = data2.atk.Split(',');
+			if (comboCount < array.Length)
+			{
+				num = int.Parse(array[comboCount]);
+			}
+			else
+			{
+				num = int.Parse(array[0]);
+			}
+		}
+		num2 = num;
+		if (data2.itemId == "grenade")
+		{
+			int num3 = num;
+			int num4 = (int)Singleton<DataManager>.Instance.CurGlobalConfig.getConfig("grenade_damage_min");
+			num2 = (int)((1f - distance / (float)data2.atkRangeVar) * (float)(num3 - num4)) + num4;
+		}
+		int damage = num2;
+		if ((int)roleData.Durability > 0 && roleData.weaponIconStateDict[6] != string.Empty)
+		{
+			string text = roleData.weaponIconStateDict[6];
+			float num5 = float.Parse(Singleton<DataManager>.Instance.itemDataList.itemDict[text].var2);
+			if ((float)(int)roleData.Durability - (float)num2 * (1f - num5) < 0f)
+			{
+				damage = num2 - (int)roleData.Durability + (int)((float)(int)roleData.Durability * (1f - num5));
+				roleData.Durability = (EvroLio.RuntimeDataProtection.EncryptInt)0;
+				GameMain.Instance.RefreshDurability(roleData.id, text, 0);
+				if (GameMain.Instance.localPlayerActor == this)
+				{
+					GameMain.Instance.ClearWeaponData(text, 6);
+				}
+			}
+			else
+			{
+				damage = (int)((float)num2 * (1f - num5));
+				GameMain.Instance.RefreshDurability(roleData.id, text, (int)roleData.Durability - (int)((float)num2 * num5));
+			}
+		}
+		if (!roleData.isDead)
+		{
+			if ((int)roleData.propDict[RolePropKey.Hp] - damage <= 0)
+			{
+				if (skillID == 6000 && GameMain.Instance.localPlayerActor != null && GameMain.Instance.localPlayerActor.roleData.id == data.id)
+				{
+					PlayerData.Instance.grenadeKillNum++;
+				}
+				if (isAtkMySelf)
+				{
+					if (!PlayerData.Instance.isAIModel)
+					{
+						foreach (PhotonPlayer item in PhotonNetwork.playerList)
+						{
+							if (item.NickName != roleData.nickName)
+							{
+								base.photonView.RPC("GetAllotAIActorRPC", item, roleData.id);
+								break;
+							}
+						}
+					}
+					ExitGame(data.id, skillID, string.Empty, data.nickName);
+				}
+				else if (!PlayerData.Instance.isAIModel)
+				{
+					AllotAIActorLoc(roleData.id, data.isAI ? data.masterID : data.id, true);
+					base.photonView.RPC("AllotAIActorRPC", PhotonTargets.Others, roleData.id, data.isAI ? data.masterID : data.id);
+					foreach (PhotonPlayer item2 in PhotonNetwork.playerList)
+					{
+						if (item2.NickName == roleData.nickName)
+						{
+							base.photonView.RPC("ExitGameRPC", item2, data.id, skillID, string.Empty, data.nickName);
+							break;
+						}
+					}
+				}
+				else
+				{
+					ExitGame(data.id, skillID, string.Empty, data.nickName);
+				}
+			}
+			else if (!PlayerData.Instance.isAIModel)
+			{
+				base.photonView.RPC("RefreshHpRPC", PhotonTargets.All, roleData.id, skillID, damage, string.Empty, true);
+			}
+			else
+			{
+				GameMain.Instance.RefreshHp(roleData.id, skillID, damage, string.Empty, true);
+			}
+		}
+	}
+
+	private void FixedUpdate()
+	{
+		if (GameMain.Instance.isShowResult)
+		{
+			return;
+		}
+		float deltaTime = Time.deltaTime;
+		if (!PlayerData.Instance.isAIModel)
+		{
+			if (!base.photonView.isMine)
+			{
+				if (Vector3.Distance(myTransform.position, curPos) > 0.3f)
+				{
+					myTransform.position = Vector3.Lerp(myTransform.position, curPos, deltaTime * (int)roleData.MoveSpeed);
+				}
+				actor.myTransform.rotation = Quaternion.Lerp(actor.myTransform.rotation, curRotation, deltaTime * (int)roleData.MoveSpeed * 2f);
+			}
+			else
+			{
+				foreach (int otherAiId in otherAiIdList)
+				{
+					if (!GameMain.Instance.aiActorDict.ContainsKey(otherAiId))
+					{
+						continue;
+					}
+					AIActor aIActor = GameMain.Instance.aiActorDict[otherAiId];
+					if (roleData.id != aIActor.roleData.masterID && Vector3.Distance(aIActor.myTransform.position, aIActor.curPos) > 0.3f)
+					{
+						aIActor.myTransform.position = Vector3.Lerp(aIActor.myTransform.position, aIActor.curPos, deltaTime * (int)aIActor.roleData.MoveSpeed);
+					}
+					aIActor.actor.myTransform.rotation = Quaternion.Lerp(aIActor.actor.myTransform.rotation, aIActor.curRotation, deltaTime * (int)aIActor.roleData.MoveSpeed * 2f);
+				}
+				CheckPoisonLogic();
+			}
+		}
+		else
+		{
+			CheckPoisonLogic();
+		}
+		RollLogic(deltaTime);
+		ShowRoleInfoLogic(deltaTime);
+	}
+
+	private void ShowRoleInfoLogic(float deltaTime)
+	{
+		if (isShowRoleInfo)
+		{
+			showRoleInfoTime += deltaTime;
+			if (showRoleInfoTime >= 5f)
+			{
+				isShowRoleInfo = false;
+				roleInfo.gameObject.SetActive(false);
+			}
+		}
+	}
+
+	public override void InitRollLogic(int range)
+	{
+		actor.SetAction(EnumRoleAction.ROLL);
+		isRoll = true;
+		rollTime = 0f;
+		rollRange = range;
+	}
+
+	public override void RollLogic(float deltaTime)
+	{
+		if (isRoll)
+		{
+			rollTime += deltaTime;
+			if (rollTime <= 0.66f)
+			{
+				RollMove();
+			}
+			else
+			{
+				isRoll = false;
+				actor.SetAction(EnumRoleAction.IDLE);
+			}
+		}
+	}
+
+	private void RollMove()
+	{
+		ac.SimpleMove((float)rollRange / 0.66f * bulletDir.normalized);
+	}
+
+	private void OnDestroy()
+	{
+		if (GameMain.Instance != null && GameMain.Instance.localPlayerActor == this)
+		{
+			RemoveCallbackListener();
+		}
+		else if (actor != null)
+		{
+			actor.OnOpenFireCallback -= OnOpenFire;
+			actor.OnOpenFireOverCallback -= OnOpenFireOver;
+		}
+	}
+}

@@ -1,0 +1,195 @@
+using System.Collections.Generic;
+using System.Linq;
+using EldaTec;
+
+using UnityEngine;
+using UnityEngine.UI;
+
+using ProtoBuf;
+using EvroLio;
+using ProtoCode;
+
+public class PlayerHead : MonoBehaviour
+{
+    #region Field
+    public GameObject HeadNametext;
+    public GameObject Conditiontext;
+    public GameObject HeadFrameImageplane;
+    public GameObject HeadImageplane;
+    public GameObject ChangeHeadFrameButton;
+    public GameObject ChangeHeadButton;
+    public GameObject GetButton;
+    public GameObject HeadToggleGroup;
+    public GameObject PlayerHeadFrame;
+    public GameObject NewHeadBG;
+    public bool Enable = false;
+    Dictionary<string, int> HeadDictionary = new Dictionary<string, int>();
+    Dictionary<string, ItemData> SortHeadDictionary = new Dictionary<string, ItemData>();
+    // 记录选中的头像
+    public string indexID = string.Empty;
+    // 记录选中的头像框
+    public string SelectHeadFrameID = string.Empty;
+
+    #endregion
+
+    #region Mono
+    void Awake()
+    {
+        Singleton<MessageCenter>.Instance.addObsever(ProtocolCommand.protobuf_GetHeadIconInfo, CallBack_Protobuf_GetHeadInfo);
+        Singleton<MessageCenter>.Instance.addObsever(ProtocolCommand.protobuf_ChangeHeadIcon, CallBack_Protobuf_ChangeHeadInfo);
+    }
+    void OnEnable()
+    {
+        SelectHeadFrameID = PlayerData.Instance.role_mine.headFrame;
+        ResetRight();
+        GetHeadData();
+    }
+    public void GetHeadData()
+    {
+        Singleton<UIMessageBox>.Instance.ShowLoadingMessage();
+        var req = new C2SGetHeadIconInfo();
+        SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_GetHeadIconInfo, req);
+    }
+    private void ChangeHead(string id)
+    {
+        Singleton<UIMessageBox>.Instance.ShowLoadingMessage();
+        var req = new C2SChangeHeadIcon();
+        req.itemID = id;
+        SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_ChangeHeadIcon, req);
+    }
+    void Update()
+    {
+    }
+    void OnDestroy()
+    {
+        if (Singleton<MessageCenter>.Instance != null)
+        {
+            Singleton<MessageCenter>.Instance.removeObserver(ProtocolCommand.protobuf_GetHeadIconInfo, CallBack_Protobuf_GetHeadInfo);
+            Singleton<MessageCenter>.Instance.removeObserver(ProtocolCommand.protobuf_ChangeHeadIcon, CallBack_Protobuf_ChangeHeadInfo);
+        }
+    }
+    #endregion
+
+    #region Pro
+    void CallBack_Protobuf_GetHeadInfo(byte[] _msgData)
+    {
+        S2CGetHeadIconInfo rsp = SocketManager.ProtoBuf_Deserialize<S2CGetHeadIconInfo>(_msgData);
+        HeadDictionary.Clear();
+        for (int i = 0; i < rsp.headIconInfos.Count; i++)
+        {
+            HeadDictionary.Add(rsp.headIconInfos[i].itemID, rsp.headIconInfos[i].state);
+        }
+        initHead();
+
+        Singleton<UIMessageBox>.Instance.StopLoadingMessage();
+    }
+    void CallBack_Protobuf_ChangeHeadInfo(byte[] _msgData)
+    {
+        S2CChangeHeadIcon rsp = SocketManager.ProtoBuf_Deserialize<S2CChangeHeadIcon>(_msgData);
+        PlayerData.Instance.role_mine.headIcon = indexID;
+        Singleton<UIMessageBox>.Instance.StopLoadingMessage();
+        Singleton<UIMessageBox>.Instance.ShowMessageContent(Localization.Get("IDS_DES_AVATAR_CONFIRM"), MB_TYPE.MB_SCALE_TEXT);
+    }
+
+    public void initHead()
+    {
+        for (int i = 0; i < HeadToggleGroup.transform.childCount; i++)
+        {
+            GameObject.Destroy(HeadToggleGroup.transform.GetChild(i).gameObject);
+        }
+
+        var PortraitJoinList = from item in Singleton<DataManager>.Instance.itemDataList.itemDict
+        join temp in Singleton<DataManager>.Instance.portraitDataList.portraitDict on item.Key equals temp.Key
+        join temp1 in HeadDictionary.DefaultIfEmpty() on item.Key equals temp1.Key into headGroup
+        from temp2 in headGroup.DefaultIfEmpty()
+        where temp.Value.type == 1 
+        orderby (string.IsNullOrEmpty(temp2.Key) ? 0 : 1) descending, temp.Value.order ascending
+        select item;
+        SortHeadDictionary = PortraitJoinList.ToDictionary(s => s.Key, s => s.Value);
+        foreach (string key in SortHeadDictionary.Keys)
+        {
+            UnityEngine.Object ToItemres = EvroLio.ResourceLoader.Load("Prefabs/UI/HeadIcon/HeadIcon");
+            GameObject HeadIcon = ToItemres as GameObject;
+            GameObject TempItem = GameObject.Instantiate(HeadIcon, HeadToggleGroup.transform) as GameObject;
+            TempItem.GetComponent<PlayerHeadGray>().HeadID = key;
+
+            UnityEngine.Object FrameItemres = EvroLio.ResourceLoader.Load("Prefabs/UI/HeadFrame/" + SelectHeadFrameID);
+            GameObject FrameHeadIcon = FrameItemres as GameObject;
+            GameObject FrameTempItem = GameObject.Instantiate(FrameHeadIcon, TempItem.GetComponent<PlayerHeadGray>().HeadFramePanel.transform) as GameObject;
+            TempItem.GetComponent<PlayerHeadGray>().HeadFrame = FrameTempItem.GetComponent<Image>();
+
+            UnityEngine.Object Headres = EvroLio.ResourceLoader.Load("Prefabs/UI/HeadIcon/" + key);
+            GameObject HeadImage = Headres as GameObject;
+            GameObject HTempItem = GameObject.Instantiate(HeadImage, TempItem.GetComponent<PlayerHeadGray>().HeadPanel.transform) as GameObject;
+            TempItem.GetComponent<PlayerHeadGray>().Head = HTempItem.GetComponent<Image>();
+
+            TempItem.GetComponent<Toggle>().group = HeadToggleGroup.GetComponent<ToggleGroup>();
+
+            if (!HeadDictionary.ContainsKey(key))
+            {
+                TempItem.GetComponent<PlayerHeadGray>().SetGrayColor();
+            }
+            else
+            {
+                if (HeadDictionary[key] == 1)
+                {
+                    TempItem.GetComponent<Toggle>().isOn = true;
+                }
+            }
+            TempItem.GetComponent<Toggle>().onValueChanged.AddListener((bool isOn) => ChooseHeadIcon(key));
+        }
+    }
+    public void ChooseHeadIcon(string id)
+    {
+        indexID = id;
+        if (!NewHeadBG.activeSelf)
+        {
+            NewHeadBG.SetActive(true);
+        }
+        NewHeadBG.GetComponent<PlayerHeadGray>().Reset();
+        UnityEngine.Object res = EvroLio.ResourceLoader.Load("Prefabs/UI/HeadFrame/" + SelectHeadFrameID);
+        GameObject FrameHeadIcon = res as GameObject;
+        GameObject TempItem = GameObject.Instantiate(FrameHeadIcon, NewHeadBG.GetComponent<PlayerHeadGray>().HeadFramePanel.transform) as GameObject;
+        NewHeadBG.GetComponent<PlayerHeadGray>().HeadFrame = TempItem.GetComponent<Image>();
+
+        UnityEngine.Object Headres = EvroLio.ResourceLoader.Load("Prefabs/UI/HeadIcon/" + indexID);
+        GameObject HeadImage = Headres as GameObject;
+        GameObject HTempItem = GameObject.Instantiate(HeadImage, NewHeadBG.GetComponent<PlayerHeadGray>().HeadPanel.transform) as GameObject;
+        NewHeadBG.GetComponent<PlayerHeadGray>().Head = HTempItem.GetComponent<Image>();
+
+        NewHeadBG.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
+        HeadNametext.GetComponent<Text>().text = Localization.Get(Singleton<DataManager>.Instance.itemDataList.GetData(indexID).name);
+        Conditiontext.GetComponent<Text>().text = Localization.Get(Singleton<DataManager>.Instance.itemDataList.GetData(indexID).desc);
+        if (!HeadDictionary.ContainsKey(indexID))
+        {
+            Enable = false;
+            NewHeadBG.GetComponent<PlayerHeadGray>().SetGrayColor();
+        }
+        else
+        {
+            Enable = true;
+            NewHeadBG.GetComponent<PlayerHeadGray>().RecoveryGrayColor();
+        }
+    }
+    public void OnClickChangeButton()
+    {
+        if (Enable)
+        {
+            ChangeHead(indexID);
+        }
+        else
+        {
+            Singleton<UIMessageBox>.Instance.ShowMessageContent(Localization.Get("IDS_DES_AVATAR_UNLOCK"), MB_TYPE.MB_SCALE_TEXT);
+        }
+    }
+    public void ResetRight()
+    {
+        NewHeadBG.GetComponent<PlayerHeadGray>().Reset();
+        NewHeadBG.SetActive(false);
+        HeadNametext.GetComponent<Text>().text = string.Empty;
+        Conditiontext.GetComponent<Text>().text = Localization.Get("IDS_DES_AVATAR_PREVIEW");
+        ChangeHeadFrameButton.SetActive(false);
+        ChangeHeadButton.SetActive(true);
+    }
+    #endregion
+}

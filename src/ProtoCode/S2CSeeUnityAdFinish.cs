@@ -1,0 +1,13 @@
+using System;
+using ProtoBuf;
+namespace ProtoCode
+{
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"S2CSeeUnityAdFinish")]
+    public partial class S2CSeeUnityAdFinish : global::ProtoBuf.IExtensible
+    {
+        private IExtension extensionObject;
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+
+}

@@ -1,0 +1,13 @@
+using System;
+using ProtoBuf;
+namespace ProtoCode
+{
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"S2CUploadData")]
+    public partial class S2CUploadData : global::ProtoBuf.IExtensible
+    {
+        private IExtension extensionObject;
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+
+}
