@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using EldaTec;
+using EvroLio;
 
 
 public class DayToDayPanel : MonoBehaviour, IEnhancedScrollerDelegate

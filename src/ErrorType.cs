@@ -17,5 +17,15 @@ public enum ErrorType
 	server_node_down,
 	server_node_error,
 	server_node_busy,
-	server_not_handle_user_cmd
+	server_not_handle_user_cmd,
+	decode_fail,
+	exception,
+	invalid_session,
+	decode_error_unknown,
+	user_session_not_found,
+	ser_server_busy,
+	ser_not_find_cmd,
+	server_down,
+	server_error,
+	unknown_error
 }

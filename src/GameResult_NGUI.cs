@@ -58,7 +58,7 @@ public class GameResult_NGUI : MonoBehaviour {
     void DisplayOldExp()
     {
         _oldLevel = PlayerData.Instance.Level;
-        LevelData levelData = Singleton<DataManager>.Instance.playerLevelDataList.GetData(_oldLevel);
+        PlayerLevelData levelData = Singleton<DataManager>.Instance.playerLevelDataList.GetData(_oldLevel);
         _oldExpMax = levelData.expMax;
         _oldExp = PlayerData.Instance.Exp;
         playerExpLabel.text = string.Format("{0}/{1}", _oldExp, _oldExpMax);

@@ -14,8 +14,6 @@ using ProtoBuf;
 using HttpCommand;
 
 
-//指令回调代理
-public delegate void ServerCallbackDelegate(NetResponse msg);
 
 //指令处理对
 internal struct CommandPair

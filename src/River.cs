@@ -14,7 +14,7 @@ public class River : MonoBehaviour
         {
             if (role == GameMain.Instance.localPlayerActor) {
               
-                GameMain.Instance.localPlayerActor.roleData.MoveSpeedPercent = Singleton<DataManager>.Instance.CurGlobalConfig.getConfig("moveSpeed_water");
+                GameMain.Instance.localPlayerActor.roleData.MoveSpeedPercent = (float)Singleton<DataManager>.Instance.CurGlobalConfig.getConfig("moveSpeed_water");
                 Singleton<SoundManager>.Instance.StopAudioPlayerRunSFX();
                 role.actor.SetInRiver(true);
                 Singleton<SoundManager>.Instance.GenerateAndPlayAuidoBGM("Audio/bg/river");

@@ -4,5 +4,6 @@
 public enum RoleSex
 {
 	Man,
-	Women
+	Women,
+	MALE = Man
 }

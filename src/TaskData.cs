@@ -1,3 +1,8 @@
+/*
+ * Holds one row of quest configuration as plain serializable fields: an id, type codes, a display
+ * name and description, a required count, and the activity points, experience, gold and diamonds
+ * the quest grants.
+ */
 using System;
 
 [Serializable]
@@ -23,6 +28,8 @@ public class TaskData
     public int activeValue;
     // 经验
     public int exp;
+    // 金币
     public int money;
+    // 钻石
     public int diamond;
 }

@@ -16,6 +16,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using EldaTec;
 using Object = UnityEngine.Object;
+using MonoBehaviour = UnityEngine.MonoBehaviour;
 
 public class UITitle : MonoBehaviour
 {

@@ -13,6 +13,7 @@ using MiniJSON;
 using Photon;
 using Photon.Realtime;
 using EldaTec;
+using MonoBehaviour = UnityEngine.MonoBehaviour;
 
 public class UIWelcome : MonoBehaviour
 {

@@ -308,7 +308,7 @@ namespace EvroLio.AssetBundleSystem
         {
             // Returns a cached bundle from either dictionary before touching disk, so each
             // complete name is read from file at most once while it stays cached. The name is
-            // passed to AssetBundle.LoadFromFile as given, and null is returned when loading
+            // passed to AssetBundle.LoadFromFile under _bundle_path, and null is returned when loading
             // fails.
             AssetBundle tmp_bundle = null;
             AssetBundle tmp_aready = null;
@@ -334,7 +334,7 @@ namespace EvroLio.AssetBundleSystem
             {
                 try
                 {
-                    tmp_bundle = AssetBundle.LoadFromFile(bundleName);
+                    tmp_bundle = AssetBundle.LoadFromFile(_bundle_path + "/" + bundleName);
                 }
                 catch (Exception e)
                 {

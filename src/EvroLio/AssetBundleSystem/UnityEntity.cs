@@ -1,0 +1,9 @@
+/*
+ * Empty base class of DummyUnityEntity.
+ */
+namespace EvroLio.AssetBundleSystem
+{
+	public class UnityEntity
+	{
+	}
+}
