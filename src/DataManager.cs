@@ -39,14 +39,10 @@ public class DataManager : Singleton<DataManager>
 	}
 
 	/// <summary>
-	/// Loads all tables once; later calls return at once.
+	/// Loads every table afresh, replacing whatever the fields held before.
 	/// </summary>
 	public void LoadAll()
 	{
-		if (itemDataList != null)
-		{
-			return;
-		}
 		itemDataList = Load<ItemDataList, ItemData>("item");
 		itemDataList.InitData();
 		skillInfoList = Load<SkillInfoList, SkillInfoData>("skill_info");

@@ -16,15 +16,17 @@ using ProtoCode;
 /// </summary>
 static class ErrorCodes
 {
-	public const int UnknownAccount = 1;
+	public const int AccountTaken = 1;
+	// also an unknown account name
 	public const int WrongPassword = 2;
-	public const int AccountTaken = 3;
-	public const int GoldShort = 4;
-	public const int NickNameTaken = 5;
-	public const int NotOwned = 6;
-	public const int NoRole = 7;
-	public const int NotClaimable = 8;
-	public const int BadRequest = 9;
+	public const int GoldShort = 3;
+	public const int NickNameTaken = 4;
+	public const int NameNotAllowed = 5;
+	public const int AlreadyOwned = 6;
+	public const int NotOwned = 7;
+	public const int NoRole = 8;
+	public const int NotClaimable = 9;
+	public const int BadRequest = 10;
 }
 
 /// <summary>
@@ -245,7 +247,7 @@ class Logic
 		{
 			if (accountLogin)
 			{
-				reply.errCode = ErrorCodes.UnknownAccount;
+				reply.errCode = ErrorCodes.WrongPassword;
 				return reply;
 			}
 			account = NewAccount(username, password, method);
@@ -276,7 +278,7 @@ class Logic
 		Account account;
 		if (req.guestAccount == null || !_accountsByName.TryGetValue(req.guestAccount, out account))
 		{
-			reply.errorCode = ErrorCodes.UnknownAccount;
+			reply.errorCode = ErrorCodes.WrongPassword;
 		}
 		else if (_accountsByName.ContainsKey(req.account))
 		{
@@ -407,7 +409,7 @@ class Logic
 				Account account;
 				if (!_accounts.TryGetValue(Read<C2SGetRoles>(body).accountId, out account))
 				{
-					Refuse(s, ErrorCodes.UnknownAccount);
+					Refuse(s, ErrorCodes.NoRole);
 					break;
 				}
 				s.account = account;
@@ -427,11 +429,16 @@ class Logic
 				Account account;
 				if (!_accounts.TryGetValue(req.accountId, out account))
 				{
-					Refuse(s, ErrorCodes.UnknownAccount);
+					Refuse(s, ErrorCodes.NoRole);
 					break;
 				}
 				if (account.role == null)
 				{
+					if (string.IsNullOrEmpty(req.nickName))
+					{
+						Refuse(s, ErrorCodes.NameNotAllowed);
+						break;
+					}
 					if (_roles.Values.Any(r => r.nickName == req.nickName))
 					{
 						Refuse(s, ErrorCodes.NickNameTaken);
@@ -510,10 +517,7 @@ class Logic
 				role.weekWins += win ? 1 : 0;
 				role.dayKills += req.killNum;
 				role.weekKills += req.killNum;
-				// task kinds: 1 matches played, 2 kills, 3 wins; taskParams "kind:value|..." add the rest
-				CountTask(role, 1, 1);
-				CountTask(role, 2, req.killNum);
-				CountTask(role, 3, win ? 1 : 0);
+				// daily task counters by task kind (TaskData.type) from taskParams "kind:value|..."
 				foreach (string pair in (req.taskParams ?? "").Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
 				{
 					string[] kv = pair.Split(':');
@@ -567,16 +571,18 @@ class Logic
 					Refuse(s, ErrorCodes.NotOwned);
 					break;
 				}
-				if (!role.items.Contains(row.itemID))
+				if (role.items.Contains(row.itemID))
 				{
-					if (role.gold < row.price)
-					{
-						Refuse(s, ErrorCodes.GoldShort);
-						break;
-					}
-					role.gold -= row.price;
-					role.items.Add(row.itemID);
+					Refuse(s, ErrorCodes.AlreadyOwned);
+					break;
 				}
+				if (role.gold < row.price)
+				{
+					Refuse(s, ErrorCodes.GoldShort);
+					break;
+				}
+				role.gold -= row.price;
+				role.items.Add(row.itemID);
 				role.modelID = row.itemID;
 				PushProps(role);
 				s.Send(cmd, new S2CBuyItem());
@@ -602,6 +608,11 @@ class Logic
 				if ((role = Need(s)) == null) break;
 				string nickName = Read<C2SChangeNickName>(body).nickName;
 				int cost = Tables.ConfigInt("fix_name_need_gold", 0);
+				if (string.IsNullOrEmpty(nickName))
+				{
+					Refuse(s, ErrorCodes.NameNotAllowed);
+					break;
+				}
 				if (_roles.Values.Any(r => r != role && r.nickName == nickName))
 				{
 					Refuse(s, ErrorCodes.NickNameTaken);

@@ -8,6 +8,7 @@
 //   RunFrames(n, dt) / RunUntil(cond, maxFrames, dt)
 //   SceneLoadHook                              creates a scene's root objects when SceneManager loads it
 //   CreateObject(name, types)                  a root object as a scene has it (fields filled before Awake)
+//   CreateScene(types per object)              a scene's root objects, wired to each other, then activated
 //   CreatePrefab(name, types)                  a prefab outside the scene, for Instantiate
 //   FillInspectorFields(c, arrayLength)        blank placeholders for unset inspector fields
 //   Placeholder(type, name, owner)             one blank object of an engine type
@@ -344,6 +345,18 @@ namespace UnityEngine
 			return go;
 		}
 
+		/// <summary>Creates a scene's root objects, one per entry of component types (named after its first type), all before
+		/// any Awake: an unset inspector field whose type one of these components has is wired to it, as the scene would have
+		/// it, the others get placeholders; then the objects are activated in order.</summary>
+		public static GameObject[] CreateScene(params Type[][] objects)
+		{
+			var gos = objects.Select(ts => { var go = new GameObject(ts[0].Name); go.SetActive(false); foreach (Type t in ts) go.AddComponent(t); return go; }).ToArray();
+			var scene = gos.SelectMany(go => go.components).ToList();
+			foreach (Component c in scene) FillInspectorFields(c, 3, scene);
+			foreach (var go in gos) go.SetActive(true);
+			return gos;
+		}
+
 		/// <summary>Creates a prefab: a GameObject outside any scene (no messages, not found by Find) carrying the given
 		/// components with their inspector fields filled; Object.Instantiate copies it into the scene.</summary>
 		public static GameObject CreatePrefab(string name, params Type[] components)
@@ -358,7 +371,7 @@ namespace UnityEngine
 		/// Component type a new child GameObject of c's object named after the field, carrying that component); a null or empty
 		/// array of such a type gets arrayLength placeholders ("field0", "field1", ...). As Unity's serializer does, other null
 		/// arrays become empty, null List&lt;T&gt; and [Serializable] class fields new instances, null strings "".</summary>
-		public static void FillInspectorFields(Component c, int arrayLength = 3)
+		public static void FillInspectorFields(Component c, int arrayLength = 3, IList<Component> scene = null)
 		{
 			for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -369,7 +382,7 @@ namespace UnityEngine
 					Type ft = f.FieldType;
 					if (typeof(Object).IsAssignableFrom(ft))
 					{
-						if ((Object)v == null) f.SetValue(c, Placeholder(ft, f.Name, c.gameObject));
+						if ((Object)v == null) f.SetValue(c, scene?.FirstOrDefault(x => x != c && ft.IsInstanceOfType(x)) ?? Placeholder(ft, f.Name, c.gameObject));
 					}
 					else if (ft.IsArray && ft.GetArrayRank() == 1 && (v == null || ((Array)v).Length == 0))
 					{

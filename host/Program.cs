@@ -1,0 +1,56 @@
+/*
+ * The start: does the Unity player's part. Points the data folder at the build output, loads the
+ * first scene (PreBoot), creates each loaded scene's root objects from the table below and runs
+ * frames in real time; Debug.Log lines go to the console. Stops after --seconds N when given.
+ */
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+static class Program
+{
+	/// <summary>Scene name -> its root objects, each a list of the project's components.</summary>
+	static readonly Dictionary<string, Type[][]> scenes = new Dictionary<string, Type[][]>
+	{
+		{ "PreBoot", new[] { new[] { typeof(PreBoot) } } },
+		{ "GameLaunch", new[] {
+			new[] { typeof(GameLauncher), typeof(ServerManager), typeof(DataManager), typeof(HttpManager), typeof(MessageCenter),
+				typeof(GameLogicManager), typeof(TimerManager), typeof(UIMessageBox), typeof(AnalyticsWrapper), typeof(AdmobAds), typeof(PhotonManager) },
+			new[] { typeof(UmengManager) },
+			new[] { typeof(DebugManager) } } },
+		{ "Login", new[] { new[] { typeof(UIWelcome) }, new[] { typeof(UILogin) }, new[] { typeof(UIRegistAccount) },
+			new[] { typeof(UISelectRole) }, new[] { typeof(UINotice) }, new[] { typeof(UIVersionUpdate) } } },
+		{ "Title", new[] { new[] { typeof(UITitle) }, new[] { typeof(UIManager) }, new[] { typeof(UILobby) }, new[] { typeof(UIRoomNew) },
+			new[] { typeof(UIStore) }, new[] { typeof(UIRank) }, new[] { typeof(TaskPanel) }, new[] { typeof(PlayerSettingPanel) } } },
+		{ "Map", new[] { new[] { typeof(GameMain) }, new[] { typeof(PoisonRingManager) }, new[] { typeof(SkillManager) },
+			new[] { typeof(SkillCacheManager) }, new[] { typeof(BulletCacheManager) }, new[] { typeof(MapItemCacheManager) },
+			new[] { typeof(UIGameResult) }, new[] { typeof(SoundManager) } } },
+	};
+
+	static void Main(string[] args)
+	{
+		int at = Array.IndexOf(args, "--seconds");
+		double seconds = at >= 0 ? double.Parse(args[at + 1], System.Globalization.CultureInfo.InvariantCulture) : double.MaxValue;
+		EngineRunner.DataPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
+		EngineRunner.PersistentDataPath = Path.Combine(EngineRunner.DataPath, "persistent");
+		EngineRunner.SceneLoadHook = name =>
+		{
+			Type[][] objects;
+			if (scenes.TryGetValue(name, out objects)) EngineRunner.CreateScene(objects);
+		};
+		SceneManager.LoadScene("PreBoot");
+		var clock = Stopwatch.StartNew();
+		double last = 0;
+		while (clock.Elapsed.TotalSeconds < seconds && !EngineRunner.QuitRequested)
+		{
+			double now = clock.Elapsed.TotalSeconds;
+			EngineRunner.Step((float)(now - last));
+			last = now;
+			Thread.Sleep(Math.Max(0, (int)((now + 1.0 / 30 - clock.Elapsed.TotalSeconds) * 1000)));
+		}
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Order data for U8SDKInterface.Pay (U8SDK plug-in layout). No caller fills a field.
+/// </summary>
+public class U8PayParams
+{
+}
