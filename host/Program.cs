@@ -5,16 +5,15 @@
  */
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-static class Program
+public static class Program
 {
 	/// <summary>Scene name -> its root objects, each a list of the project's components.</summary>
-	static readonly Dictionary<string, Type[][]> scenes = new Dictionary<string, Type[][]>
+	public static readonly Dictionary<string, Type[][]> Scenes = new Dictionary<string, Type[][]>
 	{
 		{ "PreBoot", new[] { new[] { typeof(PreBoot) } } },
 		{ "GameLaunch", new[] {
@@ -31,19 +30,23 @@ static class Program
 			new[] { typeof(UIGameResult) }, new[] { typeof(SoundManager) } } },
 	};
 
+	/// <summary>Creates the root objects of a scene that SceneManager loads.</summary>
+	public static void CreateScene(string name)
+	{
+		Type[][] objects;
+		Debug.Log("[host] scene " + name);
+		if (Scenes.TryGetValue(name, out objects)) EngineRunner.CreateScene(objects);
+	}
+
 	static void Main(string[] args)
 	{
 		int at = Array.IndexOf(args, "--seconds");
 		double seconds = at >= 0 ? double.Parse(args[at + 1], System.Globalization.CultureInfo.InvariantCulture) : double.MaxValue;
 		EngineRunner.DataPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
 		EngineRunner.PersistentDataPath = Path.Combine(EngineRunner.DataPath, "persistent");
-		EngineRunner.SceneLoadHook = name =>
-		{
-			Type[][] objects;
-			if (scenes.TryGetValue(name, out objects)) EngineRunner.CreateScene(objects);
-		};
+		EngineRunner.SceneLoadHook = CreateScene;
 		SceneManager.LoadScene("PreBoot");
-		var clock = Stopwatch.StartNew();
+		var clock = System.Diagnostics.Stopwatch.StartNew();
 		double last = 0;
 		while (clock.Elapsed.TotalSeconds < seconds && !EngineRunner.QuitRequested)
 		{

@@ -1,0 +1,75 @@
+// Test support: a clean engine for each test, with its own data folder (a copy of the build's
+// Resources and streaming assets whose op.json points at the test's server) and PlayerPrefs folder;
+// frames run in real time so that replies from the server's threads arrive.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Harness
+{
+	public static readonly string BinDir = Path.GetDirectoryName(typeof(Harness).Assembly.Location);
+
+	/// <summary>Error and exception lines logged since the last reset.</summary>
+	public static readonly List<string> Errors = new List<string>();
+
+	/// <summary>A clean engine whose data folder's op.json names webRoot (null: the shipped op.json); the
+	/// scenes are created from the host's own table.</summary>
+	public static void Reset(string webRoot = null)
+	{
+		SocketManager.Instance.Close();
+		string data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(data, "persistent"));
+		Copy(Path.Combine(BinDir, "Resources"), Path.Combine(data, "Resources"));
+		Copy(Path.Combine(BinDir, "assets"), Path.Combine(data, "assets"));
+		if (webRoot != null) File.WriteAllText(Path.Combine(data, "assets", "op.json"), "{\"Url\":\"" + webRoot + "\"}");
+		EngineRunner.DataPath = data;
+		EngineRunner.PersistentDataPath = Path.Combine(data, "persistent");
+		EngineRunner.Reset();
+		EngineRunner.SceneLoadHook = Program.CreateScene;
+		Errors.Clear();
+		Application.logMessageReceived += (text, stack, type) =>
+		{
+			if (type == LogType.Error || type == LogType.Exception) lock (Errors) Errors.Add(text);
+		};
+	}
+
+	static void Copy(string from, string to)
+	{
+		Directory.CreateDirectory(to);
+		foreach (string f in Directory.GetFiles(from)) File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
+		foreach (string d in Directory.GetDirectories(from)) Copy(d, Path.Combine(to, Path.GetFileName(d)));
+	}
+
+	/// <summary>Runs frames of 1/30 s, pausing a little between them, until the condition holds; false after the
+	/// time runs out.</summary>
+	public static bool Until(Func<bool> condition, float seconds = 10f)
+	{
+		DateTime end = DateTime.Now.AddSeconds(seconds);
+		while (!condition())
+		{
+			if (DateTime.Now > end) return false;
+			EngineRunner.Step(1f / 30f);
+			Thread.Sleep(2);
+		}
+		return true;
+	}
+
+	/// <summary>Loads a scene as the game does and runs frames until it is the active one.</summary>
+	public static void Load(string scene)
+	{
+		SceneManager.LoadScene(scene);
+		Until(() => SceneManager.GetActiveScene().name == scene);
+	}
+
+	/// <summary>Boots as the program does: PreBoot, GameLaunch (server settings from the web root, tables),
+	/// then the Login scene.</summary>
+	public static bool BootToLogin(ServerProcess server)
+	{
+		Reset(server.WebRoot);
+		Load("PreBoot");
+		return Until(() => SceneManager.GetActiveScene().name == "Login" && UnityEngine.Object.FindObjectOfType<UIWelcome>() != null);
+	}
+}
