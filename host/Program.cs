@@ -55,5 +55,8 @@ public static class Program
 			last = now;
 			Thread.Sleep(Math.Max(0, (int)((now + 1.0 / 30 - clock.Elapsed.TotalSeconds) * 1000)));
 		}
+		// What the screen shows at the end: the active scene's active buttons.
+		Debug.Log("[host] " + SceneManager.GetActiveScene().name + " shows buttons: "
+			+ string.Join(", ", Array.ConvertAll(UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>(), b => b.name)));
 	}
 }

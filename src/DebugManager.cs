@@ -32,6 +32,7 @@ public class DebugManager : Singleton<DebugManager>
     private void Awake()
     {
         GameObject.DontDestroyOnLoad(gameObject);
+        Application.RegisterLogCallback(LogHandler);
     }
 
     public void SendLogToServer()

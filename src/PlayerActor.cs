@@ -168,7 +168,7 @@ public class PlayerActor : Role
 	private void OnOpenFire()
 	{
 		actor.OpenMuzzleEffect(roleData.skillID);
-		Singleton<SkillManager>.Instance.ShootBullet(actor.muzzle, bulletDir, this, (int)actor.curAction);
+		Singleton<SkillManager>.Instance.ShootBullet(actor.muzzle, bulletDir, this, (int)actor.curAction - (int)EnumRoleAction.SINGLE_HAND_ACTION_ATK1);
 	}
 
 	private void OnOpenFireOver()

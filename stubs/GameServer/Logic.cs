@@ -208,7 +208,6 @@ class Logic
 				Console.WriteLine("[http] {0}: {1}", data._protocallType, e.Message);
 				return System.Text.Encoding.UTF8.GetBytes("Client Error:decode_error");
 			}
-			Console.WriteLine("[http] {0}", data._protocallType);
 			contentType = "application/octet-stream";
 			return Program.Frame(data._protocallType, reply);
 		}
@@ -303,7 +302,6 @@ class Logic
 	{
 		lock (this)
 		{
-			Console.WriteLine("[tcp] {0}", cmd);
 			try
 			{
 				Dispatch(s, cmd, body);

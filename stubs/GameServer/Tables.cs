@@ -40,7 +40,7 @@ static class Tables
 		}
 		else
 		{
-			Console.WriteLine("[tables] no " + path + ", empty table");
+			Console.Error.WriteLine("[tables] no " + path + ", empty table");
 		}
 		return table;
 	}

@@ -49,9 +49,19 @@ namespace UnityEngine
 
 		internal static void ResetHandlers() { registered = null; logMessageReceived = null; }
 
+		// The thread that runs the frames (EngineRunner.Step): as in Unity, the registered callback hears only
+		// its logs, and not the logs it makes itself.
+		internal static int mainThreadId;
+		[ThreadStatic] static bool inRegistered;
+
 		internal static void RaiseLog(string message, string stackTrace, LogType type)
 		{
-			if (registered != null) registered(message, stackTrace, type);
+			if (registered != null && !inRegistered && System.Threading.Thread.CurrentThread.ManagedThreadId == mainThreadId)
+			{
+				inRegistered = true;
+				try { registered(message, stackTrace, type); }
+				finally { inRegistered = false; }
+			}
 			if (logMessageReceived != null) logMessageReceived(message, stackTrace, type);
 		}
 	}

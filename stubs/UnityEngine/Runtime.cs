@@ -204,6 +204,7 @@ namespace UnityEngine
 		/// <summary>Advances time by dt seconds (scaled by Time.timeScale) and runs one frame.</summary>
 		public static void Step(float dt)
 		{
+			Application.mainThreadId = System.Threading.Thread.CurrentThread.ManagedThreadId;
 			Time.frameCount++;
 			Time.unscaledDeltaTime = dt;
 			Time.unscaledTime += dt;
@@ -346,14 +347,16 @@ namespace UnityEngine
 		}
 
 		/// <summary>Creates a scene's root objects, one per entry of component types (named after its first type), all before
-		/// any Awake: an unset inspector field whose type one of these components has is wired to it, as the scene would have
-		/// it, the others get placeholders; then the objects are activated in order.</summary>
+		/// any Awake: an unset inspector field of a project component type that one of these components has is wired to it, as
+		/// the scene would have it, the others get placeholders; then the objects are activated in order, all of them findable
+		/// from the first Awake on.</summary>
 		public static GameObject[] CreateScene(params Type[][] objects)
 		{
 			var gos = objects.Select(ts => { var go = new GameObject(ts[0].Name); go.SetActive(false); foreach (Type t in ts) go.AddComponent(t); return go; }).ToArray();
 			var scene = gos.SelectMany(go => go.components).ToList();
 			foreach (Component c in scene) FillInspectorFields(c, 3, scene);
-			foreach (var go in gos) go.SetActive(true);
+			foreach (var go in gos) go.m_active = true; // all findable before the first Awake, as in a loaded scene
+			foreach (var go in gos) go.ActivateTree();
 			return gos;
 		}
 
@@ -382,7 +385,7 @@ namespace UnityEngine
 					Type ft = f.FieldType;
 					if (typeof(Object).IsAssignableFrom(ft))
 					{
-						if ((Object)v == null) f.SetValue(c, scene?.FirstOrDefault(x => x != c && ft.IsInstanceOfType(x)) ?? Placeholder(ft, f.Name, c.gameObject));
+						if ((Object)v == null) f.SetValue(c, (ft.Assembly == typeof(Object).Assembly ? null : scene?.FirstOrDefault(x => x != c && ft.IsInstanceOfType(x))) ?? Placeholder(ft, f.Name, c.gameObject));
 					}
 					else if (ft.IsArray && ft.GetArrayRank() == 1 && (v == null || ((Array)v).Length == 0))
 					{

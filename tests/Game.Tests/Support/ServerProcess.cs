@@ -9,6 +9,8 @@ public sealed class ServerProcess : IDisposable
 	readonly Process _process;
 	public readonly int HttpPort;
 	public readonly int TcpPort;
+	/// <summary>The lines the server printed after its first.</summary>
+	public readonly System.Collections.Generic.List<string> Output = new System.Collections.Generic.List<string>();
 
 	public ServerProcess(params string[] args)
 	{
@@ -21,7 +23,7 @@ public sealed class ServerProcess : IDisposable
 		Match m = Regex.Match(_process.StandardOutput.ReadLine() ?? "", @"http=(\d+) tcp=(\d+)");
 		HttpPort = int.Parse(m.Groups[1].Value);
 		TcpPort = int.Parse(m.Groups[2].Value);
-		_process.OutputDataReceived += (s, e) => { };
+		_process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (Output) Output.Add(e.Data); };
 		_process.BeginOutputReadLine();
 	}
 

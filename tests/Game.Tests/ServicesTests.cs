@@ -1,0 +1,395 @@
+// Services, utilities and visual components (issue 12): debug log, asset bundles, data protection,
+// audio, Utils, and the engine-driven visual components, each through the project's classes.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using EvroLio.AssetBundleSystem;
+using EvroLio.RuntimeDataProtection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ServicesTests
+{
+	public ServicesTests() { Harness.Reset(); }
+
+	static T Make<T>(params Type[] more) where T : Component
+	{
+		return EngineRunner.CreateObject(typeof(T).Name, new[] { typeof(T) }.Concat(more).ToArray()).GetComponent<T>();
+	}
+
+	static void LoadTables()
+	{
+		Make<DataManager>(typeof(UIMessageBox));
+		DataManager.Instance.LoadAll();
+	}
+
+	// J81: DebugManager uploads the captured errors to ServerManager.s_logServerUrl; the server keeps them.
+	[Collection("server")]
+	public class LogUpload
+	{
+		readonly ServerProcess _server;
+		public LogUpload(ServerFixture fixture) { _server = fixture.Server; }
+
+		[Fact]
+		public void ErrorsAreUploadedToTheLogServer()
+		{
+			Assert.True(Harness.BootToLogin(_server));
+			Assert.EndsWith("/log", ServerManager.s_logServerUrl);
+			int before;
+			lock (_server.Output) before = _server.Output.Count;
+			for (int i = 0; i < 5; i++) Debug.LogError("test error " + i);
+			Func<string> upload = () => { lock (_server.Output) return _server.Output.Skip(before).FirstOrDefault(l => l.StartsWith("[log]")); };
+			Assert.True(Harness.Until(() => upload() != null));
+			Assert.Matches(@"_\d+_\d{3}\.log \([1-9]\d* chars\)", upload());
+		}
+	}
+
+	// J81: the in-game hit-log list shows one item per line.
+	[Fact]
+	public void HitLogListShowsOneItemPerLine()
+	{
+		LogInfo info = Make<LogInfo>();
+		info.logItem = EngineRunner.CreatePrefab("LogItem", typeof(LogItem));
+		info.InitLogInfo(new List<string> { "a hit b", "b hit a" });
+		LogItem[] items = info.grid.GetComponentsInChildren<LogItem>();
+		Assert.Equal(new[] { "a hit b", "b hit a" }, items.Select(i => i.logLabel.text));
+		info.InitLogInfo(new List<string> { "c" });
+		EngineRunner.Step(0.1f);
+		Assert.Single(info.grid.GetComponentsInChildren<LogItem>());
+	}
+
+	// J82: bundles made here (one asset name a line), the index that names them, and the shaders bundle
+	// kept resident. AssetBundles keeps its maps and path for the process: they are set up once.
+	static bool _bundlesReady;
+	static void InitBundles()
+	{
+		if (_bundlesReady) return;
+		_bundlesReady = true;
+		string dir = Path.Combine(EngineRunner.DataPath, "assets", "AssetBundles");
+		Directory.CreateDirectory(dir);
+		File.WriteAllText(Path.Combine(dir, "ui_9f.assetbundle"), "ui/a.png\nui/b.prefab\n");
+		File.WriteAllText(Path.Combine(dir, "shaders_ab12.assetbundle"), "fx/water.shader\n");
+		Index index = new Index();
+		foreach (string[] b in new[] { new[] { "ui", "9f", "ui/a.png", "ui/b.prefab" }, new[] { "shaders", "ab12", "fx/water.shader" } })
+		{
+			Index.BundleEntry e = new Index.BundleEntry { m_filename = b[0], m_contentHash = b[1] };
+			e.m_assets.AddRange(b.Skip(2).Select(f => new Index.AssetEntry { m_filename = f }));
+			index.m_assetBundles.Add(e);
+		}
+		AssetBundles.InitBundle(index);
+	}
+
+	// J82: load by file name; the ordinary group unloads apart from the resident one.
+	[Fact]
+	public void BundlesLoadByFileNameAndUnloadByGroup()
+	{
+		InitBundles();
+		UnityEngine.Object a = AssetBundles.LoadFile("a.png"), shader = AssetBundles.LoadFile("water.shader");
+		Assert.IsType<Texture2D>(a);
+		Assert.IsType<Shader>(shader);
+		Assert.Same(a, AssetBundles.LoadFile("a.png"));
+		AssetBundles.UnLoadAllNoMemoryResident();
+		Assert.NotSame(a, AssetBundles.LoadFile("a.png"));
+		Assert.Same(shader, AssetBundles.LoadFile("water.shader"));
+		AssetBundles.UnLoadAllBundle();
+		Assert.NotSame(shader, AssetBundles.LoadFile("water.shader"));
+		Assert.Null(AssetBundles.LoadFile("ui/a.png"));
+	}
+
+	// J82 rule: a file name resolves to "<bundle>_<hash>.assetbundle", an unknown one to "".
+	[Theory]
+	[InlineData("a.png", "ui_9f.assetbundle")]
+	[InlineData("water.shader", "shaders_ab12.assetbundle")]
+	[InlineData("c.png", "")]
+	public void BundleNameResolvesFromTheIndex(string file, string bundle)
+	{
+		InitBundles();
+		Assert.Equal(bundle, AssetBundles.GetComplateBundleNameByFileName(file));
+	}
+
+	// J84: the protected values work in arithmetic, comparisons and conversions as the game uses them.
+	[Fact]
+	public void ProtectedValuesKeepTheirValueThroughArithmetic()
+	{
+		EncryptInt hp = 100;
+		hp = hp - 30;
+		Assert.True(hp == new EncryptInt(70));
+		Assert.Equal(35f, hp / 2f);
+		EncryptFloat speed = 1.5f;
+		speed = speed * 2;
+		Assert.Equal(3f, (float)speed);
+		EncryptLong gold = 5000000000L;
+		gold = gold + 1;
+		Assert.Equal("5000000001", gold.ToString());
+		EncryptDouble d = 0.25;
+		Assert.Equal(0.75, d + 0.5);
+	}
+
+	// J84 rule: every holder reads back exactly what was written, at the edges too.
+	[Theory]
+	[InlineData(0, 0L, 0f, 0.0)]
+	[InlineData(int.MinValue, long.MaxValue, float.MaxValue, double.Epsilon)]
+	[InlineData(-1, long.MinValue, -0.1f, -1e300)]
+	public void ProtectedValuesRoundTrip(int i, long l, float f, double d)
+	{
+		Assert.Equal(i, new EncryptInt(i).Get());
+		Assert.Equal(l, new EncryptLong(l).Get());
+		Assert.Equal(f, new EncryptFloat(f).Get());
+		Assert.Equal(d, new EncryptDouble(d).Get());
+	}
+
+	// J87: a SoundTrigger starts the music, footsteps follow land and water, mute persists in PlayerPrefs.
+	[Fact]
+	public void SoundPlaysFootstepsAndKeepsMute()
+	{
+		SoundManager sound = Make<SoundManager>();
+		SoundTrigger trigger = Make<SoundTrigger>();
+		trigger.audioName = "title";
+		EngineRunner.Step(0.1f);
+		Assert.Equal("title", sound.bgAudioSource.clip.name);
+		Assert.True(sound.bgAudioSource.isPlaying);
+
+		GameObject prefab = EngineRunner.CreatePrefab("Actor", typeof(Actor));
+		prefab.GetComponent<Actor>().body.AddComponent<SkinnedMeshRenderer>();
+		Actor actor = UnityEngine.Object.Instantiate(prefab).GetComponent<Actor>();
+		actor.isWalkAudio = true;
+		actor.EventPlayAudioStart();
+		Assert.Equal("run1", sound.sfxAudioPlayerRunSource.clip.name);
+		actor.SetInRiver(true);
+		actor.EventPlayAudioEnd();
+		actor.EventPlayAudioStart();
+		Assert.Equal("run_river3", sound.sfxAudioPlayerRunSource.clip.name);
+
+		sound.GenerateAndPlayAuidoSFX("Audio/sfx/shot");
+		sound.OffAllSFX();
+		Assert.False(sound.sfxAudioSource.isPlaying);
+		EngineRunner.Reset();
+		sound = Make<SoundManager>();
+		EngineRunner.Step(0.1f);
+		sound.GenerateAndPlayAuidoSFX("Audio/sfx/shot");
+		Assert.False(sound.sfxAudioSource.isPlaying);
+		sound.OnAllSFX();
+		sound.GenerateAndPlayAuidoSFX("Audio/sfx/shot");
+		Assert.True(sound.sfxAudioSource.isPlaying);
+		Assert.Empty(Harness.Errors);
+	}
+
+	// J88: the helpers callers use.
+	[Fact]
+	public void UtilsHelpers()
+	{
+		long now = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
+		Assert.InRange(long.Parse(Utils.GetTimeStamp()), now - 2, now + 2);
+		Assert.InRange(long.Parse(Utils.GetTimeStamp(false)), now * 1000 - 2000, now * 1000 + 2000);
+		Assert.Equal("900150983cd24fb0d6963f7d28e17f72", Utils.Md5Encryt("abc"));
+
+		List<PlayerBirthInfo> births = Enumerable.Range(0, 6).Select(i => Make<PlayerBirthInfo>()).ToList();
+		List<PlayerBirthInfo> shuffled = Utils.ShuffleList(new System.Random(3), new List<PlayerBirthInfo>(births));
+		Assert.Equal(births.OrderBy(b => b.GetInstanceID()), shuffled.OrderBy(b => b.GetInstanceID()));
+		Assert.NotEqual(births, shuffled);
+
+		Assert.Equal(new Vector2(49, 52), Utils.CurrentLocation(new Vector3(130, 0, -10)));
+		Assert.Equal(9, Utils.NieLatticeData(new Vector3(5, 0, 5)).Count);
+		Assert.Equal(4, Utils.NieLatticeData(new Vector2(0, 0)).Count);
+		Assert.Equal(9, Utils.NieLatticeData(new Vector2(50, 50)).Count);
+		Assert.Equal(6, Utils.NieLatticeData(new Vector2(99, 50)).Count);
+		Vector3 p = Utils.RandomMapPos();
+		Assert.True(Mathf.Abs(p.x) < 1200 && Mathf.Abs(p.z) < 1200 && p.y == 0);
+		Assert.Equal(64f, Vector3.Distance(p, Utils.RandomTargetPos(p)));
+
+		Assert.False(Assertion.Check(false, "bad {0}", 7));
+		Assert.True(Assertion.Check(true, "never"));
+		Assert.Equal(new[] { "bad 7" }, Harness.Errors);
+	}
+
+	// J88 rule: minutes and seconds, two digits each.
+	[Theory]
+	[InlineData(0, "00:00")]
+	[InlineData(59, "00:59")]
+	[InlineData(125, "02:05")]
+	[InlineData(600, "10:00")]
+	[InlineData(3599, "59:59")]
+	public void TimeStringIsMinutesAndSeconds(int seconds, string text)
+	{
+		Assert.Equal(text, Utils.GetTimeStr(seconds));
+	}
+
+	// J88 rule: the e-mail check.
+	[Theory]
+	[InlineData("a.b@mail.com", true)]
+	[InlineData(" user_1@x-y.co.uk ", true)]
+	[InlineData("user@host", false)]
+	[InlineData("us er@mail.com", false)]
+	[InlineData("@mail.com", false)]
+	[InlineData("", false)]
+	public void MailCheck(string mail, bool ok)
+	{
+		Assert.Equal(ok, Utils.IsMail(mail));
+	}
+
+	// Nickname rule: no leading digit or space, no trailing space, no symbols, weighted length 2..12
+	// (CJK and Hangul weigh 2), no bad word; a refusal shows a message.
+	[Theory]
+	[InlineData("Ab", true)]
+	[InlineData("中文名ab", true)]
+	[InlineData("1abc", false)]
+	[InlineData("abc ", false)]
+	[InlineData("ab!c", false)]
+	[InlineData("a", false)]
+	[InlineData("abcdefghijklm", false)]
+	[InlineData("中文名字测试七", false)]
+	[InlineData("SuperAdmin", false)]
+	public void NicknameCheck(string name, bool ok)
+	{
+		LoadTables();
+		UIMessageBox.Instance.messageObj.SetActive(false);
+		Assert.Equal(ok, Utils.ValidateNewplayerName(name));
+		Assert.Equal(!ok, UIMessageBox.Instance.messageObj.activeSelf);
+	}
+
+	// J89: the text gradient colours the vertices from bottom to top.
+	[Fact]
+	public void GradientColoursVerticesBottomToTop()
+	{
+		Gradient g = Make<Gradient>(typeof(Text));
+		VertexHelper vh = new VertexHelper();
+		foreach (float y in new[] { 0f, 10f, 5f }) vh.AddVert(new UIVertex { position = new Vector3(0, y, 0) });
+		g.ModifyMesh(vh);
+		UIVertex v = new UIVertex();
+		vh.PopulateUIVertex(ref v, 0);
+		Assert.Equal(new Color32(0, 0, 0, 255), v.color);
+		vh.PopulateUIVertex(ref v, 1);
+		Assert.Equal(new Color32(255, 255, 255, 255), v.color);
+		vh.PopulateUIVertex(ref v, 2);
+		Assert.Equal(new Color32(127, 127, 127, 255), v.color);
+	}
+
+	// J90: scale and placement follow the screen's aspect ratio (16:10 is 60% of the way from 4:3 to 16:9).
+	[Fact]
+	public void ScaleAndPlacementFollowAspectRatio()
+	{
+		Screen.SetResolution(1600, 1000, true);
+		try
+		{
+			GameObject go = new GameObject("fx");
+			go.SetActive(false);
+			ParticleSystem ps = new GameObject("ps").AddComponent<ParticleSystem>();
+			ps.transform.SetParent(go.transform, false);
+			ps.startSize = 2f;
+			UIScalerControl scaler = go.AddComponent<UIScalerControl>();
+			go.SetActive(true);
+			Assert.Equal(0.9f, scaler.CurrentScale, 4);
+			Assert.Equal(0.9f, go.transform.localScale.x, 4);
+			Assert.Equal(1.8f, ps.startSize, 4);
+			scaler.ApplyScale(go);
+			Assert.Equal(1.8f, ps.startSize, 4);
+
+			UITransformControl place = Make<UITransformControl>();
+			place.perfectTransformWhen4w3h = new Vector3(0, 10, 1);
+			place.perfectTransformWhen16w9h = new Vector3(100, 20, 5);
+			EngineRunner.Step(0.1f);
+			Assert.Equal(60f, place.transform.localPosition.x, 3);
+			Assert.Equal(16f, place.transform.localPosition.y, 3);
+			Assert.Equal(5f, place.transform.localPosition.z);
+		}
+		finally { Screen.SetResolution(1280, 720, true); }
+	}
+
+	// J91: the camera gets a depth texture on Start.
+	[Fact]
+	public void CameraDepthTextureEnabled()
+	{
+		Camera cam = Make<Camera>(typeof(EnableCameraDepthInForward));
+		EngineRunner.Step(0.1f);
+		Assert.Equal(DepthTextureMode.Depth, cam.depthTextureMode);
+	}
+
+	// J92: emission starts at zero and rises while the frame rate holds.
+	[Fact]
+	public void ParticleEmissionRisesWithGoodFramerate()
+	{
+		Make<net.evtanex.FPSCounter.FramerateCounter>(typeof(net.evtanex.AutoQualityChooser.AutoQualityChooser));
+		ParticleSystem ps = Make<ParticleSystem>(typeof(ParticleAmountIncreaser));
+		EngineRunner.Step(1f / 30);
+		Assert.Equal(0f, ps.emissionRate);
+		EngineRunner.RunFrames(60, 1f / 30);
+		Assert.InRange(ps.emissionRate, 14f, 16f);
+		Assert.Empty(Harness.Errors);
+	}
+
+	// J93: the T4M billboard holder runs its lifecycle.
+	[Fact]
+	public void BillboardHolderRuns()
+	{
+		T4MBillBObjSC b = Make<T4MBillBObjSC>(typeof(MeshRenderer));
+		b.Render = b.GetComponent<MeshRenderer>();
+		b.Transf = b.transform;
+		EngineRunner.RunFrames(2, 0.1f);
+		Assert.Same(b.transform, b.Transf);
+		Assert.Empty(Harness.Errors);
+	}
+
+	// J94: the gizmo circle floors its step and restores the gizmo state.
+	[Fact]
+	public void GizmoCircleDraws()
+	{
+		Yuan y = Make<Yuan>();
+		y.m_Theta = 0f;
+		Gizmos.color = Color.red;
+		y.SendMessage("OnDrawGizmos");
+		Assert.Equal(0.0001f, y.m_Theta);
+		Assert.Equal(Color.red, Gizmos.color);
+		Assert.Equal(Matrix4x4.identity, Gizmos.matrix);
+	}
+
+	// J95: a muzzle flash comes from the pool and hides itself; hit effects are removed after a moment.
+	[Fact]
+	public void MuzzleFlashAndHitEffectsExpire()
+	{
+		SkillCacheManager cache = Make<SkillCacheManager>();
+		MuzzleEffect busy = Make<MuzzleEffect>(), free = Make<MuzzleEffect>();
+		free.gameObject.SetActive(false);
+		cache.handGunMuzzleCache.AddRange(new[] { busy, free });
+		MuzzleEffect m = SkillCacheManager.Instance.GetHandGunMuzzleEffect();
+		Assert.Same(free, m);
+		m.time = 0.2f;
+		m.gameObject.SetActive(true);
+		m.PlayerMuzzleEffect();
+		EngineRunner.RunFrames(3, 0.1f);
+		Assert.False(m.gameObject.activeSelf);
+		free.gameObject.SetActive(true);
+		Assert.Same(busy, cache.GetHandGunMuzzleEffect());
+		Assert.False(busy.gameObject.activeSelf);
+
+		SkillManager skills = Make<SkillManager>();
+		skills.PlayEffectHit(new Vector3(1, 2, 3));
+		Transform hit = skills.transform.Find("effectHit(Clone)");
+		Assert.Equal(new Vector3(1, 2, 3), hit.position);
+		EngineRunner.RunFrames(5, 0.1f);
+		Assert.True(hit == null);
+	}
+
+	// J96: the over-head HP bar fills by hp / global hp; the room slot spinner and name.
+	[Fact]
+	public void HpBarAndRoomSlot()
+	{
+		LoadTables();
+		RoleInfo info = Make<RoleInfo>();
+		info.RefeshHp(25);
+		Assert.Equal(0.25f, info.hpSpr.fillAmount);
+
+		UIRoomLoading room = Make<UIRoomLoading>();
+		room.HideLoadingSpr();
+		Assert.False(room.loadingImg.gameObject.activeSelf || room.loadingBG.gameObject.activeSelf);
+		room.ShowLoadingSpr();
+		Assert.True(room.loadingImg.gameObject.activeSelf && room.loadingBG.gameObject.activeSelf);
+		UIRoomItem item = UnityEngine.Object.Instantiate(EngineRunner.CreatePrefab("RoomItem", typeof(UIRoomItem)), room.transform).GetComponent<UIRoomItem>();
+		item.RefreshItem("Bob");
+		Assert.Equal("Bob", item.nickNameText.text);
+		room.ClearRoomItem();
+		EngineRunner.Step(0.1f);
+		Assert.True(room.transform.Find("RoomItem(Clone)") == null);
+	}
+}
