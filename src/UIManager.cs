@@ -1,18 +1,19 @@
 /*
  * Switches the title scene's panels: OpenUI shows the panel of the given type and hides the
- * others. It also keeps the player's gold and level texts current and holds the task red dot.
+ * others, and has the store and rank panels fill themselves. It also keeps the player's gold
+ * and level texts current and holds the task red dot.
  */
 using UnityEngine;
 using UnityEngine.UI;
 
 public class UIManager : Singleton<UIManager>
 {
-    public GameObject mainPanel;
-    public GameObject storePanel;
-    public GameObject rankPanel;
-    public GameObject settingPanel;
+    public UITitle mainPanel;
+    public UIStore storePanel;
+    public UIRank rankPanel;
+    public PlayerSettingPanel settingPanel;
     public GameObject bindPanel;
-    public GameObject taskPanel;
+    public TaskPanel taskPanel;
     public GameObject changeHeadPanel;
     public GameObject redDot;
     public Text goldText;
@@ -30,16 +31,34 @@ public class UIManager : Singleton<UIManager>
         PlayerData.Instance.OnRefreshPlayerPropCallback -= OnRefreshPlayerProp;
     }
 
+    // The scene opens on the main panel, the others hidden.
+    void Start()
+    {
+        OpenUI(curUIType);
+    }
+
+    /// <summary>
+    /// Shows the panel (the store with its item dialog closed) and fills the store or rank panel.
+    /// </summary>
     public void OpenUI(EnumUIType type)
     {
         curUIType = type;
-        mainPanel.SetActive(type == EnumUIType.Main);
-        storePanel.SetActive(type == EnumUIType.Store);
-        rankPanel.SetActive(type == EnumUIType.Rank);
-        settingPanel.SetActive(type == EnumUIType.Setting);
+        mainPanel.gameObject.SetActive(type == EnumUIType.Main);
+        storePanel.gameObject.SetActive(type == EnumUIType.Store);
+        storePanel.uiStoreDialog.gameObject.SetActive(false);
+        rankPanel.gameObject.SetActive(type == EnumUIType.Rank);
+        settingPanel.gameObject.SetActive(type == EnumUIType.Setting);
         bindPanel.SetActive(type == EnumUIType.Bind);
-        taskPanel.SetActive(type == EnumUIType.Task);
+        taskPanel.gameObject.SetActive(type == EnumUIType.Task);
         changeHeadPanel.SetActive(type == EnumUIType.ChangeHead);
+        if (type == EnumUIType.Store)
+        {
+            storePanel.InitData();
+        }
+        else if (type == EnumUIType.Rank)
+        {
+            rankPanel.InitRankData();
+        }
     }
 
     public void OnRefreshPlayerProp()

@@ -24,6 +24,7 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		byte[] m_data;
+		internal Texture2D() { }   // a blank asset (Placeholder)
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 		public bool LoadImage(byte[] data) { m_data = data; return data != null; }

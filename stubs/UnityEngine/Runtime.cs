@@ -99,6 +99,7 @@ namespace UnityEngine
 		internal IEnumerator routine;
 		internal Coroutine parent;   // set when started by yielding an IEnumerator: stops with it
 		internal bool done;
+		internal bool failed;   // ended by an exception: as in Unity, a coroutine waiting on it never resumes
 		object wait;
 		float waitUntil = -1f;
 		int readyFrame;
@@ -113,6 +114,7 @@ namespace UnityEngine
 		{
 			if (done || Time.frameCount < readyFrame) return false;
 			if (waitUntil >= 0f && Time.time < waitUntil) return false;
+			if (wait is Coroutine && ((Coroutine)wait).failed) { failed = done = true; return false; }
 			if (wait is Coroutine) return ((Coroutine)wait).done;
 			if (wait is CustomYieldInstruction) return !((CustomYieldInstruction)wait).keepWaiting;
 			if (wait is AsyncOperation) return ((AsyncOperation)wait).isDone;
@@ -123,7 +125,7 @@ namespace UnityEngine
 		{
 			bool more;
 			try { more = routine.MoveNext(); }
-			catch (Exception e) { Debug.LogException(e); more = false; }
+			catch (Exception e) { Debug.LogException(e); more = false; failed = true; }
 			if (!more || done) { done = true; return; }
 			object y = routine.Current;
 			wait = null;

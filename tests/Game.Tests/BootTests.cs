@@ -23,6 +23,8 @@ public class BootTests
 		return dm;
 	}
 
+	static void HasText(string key) { Assert.DoesNotContain("IDS_", EldaTec.Localization.Get(key)); }
+
 	// J01: the splash shows the Chinese logo only for Chinese, then loads PreBoot after 2 s.
 	[Theory]
 	[InlineData(SystemLanguage.English, false)]
@@ -71,7 +73,8 @@ public class BootTests
 		if (opJson == null) File.Delete(path); else File.WriteAllText(path, opJson);
 		ServerManager.s_web_root = "before";
 		Harness.Load("PreBoot");
-		Assert.False(Harness.Until(() => Scene != "PreBoot", 1f));
+		Harness.Until(() => Scene != "PreBoot", 1f);
+		Assert.Equal("PreBoot", Scene);
 		Assert.Equal("before", ServerManager.s_web_root);
 		Assert.Contains(Harness.Errors, e => e.Contains("NullReferenceException"));
 	}
@@ -90,6 +93,7 @@ public class BootTests
 		Assert.Equal(_server.TcpPort, SocketManager.Instance.CurrPort);
 		Assert.NotNull(Singleton<DataManager>.Instance.itemDataList.GetData("fist"));
 		UIWelcome welcome = Object.FindObjectOfType<UIWelcome>();
+		EngineRunner.Step(0.03f);
 		Assert.True(welcome.FastLoginButton.gameObject.activeSelf);
 		Assert.True(welcome.loginButton.gameObject.activeSelf);
 		Assert.False(welcome.FacebookLoginButton.gameObject.activeSelf);
@@ -190,7 +194,9 @@ public class BootTests
 		foreach (ItemData item in dm.itemDataList.dataList)
 		{
 			Assert.Same(item, dm.itemDataList.GetData(item.id));
-			if (item.type == EnumItemType.Skill) Assert.NotNull(dm.skillInfoList.GetData(item.var1));
+			HasText(item.name);
+			HasText(item.desc);
+			if (item.type == EnumItemType.Skill) HasText(dm.skillInfoList.GetData(item.var1).name);
 		}
 		foreach (RobotCreateData tier in dm.robotCreateList.dataList)
 			for (int w = 0; w < dm.robotTypeList.GetAllWeight(tier.robotTypeID); w++)

@@ -49,6 +49,7 @@ public class LoginTests
 	public static void FastLoginToTitle(ServerProcess server)
 	{
 		Boot(server);
+		Console.WriteLine("DBG ip=" + SocketManager.Instance.CurrIP + " port=" + SocketManager.Instance.CurrPort);
 		Object.FindObjectOfType<UIWelcome>().OnClickFastLogin();
 		UntilTitle();
 	}

@@ -32,7 +32,7 @@ public class ProtocolTests
 		List<SocketData> got = new List<SocketData>();
 		SocketData data;
 		while (buffer.GetData(out data)) got.Add(data);
-		Assert.Equal(new[] { ProtocolCommand.protobuf_Ping, ProtocolCommand.protobuf_UpProps }, got.Select(d => d._protocallType));
+		Assert.Equal(new[] { ProtocolCommand.protobuf_Ping, ProtocolCommand.protobuf_UpProps }, got.Select(d => d._protocallType).ToArray());
 		Assert.Empty(got[0]._data);
 		Assert.Equal(new byte[] { 1, 2 }, got[1]._data);
 		buffer.AddBuffer(third.Skip(3).Take(5).ToArray(), 5);

@@ -60,17 +60,17 @@ public class ServicesTests
 		Assert.Single(info.grid.GetComponentsInChildren<LogItem>());
 	}
 
-	// J82: bundles made here (one asset name a line), the index that names them, and the shaders bundle
-	// kept resident. AssetBundles keeps its maps and path for the process: they are set up once.
+	// J82: bundles made here (one asset name a line) in this test's package folder, the index that names
+	// them, and the shaders bundle kept resident. AssetBundles keeps its maps for the process: set once.
 	static bool _bundlesReady;
 	static void InitBundles()
 	{
-		if (_bundlesReady) return;
-		_bundlesReady = true;
 		string dir = Path.Combine(EngineRunner.DataPath, "assets", "AssetBundles");
 		Directory.CreateDirectory(dir);
 		File.WriteAllText(Path.Combine(dir, "ui_9f.assetbundle"), "ui/a.png\nui/b.prefab\n");
 		File.WriteAllText(Path.Combine(dir, "shaders_ab12.assetbundle"), "fx/water.shader\n");
+		if (_bundlesReady) return;
+		_bundlesReady = true;
 		Index index = new Index();
 		foreach (string[] b in new[] { new[] { "ui", "9f", "ui/a.png", "ui/b.prefab" }, new[] { "shaders", "ab12", "fx/water.shader" } })
 		{

@@ -1,5 +1,5 @@
 // Plug-in stand-in: Umeng analytics (Umeng.Analytics and Umeng.GA, the game-analytics calls).
-// Nothing is sent anywhere: every report is a no-op.
+// Nothing is sent anywhere: Event keeps each event in Sent (as the service would record it); the rest are no-ops.
 using System.Collections.Generic;
 
 namespace Umeng
@@ -9,8 +9,9 @@ namespace Umeng
 		public static void StartWithAppKeyAndChannelId(string appKey, string channelId) { }
 		public static void SetLogEnabled(bool value) { }
 		public static string GetDeviceInfo() { return "{}"; }
-		public static void Event(string eventId) { }
-		public static void Event(string eventId, Dictionary<string, string> attributes) { }
+		public static readonly List<KeyValuePair<string, Dictionary<string, string>>> Sent = new List<KeyValuePair<string, Dictionary<string, string>>>();
+		public static void Event(string eventId) { Event(eventId, null); }
+		public static void Event(string eventId, Dictionary<string, string> attributes) { Sent.Add(new KeyValuePair<string, Dictionary<string, string>>(eventId, attributes)); }
 		public static void PageBegin(string pageName) { }
 		public static void PageEnd(string pageName) { }
 		public static void onPause() { }

@@ -19,12 +19,13 @@ public sealed class ServerProcess : IDisposable
 			WorkingDirectory = Harness.BinDir,
 			UseShellExecute = false,
 			RedirectStandardOutput = true,
+			RedirectStandardError = true,
 		});
 		Match m = Regex.Match(_process.StandardOutput.ReadLine() ?? "", @"http=(\d+) tcp=(\d+)");
 		HttpPort = int.Parse(m.Groups[1].Value);
 		TcpPort = int.Parse(m.Groups[2].Value);
-		_process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (Output) Output.Add(e.Data); };
-		_process.BeginOutputReadLine();
+		// The first line was read synchronously, so the rest is read on a thread (mixing in BeginOutputReadLine throws).
+		new System.Threading.Thread(() => { string line; while ((line = _process.StandardOutput.ReadLine()) != null) lock (Output) Output.Add(line); }) { IsBackground = true }.Start();
 	}
 
 	public string WebRoot { get { return "http://127.0.0.1:" + HttpPort + "/"; } }
