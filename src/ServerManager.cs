@@ -5,8 +5,8 @@
  * 50/100 video gold, empty URLs). On Start it fetches s_web_root + "serverconfig.json", a JSON
  * object whose keys are the names of these static fields (a missing key keeps the default) plus
  * "HttpUrl", "SocketIP" and "SocketPort" for the HTTP command URL and the game socket. It then
- * points HttpManager and SocketManager there, has DataManager load the tables and opens the Login
- * scene. A failed fetch is logged and the defaults are kept; the HTTP URL then is the web root.
+ * points HttpManager and SocketManager there, starts AdmobAds, has DataManager load the tables and
+ * opens the Login scene. A failed fetch is logged and the defaults are kept; the HTTP URL then is the web root.
  */
 using UnityEngine;
 using System;
@@ -91,6 +91,8 @@ public class ServerManager : MonoBehaviour
 			}
 		}
 		HttpManager.Instance.serverUrl = httpUrl;
+		// The ad ids are known now: AdmobAds loads its rewarded video (InitAdmob has no other caller).
+		AdmobAds.Instance.InitAdmob();
 
 		Singleton<DataManager>.Instance.LoadAll();
 		SceneManager.LoadScene(k_login_scene);

@@ -44,5 +44,9 @@ public class ServerCollection : Xunit.ICollectionFixture<ServerFixture> { }
 public sealed class ServerFixture : IDisposable
 {
 	public readonly ServerProcess Server = new ServerProcess("--lobby-seconds", "2");
-	public void Dispose() { Server.Dispose(); }
+	public void Dispose()
+	{
+		SocketManager.Instance.Close();
+		Server.Dispose();
+	}
 }
