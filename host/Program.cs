@@ -36,8 +36,28 @@ public static class Program
 	{
 		Type[][] objects;
 		Debug.Log("[host] scene " + name);
-		if (Scenes.TryGetValue(name, out objects)) EngineRunner.CreateScene(objects);
+		if (!Scenes.TryGetValue(name, out objects)) return;
+		GameObject[] roots = EngineRunner.CreateScene(objects);
+		Action<GameObject[]> link;
+		if (Links.TryGetValue(name, out link)) link(roots);
 	}
+
+	/// <summary>Scene name -> the links of its GameObject inspector fields to other root objects (panels), which
+	/// CreateScene cannot tell from the field types; made before the first Start.</summary>
+	public static readonly Dictionary<string, Action<GameObject[]>> Links = new Dictionary<string, Action<GameObject[]>>
+	{
+		{ "Login", roots =>
+		{
+			Func<Type, GameObject> root = t => Array.Find(roots, go => go.name == t.Name);
+			UIWelcome welcome = root(typeof(UIWelcome)).GetComponent<UIWelcome>();
+			welcome.uiLogin = root(typeof(UILogin));
+			welcome.uiRegisterAccount = root(typeof(UIRegistAccount));
+			welcome.UISelectRole = root(typeof(UISelectRole));
+			welcome.UINotice = root(typeof(UINotice));
+			root(typeof(UILogin)).GetComponent<UILogin>().RegistPanel = root(typeof(UIRegistAccount));
+			root(typeof(UIRegistAccount)).GetComponent<UIRegistAccount>().LoginPanel = root(typeof(UILogin));
+		} },
+	};
 
 	static void Main(string[] args)
 	{

@@ -215,7 +215,7 @@ class Logic
 
 	/// <summary>
 	/// isRegister 1: new account (refused if the name is taken). Account logins: known name and same
-	/// password. Fast ("#" guest) and platform logins: found or created.
+	/// password. Fast ("#" guest) and platform logins (the channel SDK's own UI too): found or created.
 	/// </summary>
 	S2CLogin Login(C2SLogin req)
 	{
@@ -224,7 +224,7 @@ class Logic
 		string username = ht["username"] as string ?? "";
 		string password = ht["password"] as string ?? "";
 		bool register = ht["isRegister"] is int && (int)ht["isRegister"] == 1;
-		bool accountLogin = method.StartsWith("Account");
+		bool accountLogin = method == "Account_EvroLio_UI";
 		if (!accountLogin && !register && !username.StartsWith("#"))
 		{
 			// platform sign-in: the SDK's user (or token) names the account

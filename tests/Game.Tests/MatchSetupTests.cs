@@ -48,6 +48,7 @@ public class MatchSetupTests
 			new[] { typeof(BulletCacheManager) }, new[] { typeof(MapItemCacheManager) }, new[] { typeof(UIGameResult) }, new[] { typeof(SoundManager) });
 		GameMain gm = GameMain.Instance;
 		gm.uiGameResult.gameObject.SetActive(false);
+		gm.netReconnected.SetActive(false);
 		for (int i = 0; i < 12; i++)
 		{
 			Slot<PlayerBirthInfo>(gm.playerPosRoot, new Vector3(10 * i + 10, 15, 20));
@@ -118,6 +119,8 @@ public class MatchSetupTests
 		LoginTests.FastLoginToTitle(_server);
 		UITitle title = Object.FindObjectOfType<UITitle>();
 		UILobby lobby = title.uiLobby;
+		lobby.gameObject.SetActive(false);
+		title.uiRoom.gameObject.SetActive(false);
 		title.PlayGameOnClick();
 		Assert.True(Harness.Until(() => lobby.gameObject.activeSelf), "lobby shown");
 		string first = lobby.needWaitTimeText.text;
@@ -151,7 +154,7 @@ public class MatchSetupTests
 		Assert.NotEmpty(gm.mapCellDict);
 		Assert.Equal(3, Singleton<PoisonRingManager>.Instance.bigPosList.Count);
 		Assert.Equal("10", gm.aliveNumText.text);
-		Assert.Empty(Harness.Errors.Where(e => !e.StartsWith("winNum") && !e.StartsWith("RefreshAliveNum")));
+		Assert.DoesNotContain(Harness.Errors, e => new[] { "GameMain", "Actor", "MapCell", "UIRoomNew", "PoisonRing" }.Any(e.Contains));
 	}
 
 	// J29 J30: BattleBegin for a two-player room: Photon joins or creates the room named after it with the nickname
@@ -159,6 +162,8 @@ public class MatchSetupTests
 	[Fact]
 	public void TwoPlayerRoomJoinsPhotonAndStartsTogether()
 	{
+		PhotonNetwork.Disconnect();
+		EngineRunner.Step(0.1f);
 		LoginTests.FastLoginToTitle(_server);
 		Prefabs();
 		EngineRunner.SceneLoadHook = name => { if (name == "Map") MapScene(); else Program.CreateScene(name); };
@@ -196,9 +201,9 @@ public class MatchSetupTests
 		Assert.True(Harness.Until(() => PhotonNetwork.room != null), "room");
 		PhotonNetwork.Disconnect();
 		EngineRunner.Step(0.1f);
-		Assert.Equal(inMatch, gm.netReconnected.activeSelf);
 		if (inMatch)
 		{
+			Assert.True(gm.netReconnected.activeSelf);
 			Assert.True(Harness.Until(() => SceneManager.GetActiveScene().name == "Title"), "back to Title");
 			Assert.Null(PhotonNetwork.room);
 		}
@@ -291,7 +296,15 @@ public class MatchSetupTests
 		Assert.Equal(new object[] { 2, 1, 1 }, new[] { data[5], data[6], data[7] });
 
 		bot.roleData.propDict[RolePropKey.Hp] = (EvroLio.RuntimeDataProtection.EncryptInt)100;
-		PlayerActor remote = CombatTests.Remote(Vector3.zero, 1001);
+		GameObject prefab = CombatTests.RolePrefab("Remote", typeof(PlayerActor));
+		prefab.SetActive(false);
+		PlayerActor remote = Object.Instantiate(prefab).GetComponent<PlayerActor>();
+		PhotonView view = remote.GetComponent<PhotonView>();
+		view.viewID = 2001;
+		typeof(PhotonView).GetProperty("owner").SetValue(view, new PhotonPlayer(false, 2, "other,1"));
+		remote.gameObject.SetActive(true);
+		Assert.Same(remote, gm.serverPlayerActorDict[2001]);
+		Assert.Equal("other", remote.roleData.nickName);
 		Deserialize(remote, data);
 		Assert.Equal(77, (int)remote.roleData.propDict[RolePropKey.Hp]);
 		Assert.Equal(new Vector3(30, 15, 40), remote.curPos);

@@ -4,6 +4,7 @@
 // match (the Map scene built from CombatTests' helpers, one robot).
 using System.Collections.Generic;
 using System.Linq;
+using ProtoCode;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -25,30 +26,25 @@ public class ResultTests
 	}
 
 	/// <summary>Fast login to Title, then the Map scene loaded as the game loads it after BattleBegin in AI mode
-	/// with one robot; its objects (camera, managers, GameMain, the result screen with its rank-item prefab)
-	/// come from CombatTests.Scene, the models and buttons from ResourceHook.</summary>
+	/// with one robot: MatchSetupTests' scene and prefabs, plus the death box, the kill-feed label and the
+	/// result screen's rank panel and rank-item prefab.</summary>
 	void Match()
 	{
 		LoginTests.FastLoginToTitle(_server);
+		// the Title's own replies (ranks, tasks) come in before the match starts
 		Assert.True(Harness.Until(() => PlayerData.Instance.currentRankList.Count == 4), "title ranks");
-		var prefabs = new Dictionary<string, GameObject>
-		{
-			{ "Prefabs/Role/PlayerRole", CombatTests.RolePrefab("PlayerRole", typeof(PlayerActor)) },
-			{ "Prefabs/Role/AIRole", CombatTests.RolePrefab("AIRole", typeof(AIActor)) },
-			{ "Prefabs/UISkillButton", EngineRunner.CreatePrefab("UISkillButton", typeof(UISkillButton)) },
-		};
-		EngineRunner.FillInspectorFields(prefabs["Prefabs/UISkillButton"].GetComponent<UISkillButton>().joystick);
-		AIActor ai = prefabs["Prefabs/Role/AIRole"].GetComponent<AIActor>();
-		ai.agentObj = ai.agent.gameObject;
-		EngineRunner.ResourceHook = (path, type) => prefabs.TryGetValue(path, out GameObject go) ? go : null;
+		Harness.Until(() => false, 0.5f);
+		MatchSetupTests.Prefabs();
 		EngineRunner.SceneLoadHook = name => { if (name == "Map") MapScene(); else Program.CreateScene(name); };
 		PlayerData pd = PlayerData.Instance;
 		pd.isAIModel = true;
+		pd.roomPlayerCount = 1;
 		pd.robotNum = 1;
 		pd.roomPos = 0;
 		pd.startGameTime = Utils.GetTimeStamp(true);
 		goldBefore = pd.gold;
 		Umeng.Analytics.Sent.Clear();
+		lock (Harness.Errors) Harness.Errors.Clear();
 		Harness.Load("Map");
 		EngineRunner.Step(0.1f);
 		gm = GameMain.Instance;
@@ -58,10 +54,7 @@ public class ResultTests
 
 	static void MapScene()
 	{
-		GameObject[] gos = CombatTests.Scene(new[] { typeof(Camera), typeof(CameraFollow), typeof(CameraShakeEffect), typeof(CameraStretch) },
-			new[] { typeof(PoisonRingManager) }, new[] { typeof(GameMain) }, new[] { typeof(SkillManager) }, new[] { typeof(SkillCacheManager) },
-			new[] { typeof(BulletCacheManager) }, new[] { typeof(MapItemCacheManager) }, new[] { typeof(UIGameResult) }, new[] { typeof(SoundManager) });
-		Singleton<SkillManager>.Instance.effectInfrared = EngineRunner.CreatePrefab("Infrared", typeof(Infrared));
+		MatchSetupTests.MapScene();
 		GameObject box = EngineRunner.CreatePrefab("Die_box");
 		new GameObject("Die_Box_idle").transform.SetParent(box.transform, false);
 		new GameObject("Die_Box_open").transform.SetParent(box.transform, false);
@@ -72,7 +65,6 @@ public class ResultTests
 		ui.gameResultInfo = new GameObject("RankInfo", typeof(RectTransform));
 		ui.gameResultInfoItem = EngineRunner.CreatePrefab("RankInfoItem", typeof(GameResultRankInfoItem));
 		EngineRunner.FillInspectorFields(ui.gameResultInfoItem.GetComponent<GameResultRankInfoItem>());
-		ui.gameObject.SetActive(false);
 	}
 
 	/// <summary>A handgun bullet from shooter entering target's trigger.</summary>
@@ -89,9 +81,23 @@ public class ResultTests
 		return Umeng.Analytics.Sent.Where(e => e.Key == name).Select(e => e.Value).SingleOrDefault();
 	}
 
+	/// <summary>The player's 8th kill: he shoots the last robot.</summary>
+	void Win()
+	{
+		gm.killInfoDict[me.roleData.id] = Enumerable.Repeat("earlier", 7).ToList();
+		bot.roleData.propDict[RolePropKey.Hp] = 5;
+		Shoot(me, bot);
+	}
+
+	void Die()
+	{
+		me.roleData.propDict[RolePropKey.Hp] = 3;
+		Shoot(bot, me);
+	}
+
 	void NoErrors()
 	{
-		Assert.Empty(Harness.Errors);
+		Assert.True(Harness.Errors.Count == 0, string.Join(" | ", Harness.Errors));
 	}
 
 	// J71 J72 J75: the player shoots the last robot (his 8th kill): won, rank 1 of 2; BattleEnd reports it,
@@ -101,10 +107,11 @@ public class ResultTests
 	public void LastRobotDownWinsAndLevelsUp()
 	{
 		Match();
-		gm.killInfoDict[me.roleData.id] = Enumerable.Repeat("earlier", 7).ToList();
+		CombatTests.Give(me, "handgun", 1, 2);
 		gm.UMSetCurUseWeaponData("handgun");
-		bot.roleData.propDict[RolePropKey.Hp] = 5;
-		Shoot(me, bot);
+		gm.UMSetCurHitData("handgun");
+		gm.UMSetCurHitData("handgun");
+		Win();
 		UIGameResult ui = gm.uiGameResult;
 		Assert.True(ui.gameObject.activeSelf);
 		Assert.True(Harness.Until(() => ui.levelText.text == "Lv.2" && ui.expText.text == "0/200"), ui.levelText.text + " " + ui.expText.text);
@@ -115,9 +122,140 @@ public class ResultTests
 		Assert.True(Harness.Until(() => ui.gameResultInfo.transform.childCount == 4));
 		Assert.Equal(180f, ui.gameResultInfo.GetComponent<RectTransform>().sizeDelta.y);
 		Assert.Equal("1", Event("handgun_use")["count"]);
-		Assert.Equal("1", Event("handgun_hit")["count"]);
-		Assert.Equal("", Event("win use weapon")["weapon1"]);
+		Assert.Equal("2", Event("handgun_hit")["count"]);
+		Assert.Equal("handgun", Event("win use weapon")["weapon1"]);
 		Assert.Equal(PlayerData.Instance.startGameTime, Event("game_time")["s_time"]);
+		NoErrors();
+	}
+
+	// J71 J72 J75: the robot shoots the player dead: lost, rank 2 of 2, killed by the robot; BattleEnd's exp
+	// (20) stays within the level, so the bar only grows to 20/100; no rank board moved; the match's task
+	// counters (a grenade kill, two potions) reach the server's daily tasks; dead_way is sent.
+	[Fact]
+	public void ShotDeadLosesWithoutLevelUp()
+	{
+		Match();
+		PlayerData.Instance.grenadeKillNum = 1;
+		PlayerData.Instance.potionUseNum = 2;
+		List<int> cached = PlayerData.Instance.currentRankList;
+		Die();
+		UIGameResult ui = gm.uiGameResult;
+		Assert.True(Harness.Until(() => ui.expText.text == "20/100"), ui.expText.text);
+		Assert.Equal("Lv.1", ui.levelText.text);
+		Assert.InRange(ui.expBar.fillAmount, 0.2f, 0.25f);
+		Assert.Equal(new[] { "0", "2", "/2" }, new[] { ui.killText.text, ui.curRankText.text, ui.playerNumText.text });
+		Assert.False(ui.win.activeSelf);
+		Assert.Contains(bot.roleData.nickName, ui.loseText.text);
+		Assert.Equal("2000", Event("dead_way")["way"]);
+		Assert.Equal("True", Event("ai_model")["isAI"]);
+		Assert.True(Harness.Until(() => PlayerData.Instance.currentRankList != cached), "rank reply");
+		Assert.Equal(0, ui.gameResultInfo.transform.childCount);
+		S2CTaskInfo tasks = null;
+		Singleton<MessageCenter>.Instance.addObsever(ProtocolCommand.protobuf_TaskInfo, d => tasks = SocketManager.ProtoBuf_Deserialize<S2CTaskInfo>(d));
+		SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_TaskInfo, new C2STaskInfo { type = 1 });
+		Assert.True(Harness.Until(() => tasks != null));
+		Assert.Equal(new[] { 2, 1 }, new[] { 2, 3 }.Select(id => tasks.taskInfos.Single(t => t.id == id).curCount));
+		NoErrors();
+	}
+
+	// J73: the NGUI result screen after a loss with one kill: the labels, the two rank boards that moved (the
+	// kill boards) in the prefab for two, the exp label after UpProps; its close button goes back to Title.
+	[Fact]
+	public void NguiResultScreen()
+	{
+		Match();
+		GameObject rankPrefab = EngineRunner.CreatePrefab("GameResultRankInfo2", typeof(GameResultRankInfo));
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject item = EngineRunner.CreatePrefab("item" + i, typeof(GameResultRankInfoItem));
+			EngineRunner.FillInspectorFields(item.GetComponent<GameResultRankInfoItem>());
+			item.transform.SetParent(rankPrefab.transform, false);
+			rankPrefab.GetComponent<GameResultRankInfo>().rankInfoItemList.Add(item.GetComponent<GameResultRankInfoItem>());
+		}
+		var hook = EngineRunner.ResourceHook;
+		EngineRunner.ResourceHook = (path, type) => path == "Prefabs/Map/GameResultRankInfo2" ? rankPrefab : hook(path, type);
+		GameResult_NGUI ui = EngineRunner.CreateObject("GameResult_NGUI", typeof(GameResult_NGUI)).GetComponent<GameResult_NGUI>();
+		EngineRunner.Step(0.1f);
+		Assert.Equal("0/100", ui.playerExpLabel.text);
+		ui.InitGameResult(false, 2, 1, 2, "bot");
+		Assert.True(Harness.Until(() => ui.playerExpLabel.text == "30/100" && ui.rankInfo.transform.childCount == 1, 6), ui.playerExpLabel.text);
+		Assert.Equal(new[] { "1", "2", "/2", "100" }, new[] { ui.killNumLabel.text, ui.rankNumLabel.text, ui.maxPlayerNumLabel.text, ui.rewardNumLabel.text });
+		Assert.True(ui.lose.activeSelf && !ui.win.activeSelf);
+		GameResultRankInfo info = ui.rankInfo.GetComponentInChildren<GameResultRankInfo>();
+		List<int> now = PlayerData.Instance.currentRankList;
+		Assert.Equal(new[] { now[1] + "", now[3] + "" }, info.rankInfoItemList.Select(i => i.curRankText.text).ToArray());
+		NoErrors();
+		ui.btnClose.SendMessage("OnClick");
+		Assert.True(Harness.Until(() => SceneManager.GetActiveScene().name == "Title"));
+	}
+
+	// J73: the legacy result screen: a kill name shows the loss with it, none shows the win.
+	[Theory]
+	[InlineData("bot", false)]
+	[InlineData("", true)]
+	public void LegacyResultScreen(string killName, bool win)
+	{
+		Harness.Reset();
+		GameResult ui = EngineRunner.CreateObject("GameResult", typeof(GameResult)).GetComponent<GameResult>();
+		PlayerData.Instance.roomName = "7";
+		ui.RefreshUI(3, 2, 100, killName);
+		Assert.Equal(new[] { "3", "2", "100", "7" }, new[] { ui.rankNum.text, ui.killNum.text, ui.rewardLabel.text, ui.name.text });
+		Assert.Equal(win, ui.win.activeSelf);
+		Assert.Equal(!win, ui.lose.activeSelf);
+	}
+
+	// J74: Restart or Close on the result screen after a death: back to Title; Restart queues again
+	// (EnterLobby, the lobby panel opens), Close does not.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void BackToTitleOrRequeue(bool restart)
+	{
+		Match();
+		Die();
+		UIGameResult ui = gm.uiGameResult;
+		Assert.True(Harness.Until(() => ui.awardText.text == "100"));
+		NoErrors();
+		if (restart) ui.OnRestartClick(); else ui.OnCloseOnClick();
+		UITitle title = null;
+		Assert.True(Harness.Until(() => (title = Object.FindObjectOfType<UITitle>()) != null));
+		Assert.Equal(restart, Harness.Until(() => !string.IsNullOrEmpty(title.uiLobby.needWaitTimeText.text), 2));
+		Assert.False(Singleton<GameLogicManager>.Instance.isRestGame);
+	}
+
+	// J72: a board counts as moved when the new place is better than the cached one, or the first one; the
+	// panel grows with the count and the cache takes the new places (a win ranks on all four boards).
+	[Theory]
+	[InlineData(new[] { 999, 1, 999, 1 }, 2, 100f)]
+	[InlineData(new[] { 1, 1, 1, 1 }, 0, 40f)]
+	public void RankBoardsThatMoved(int[] cached, int items, float height)
+	{
+		Match();
+		List<int> list = PlayerData.Instance.currentRankList = cached.ToList();
+		UIGameResult ui = gm.uiGameResult;
+		ui.gameResultInfo.GetComponent<RectTransform>().sizeDelta = new Vector2(300, 40);
+		Win();
+		Assert.True(Harness.Until(() => PlayerData.Instance.currentRankList != list), "rank reply");
+		Assert.True(PlayerData.Instance.currentRankList.All(r => r > 0));
+		Assert.Equal(items, ui.gameResultInfo.transform.childCount);
+		Assert.Equal(height, ui.gameResultInfo.GetComponent<RectTransform>().sizeDelta.y);
+		NoErrors();
+	}
+
+	// J72: the claim-gold button waits out the ad cooldown from the last ad's time (PlayerPrefs): enabled at
+	// once when it is over, else enabled when the per-second countdown ends.
+	[Theory]
+	[InlineData(0)]
+	[InlineData(2)]
+	public void ClaimGoldAfterAdCooldown(int left)
+	{
+		Match();
+		PlayerPrefs.SetInt("showAdTimeStampGameReslut", int.Parse(Utils.GetTimeStamp(true)) - ServerManager.s_videoADtimeGameResult + left);
+		Die();
+		UIGameResult ui = gm.uiGameResult;
+		Assert.Equal(left == 0, ui.btnGetGold.enabled);
+		Assert.True(Harness.Until(() => ui.btnGetGold.enabled, left + 2));
+		Assert.Equal(EldaTec.Localization.Get("IDS_DES_CLAIM_GOLD"), ui.goldText.text);
 		NoErrors();
 	}
 }
