@@ -16,7 +16,7 @@ public class TitleTests
 	}
 
 	// J24: name, level, red dot, rank prefetch and the ad button from a fresh cooldown.
-	[Fact(Skip = NoTitle)]
+	[Fact]
 	public void TitleShowsProfileAndPrefetchesRank()
 	{
 		LoginTests.FastLoginToTitle(_server);
@@ -29,7 +29,7 @@ public class TitleTests
 	}
 
 	// J25 J32: the store opens filled (one item per shop row and the "developing" one) and closes back to the main panel.
-	[Fact(Skip = NoTitle)]
+	[Fact]
 	public void NavigationOpensStoreAndReturns()
 	{
 		LoginTests.FastLoginToTitle(_server);
