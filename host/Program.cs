@@ -57,6 +57,23 @@ public static class Program
 			root(typeof(UILogin)).GetComponent<UILogin>().RegistPanel = root(typeof(UIRegistAccount));
 			root(typeof(UIRegistAccount)).GetComponent<UIRegistAccount>().LoginPanel = root(typeof(UILogin));
 		} },
+		{ "Title", roots =>
+		{
+			// the panels, and the prefabs the scene's panels instantiate (list cells, award popups)
+			Func<Type, GameObject> root = t => Array.Find(roots, go => go.name == t.Name);
+			root(typeof(UIRank)).GetComponent<UIRank>().UIMain = root(typeof(UITitle));
+			TaskPanel task = root(typeof(TaskPanel)).GetComponent<TaskPanel>();
+			task.dayToDayPanel = root(typeof(DayToDayPanel));
+			task.taskAwardPanel = root(typeof(EvroLio.AwardPanel));
+			root(typeof(UIStore)).GetComponent<UIStore>().itemPrefab = EngineRunner.CreatePrefab("UIStoreItem", typeof(UIStoreItem));
+			EvroLio.AwardPanel award = root(typeof(EvroLio.AwardPanel)).GetComponent<EvroLio.AwardPanel>();
+			award.evenPrefab = EngineRunner.CreatePrefab("EvenPanel", typeof(EvenPanel));
+			award.oddPrefab = EngineRunner.CreatePrefab("OddPanel", typeof(OddPanel));
+			TaskInfo cell = EngineRunner.CreatePrefab("TaskInfo", typeof(TaskInfo)).GetComponent<TaskInfo>();
+			UnityEngine.Object.DestroyImmediate(cell.dayToDayPanel.gameObject); // found in the parents at Start
+			cell.dayToDayPanel = null;
+			root(typeof(DayToDayPanel)).GetComponent<DayToDayPanel>().taskInfoPrefab = cell;
+		} },
 	};
 
 	static void Main(string[] args)

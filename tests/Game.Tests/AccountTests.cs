@@ -189,7 +189,8 @@ public class AccountTests
 	/// <summary>The prefabs the PlayerHead screens load: a toggle item with its gray-out part, and images.</summary>
 	static Object HeadPrefabs(string path, Type type)
 	{
-		if (path.EndsWith("/HeadIcon/HeadIcon")) return EngineRunner.CreatePrefab("HeadIcon", typeof(PlayerHeadGray), typeof(Toggle));
+		if (path.EndsWith("/HeadIcon/HeadIcon") || path.EndsWith("/HeadFrame/HeadFrame"))
+			return EngineRunner.CreatePrefab("item", typeof(PlayerHeadGray), typeof(Toggle));
 		return path.StartsWith("Prefabs/UI/Head") ? EngineRunner.CreatePrefab(path, typeof(Image)) : null;
 	}
 
