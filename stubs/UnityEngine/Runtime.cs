@@ -1,6 +1,7 @@
 // Engine stand-in: the player loop. Time, yield instructions, Coroutine, and EngineRunner, the
 // stand-in's own class (not a Unity name) by which a host program or a test drives the engine:
-//   Reset()                                    clean state: objects dropped, no scene, Time at zero, hooks cleared
+//   Reset()                                    clean state: objects dropped, no scene, Time at zero, hooks cleared;
+//                                              then Resetting, by which plug-in stand-ins clear their statics
 //   DataPath / PersistentDataPath              Application.dataPath / persistentDataPath (PlayerPrefs file lives there)
 //   Step(dt)                                   advance time by dt and run one frame: Start of new behaviours,
 //                                              FixedUpdate, Update, Invoke, coroutines, LateUpdate, end-of-frame
@@ -201,7 +202,11 @@ namespace UnityEngine
 			Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = Time.timeSinceLevelLoad = 0f;
 			Time.timeScale = 1f;
 			Time.frameCount = 0;
+			if (Resetting != null) Resetting();
 		}
+
+		/// <summary>Raised at the end of Reset: plug-in stand-ins put their own statics back to a new process's state.</summary>
+		public static event Action Resetting;
 
 		/// <summary>Advances time by dt seconds (scaled by Time.timeScale) and runs one frame.</summary>
 		public static void Step(float dt)

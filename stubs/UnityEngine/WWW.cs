@@ -13,6 +13,7 @@ namespace UnityEngine
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
 		volatile bool m_done;
+		int m_startFrame = -1;	// http: the frame it started in; as in the engine, its result shows from the next frame on
 		byte[] m_bytes = new byte[0];
 		string m_error;
 		Dictionary<string, string> m_headers = new Dictionary<string, string>();
@@ -27,7 +28,10 @@ namespace UnityEngine
 		{
 			this.url = url;
 			if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+			{
+				m_startFrame = Time.frameCount;
 				new Thread(() => Http(url, postData, headers)) { IsBackground = true }.Start();
+			}
 			else
 			{
 				try { m_bytes = File.ReadAllBytes(Paths.Local(url)); }
@@ -75,11 +79,12 @@ namespace UnityEngine
 			m_done = true;
 		}
 
-		public bool isDone { get { return m_done; } }
-		public float progress { get { return m_done ? 1f : 0.5f; } }
-		public float uploadProgress { get { return m_done ? 1f : 0.5f; } }
-		public string error { get { return m_done ? m_error : null; } }
-		public byte[] bytes { get { return m_done ? m_bytes : new byte[0]; } }
+		bool Done { get { return m_done && Time.frameCount != m_startFrame; } }
+		public bool isDone { get { return Done; } }
+		public float progress { get { return Done ? 1f : 0.5f; } }
+		public float uploadProgress { get { return Done ? 1f : 0.5f; } }
+		public string error { get { return Done ? m_error : null; } }
+		public byte[] bytes { get { return Done ? m_bytes : new byte[0]; } }
 		public string text
 		{
 			get
@@ -89,9 +94,9 @@ namespace UnityEngine
 				return Encoding.UTF8.GetString(b, skip, b.Length - skip);
 			}
 		}
-		public Dictionary<string, string> responseHeaders { get { return m_done ? m_headers : new Dictionary<string, string>(); } }
+		public Dictionary<string, string> responseHeaders { get { return Done ? m_headers : new Dictionary<string, string>(); } }
 		public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
-		public override bool keepWaiting { get { return !m_done; } }
+		public override bool keepWaiting { get { return !Done; } }
 		public void Dispose() { }
 
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }

@@ -147,7 +147,7 @@ public class ChannelTests
 		NetResponse first = null, second = null;
 		http.SendMessage(ProtocolCommand.protobuf_GetRoles, new C2SGetRoles(), r => first = r, true);
 		http.SendMessage(ProtocolCommand.protobuf_GetRoles, new C2SGetRoles(), r => second = r);
-		Assert.True(Harness.Until(() => reported > 0));
+		Assert.True(Harness.Until(() => reported > 0), "no report; errors: " + string.Join(" | ", Harness.Errors));
 		Harness.Until(() => false, 0.5f);
 		Assert.Equal(1, reported);
 		Assert.Equal(4, Logged(ErrorType.www_error));

@@ -61,6 +61,7 @@ public class CombatTests
 		{
 			go.tag = "MainCamera";
 			go.GetComponent<Camera>().fieldOfView = 8f;
+			go.GetComponent<CameraStretch>().mainCamera = go.GetComponent<Camera>(); // the scene links it; engine-type fields get placeholders
 		}
 		List<Component> scene = gos.SelectMany(go => go.GetComponents<Behaviour>()).Cast<Component>().ToList();
 		foreach (Component c in scene) EngineRunner.FillInspectorFields(c, 3, scene);

@@ -61,16 +61,13 @@ public class ServicesTests
 	}
 
 	// J82: bundles made here (one asset name a line) in this test's package folder, the index that names
-	// them, and the shaders bundle kept resident. AssetBundles keeps its maps for the process: set once.
-	static bool _bundlesReady;
+	// them, and the shaders bundle kept resident (Harness.Reset gives AssetBundles new maps for each test).
 	static void InitBundles()
 	{
 		string dir = Path.Combine(EngineRunner.DataPath, "assets", "AssetBundles");
 		Directory.CreateDirectory(dir);
 		File.WriteAllText(Path.Combine(dir, "ui_9f.assetbundle"), "ui/a.png\nui/b.prefab\n");
 		File.WriteAllText(Path.Combine(dir, "shaders_ab12.assetbundle"), "fx/water.shader\n");
-		if (_bundlesReady) return;
-		_bundlesReady = true;
 		Index index = new Index();
 		foreach (string[] b in new[] { new[] { "ui", "9f", "ui/a.png", "ui/b.prefab" }, new[] { "shaders", "ab12", "fx/water.shader" } })
 		{

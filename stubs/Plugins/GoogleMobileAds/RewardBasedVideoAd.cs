@@ -7,7 +7,9 @@ namespace GoogleMobileAds.Api
 {
 	public class RewardBasedVideoAd
 	{
-		static readonly RewardBasedVideoAd instance = new RewardBasedVideoAd();
+		static RewardBasedVideoAd instance = new RewardBasedVideoAd();
+		// An engine reset drops the handlers and the loaded video, as a new process has none.
+		static RewardBasedVideoAd() { UnityEngine.EngineRunner.Resetting += () => instance = new RewardBasedVideoAd(); }
 
 		bool loaded;
 

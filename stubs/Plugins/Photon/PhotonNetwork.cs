@@ -37,6 +37,25 @@ public static class PhotonNetwork
 	private static int _ping;
 	private static float _serializeTimer;
 
+	static PhotonNetwork()
+	{
+		EngineRunner.Resetting += () =>
+		{
+			// An engine reset starts a new process for the plug-in too: disconnected, nothing pending, defaults.
+			autoJoinLobby = true;
+			automaticallySyncScene = isChinaRegion = false;
+			PhotonServerSettings = new ServerSettings();
+			_player.NickName = string.Empty;
+			_pending.Clear();
+			_instantiated.Clear();
+			_state = ClientState.PeerCreated;
+			_room = null;
+			_handler = null;
+			_lastSubID = _lastSceneViewID = _ping = 0;
+			_serializeTimer = 0;
+		};
+	}
+
 	public static bool connected
 	{
 		get { return _state != ClientState.PeerCreated && _state != ClientState.Disconnected; }

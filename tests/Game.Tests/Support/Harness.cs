@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -19,7 +20,7 @@ public static class Harness
 	/// scenes are created from the host's own table.</summary>
 	public static void Reset(string webRoot = null)
 	{
-		SocketManager.Instance.Close();
+		StopSocket();
 		string data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Path.Combine(data, "persistent"));
 		Copy(Path.Combine(BinDir, "Resources"), Path.Combine(data, "Resources"));
@@ -29,11 +30,43 @@ public static class Harness
 		EngineRunner.PersistentDataPath = Path.Combine(data, "persistent");
 		EngineRunner.Reset();
 		EngineRunner.SceneLoadHook = Program.CreateScene;
+		ResetStatics();
 		Errors.Clear();
 		Application.logMessageReceived += (text, stack, type) =>
 		{
 			if (type == LogType.Error || type == LogType.Exception) lock (Errors) Errors.Add(text);
 		};
+	}
+
+	/// <summary>Ends the socket's connection and threads; Close alone acts only while connected, so a reconnect in
+	/// progress would keep its socket and threads.</summary>
+	static void StopSocket()
+	{
+		SocketManager s = SocketManager.Instance;
+		s.Close();
+		foreach (FieldInfo f in typeof(SocketManager).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
+			if (f.GetValue(s) is System.Net.Sockets.Socket socket) socket.Close();
+		foreach (FieldInfo f in typeof(SocketManager).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
+			if (f.GetValue(s) is Thread t) t.Abort();
+	}
+
+	/// <summary>The project's statics that outlive the engine's objects (plain singletons and the instances they cache,
+	/// static events and settings, bundle paths taken from the data folder) go back to their state in a new process:
+	/// cleared, then their static initializers run again.</summary>
+	static void ResetStatics()
+	{
+		var types = new List<Type> { typeof(PlayerData), typeof(SocketManager), typeof(HttpManager), typeof(PhotonManager), typeof(GameMain),
+			typeof(AnalyticsWrapper), typeof(AdmobAds), typeof(U8SDKInterface), typeof(Joystick), typeof(ServerManager),
+			typeof(EvroLio.AssetBundleSystem.AssetBundles), typeof(EvroLio.AssetBundleSystem.IndexInfo),
+			typeof(DebugManager).GetNestedType("FileHandler", BindingFlags.NonPublic) };
+		foreach (Type t in typeof(PlayerData).Assembly.GetTypes())
+			if (t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(Singleton<>)) types.Add(t.BaseType);
+		foreach (Type t in types)
+		{
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+			if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+		}
 	}
 
 	static void Copy(string from, string to)
