@@ -179,7 +179,7 @@ public class ResultTests
 		Assert.Equal("0/100", ui.playerExpLabel.text);
 		ui.InitGameResult(false, 2, 1, 2, "bot");
 		Assert.True(Harness.Until(() => ui.playerExpLabel.text == "30/100" && ui.rankInfo.transform.childCount == 1, 6), ui.playerExpLabel.text);
-		Assert.Equal(new[] { "1", "2", "/2", "100" }, new[] { ui.killNumLabel.text, ui.rankNumLabel.text, ui.maxPlayerNumLabel.text, ui.rewardNumLabel.text });
+		Assert.Equal(new[] { "1", "2", "/2", "200" }, new[] { ui.killNumLabel.text, ui.rankNumLabel.text, ui.maxPlayerNumLabel.text, ui.rewardNumLabel.text });
 		Assert.True(ui.lose.activeSelf && !ui.win.activeSelf);
 		GameResultRankInfo info = ui.rankInfo.GetComponentInChildren<GameResultRankInfo>();
 		List<int> now = PlayerData.Instance.currentRankList;
@@ -214,7 +214,7 @@ public class ResultTests
 		Match();
 		Die();
 		UIGameResult ui = gm.uiGameResult;
-		Assert.True(Harness.Until(() => ui.awardText.text == "100"));
+		Assert.True(Harness.Until(() => ui.awardText.text == "200")); // rank 2's gold in loot.json
 		NoErrors();
 		if (restart) ui.OnRestartClick(); else ui.OnCloseOnClick();
 		UITitle title = null;

@@ -33,7 +33,7 @@ public class TitleTests
 		EngineRunner.ResourceHook = (path, type) => path.StartsWith("Prefabs/Role/Preview") ? model : null;
 		Object.FindObjectOfType<UIWelcome>().OnClickFastLogin();
 		LoginTests.UntilTitle();
-		EngineRunner.Step(1f / 30f);
+		Assert.True(Harness.Until(() => !Box.loadingObj.activeSelf));
 		return Object.FindObjectOfType<UITitle>();
 	}
 
