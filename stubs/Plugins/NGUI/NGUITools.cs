@@ -1,17 +1,12 @@
-// Plug-in stand-in: NGUI's NGUITools (only AddChild is called): copies a prefab with the engine's
-// Instantiate under a parent, resets its local transform and gives it the parent's layer.
+// Plug-in stand-in: NGUI's NGUITools (only AddChild is called): copies a prefab under a parent with a
+// reset local transform and the parent's layer, which is what the project's own EldaTec.UITools.AddChild
+// does, so it hands on to that.
 using UnityEngine;
 
 public static class NGUITools
 {
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
-		GameObject go = Object.Instantiate(prefab, parent.transform, false);
-		Transform t = go.transform;
-		t.localPosition = Vector3.zero;
-		t.localRotation = Quaternion.identity;
-		t.localScale = Vector3.one;
-		go.layer = parent.layer;
-		return go;
+		return EldaTec.UITools.AddChild(parent, prefab);
 	}
 }
