@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
@@ -18,9 +17,6 @@ public class CombatTests
 	public static PlayerActor SpawnPlayer()
 	{
 		Harness.Reset();
-		PhotonNetwork.Disconnect();
-		foreach (FieldInfo f in typeof(Joystick).GetFields(BindingFlags.NonPublic | BindingFlags.Static)) f.SetValue(null, null);
-		typeof(PlayerData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		PlayerData pd = PlayerData.Instance;
 		pd.isAIModel = true;
 		pd.robotNum = 0;

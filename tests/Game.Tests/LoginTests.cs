@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using EvroLio.Utils;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -21,13 +20,11 @@ public class LoginTests
 		_server = fixture.Server;
 	}
 
-	/// <summary>Forgets the process-wide singletons a restarted game would not have (player data, SDK login
-	/// state), then boots to the Login scene as Harness.BootToLogin does; seed runs on the clean engine
+	/// <summary>Boots to the Login scene as Harness.BootToLogin does (Harness.Reset forgets the process-wide
+	/// singletons a restarted game would not have); seed runs on the clean engine
 	/// before the boot (saved PlayerPrefs, channel config).</summary>
 	public static void Boot(ServerProcess server, Action seed = null)
 	{
-		foreach (Type t in new[] { typeof(PlayerData), typeof(U8SDKInterface) })
-			t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		if (seed == null)
 		{
 			Assert.True(Harness.BootToLogin(server), "boot to Login");

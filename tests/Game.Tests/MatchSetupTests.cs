@@ -71,9 +71,6 @@ public class MatchSetupTests
 	public static GameMain StartMatch(int seed, int robots)
 	{
 		Harness.Reset();
-		PhotonNetwork.Disconnect();
-		EngineRunner.Step(0.1f);
-		typeof(PlayerData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		PlayerData pd = PlayerData.Instance;
 		pd.nickName = "me";
 		pd.role_mine = new ProtoCode.RoleInfo { modelID = "normal_man" };
@@ -162,8 +159,6 @@ public class MatchSetupTests
 	[Fact]
 	public void TwoPlayerRoomJoinsPhotonAndStartsTogether()
 	{
-		PhotonNetwork.Disconnect();
-		EngineRunner.Step(0.1f);
 		LoginTests.FastLoginToTitle(_server);
 		Prefabs();
 		EngineRunner.SceneLoadHook = name => { if (name == "Map") MapScene(); else Program.CreateScene(name); };
