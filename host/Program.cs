@@ -37,13 +37,13 @@ public static class Program
 		Type[][] objects;
 		Debug.Log("[host] scene " + name);
 		if (!Scenes.TryGetValue(name, out objects)) return;
-		GameObject[] roots = EngineRunner.CreateScene(objects);
 		Action<GameObject[]> link;
-		if (Links.TryGetValue(name, out link)) link(roots);
+		Links.TryGetValue(name, out link);
+		EngineRunner.CreateScene(objects, link);
 	}
 
 	/// <summary>Scene name -> the links of its GameObject inspector fields to other root objects (panels), which
-	/// CreateScene cannot tell from the field types; made before the first Start.</summary>
+	/// CreateScene cannot tell from the field types, children and start states; made before the first Awake.</summary>
 	public static readonly Dictionary<string, Action<GameObject[]>> Links = new Dictionary<string, Action<GameObject[]>>
 	{
 		{ "Login", roots =>

@@ -1,5 +1,6 @@
 // Engine stand-in: rendering, cameras, animation, audio, particles, physics, screen/input/device and
-// immediate-mode GUI as plain state holders or no-ops. Camera.main is the first active enabled camera tagged
+// immediate-mode GUI as plain state holders or no-ops; an Animator raises the events of the clips that
+// EngineRunner.ClipHook gives for its state changes. Camera.main is the first active enabled camera tagged
 // "MainCamera" (else the first camera); Physics.Raycast tests the rays against collider bounds only.
 using System;
 using System.Collections.Generic;
@@ -119,25 +120,75 @@ namespace UnityEngine
 		public static UIVertex simpleVert { get { return new UIVertex { color = new Color32(255, 255, 255, 255) }; } }
 	}
 
+	/// <summary>An event of an animation clip: at time seconds into the clip the Animator calls functionName on its GameObject's scripts.</summary>
+	public sealed class AnimationEvent
+	{
+		public float time { get; set; }
+		public string functionName { get; set; }
+		public int intParameter { get; set; }
+	}
+
 	public class Animator : Behaviour
 	{
+		// Animators playing a clip with events still to raise, advanced by EngineRunner.Step after Update.
+		internal static readonly List<Animator> playing = new List<Animator>();
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+		AnimationEvent[] clipEvents;
+		float clipTime;
+		int nextEvent;
 		public float speed { get; set; } = 1f;
 		public bool applyRootMotion { get; set; }
 		public string lastPlayed { get; private set; }
 
-		public void SetInteger(string name, int value) { parameters[name] = value; }
+		public void SetInteger(string name, int value) { Change(name, value); }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
-		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public void SetTrigger(string name) { parameters[name] = true; }
+		public void SetBool(string name, bool value) { Change(name, value); }
+		public void SetTrigger(string name) { parameters[name] = true; StartClip(name, true); }
 		public void ResetTrigger(string name) { parameters.Remove(name); }
 		public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int ? (int)v : 0; }
 		public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
 		public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
-		public void Play(string stateName) { lastPlayed = stateName; }
-		public void Play(string stateName, int layer) { lastPlayed = stateName; }
-		public void Play(string stateName, int layer, float normalizedTime) { lastPlayed = stateName; }
-		public void CrossFade(string stateName, float transitionDuration) { lastPlayed = stateName; }
+		public void Play(string stateName) { lastPlayed = stateName; StartClip(stateName, null); }
+		public void Play(string stateName, int layer) { Play(stateName); }
+		public void Play(string stateName, int layer, float normalizedTime) { Play(stateName); }
+		public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
+
+		// A parameter that takes a new value moves the state machine to the state it leads to: that state's clip starts.
+		void Change(string name, object value)
+		{
+			object old;
+			if (parameters.TryGetValue(name, out old) && old.Equals(value)) return;
+			parameters[name] = value;
+			StartClip(name, value);
+		}
+
+		// Asks the clip table (EngineRunner.ClipHook) for the events of the clip that starts; a clip with events replaces the one playing.
+		void StartClip(string name, object value)
+		{
+			AnimationEvent[] events = EngineRunner.ClipHook == null ? null : EngineRunner.ClipHook(this, name, value);
+			if (events == null) return;
+			clipEvents = events.OrderBy(e => e.time).ToArray();
+			clipTime = 0f;
+			nextEvent = 0;
+			if (!playing.Contains(this)) playing.Add(this);
+		}
+
+		// Advances the clip by the frame's time and raises the events it passes; false once the clip has none left.
+		internal bool Advance(float dt)
+		{
+			if (destroyed || clipEvents == null) return false;
+			if (!isActiveAndEnabled) return true;
+			AnimationEvent[] events = clipEvents;
+			clipTime += dt * speed;
+			while (clipEvents == events && nextEvent < events.Length && events[nextEvent].time <= clipTime)
+			{
+				AnimationEvent e = events[nextEvent++];
+				foreach (Component c in gameObject.components.ToArray())
+					if (c is MonoBehaviour && !c.destroyed) Messages.Send(c, e.functionName, Messages.Has(c, e.functionName, 1) ? new object[] { e.intParameter } : new object[0]);
+			}
+			if (clipEvents == events && nextEvent >= events.Length) clipEvents = null;
+			return clipEvents != null;
+		}
 	}
 
 	public class AudioSource : Behaviour

@@ -9,12 +9,14 @@
 //   RunFrames(n, dt) / RunUntil(cond, maxFrames, dt)
 //   SceneLoadHook                              creates a scene's root objects when SceneManager loads it
 //   CreateObject(name, types)                  a root object as a scene has it (fields filled before Awake)
-//   CreateScene(types per object)              a scene's root objects, wired to each other, then activated
+//   CreateScene(types per object, wire)        a scene's root objects, wired to each other and by wire, then activated
 //   CreatePrefab(name, types)                  a prefab outside the scene, for Instantiate
 //   FillInspectorFields(c, arrayLength)        blank placeholders for unset inspector fields
 //   Placeholder(type, name, owner)             one blank object of an engine type
 //   ResourceHook                               answers Resources.Load before the files do
-//   SendTrigger(target, other, enter)          OnTriggerEnter/Exit on target's behaviours
+//   ClipHook                                   the animation clips' events that an Animator's state change starts
+//   SendTrigger(target, other, enter)          OnTriggerEnter/Exit on target's behaviours (Step raises them
+//                                              itself for overlapping colliders)
 //   SendToAll(message, args)                   e.g. OnApplicationPause/OnApplicationQuit to every active behaviour
 //   OpenedURLs / QuitRequested                 what Application.OpenURL / Quit recorded
 using System;
@@ -166,6 +168,11 @@ namespace UnityEngine
 		/// <summary>Consulted first by Resources.Load(path, type); returning null falls through to the files and blank placeholders.</summary>
 		public static Func<string, Type, Object> ResourceHook { get; set; }
 
+		/// <summary>Consulted when an Animator's parameter takes a new value (value: the int or bool; a trigger: true) or a state
+		/// is played (value null): the events of the clip that this starts, or null when it starts none with events. The Animator
+		/// raises them over the frames that follow, after Update, on its GameObject's scripts, as the clips' events do.</summary>
+		public static Func<Animator, string, object, AnimationEvent[]> ClipHook { get; set; }
+
 		/// <summary>URLs passed to Application.OpenURL, in order.</summary>
 		public static readonly List<string> OpenedURLs = new List<string>();
 		/// <summary>True once Application.Quit was called.</summary>
@@ -195,6 +202,9 @@ namespace UnityEngine
 			QuitRequested = false;
 			SceneLoadHook = null;
 			ResourceHook = null;
+			ClipHook = null;
+			Animator.playing.Clear();
+			Triggers.pairs.Clear();
 			SceneManager.ResetScenes();
 			Application.ResetHandlers();
 			Resources.ResetCache();
@@ -228,8 +238,11 @@ namespace UnityEngine
 
 			RunStarts();
 			Broadcast("FixedUpdate");
+			Triggers.Run();
 			Broadcast("Update");
 			RunInvokes();
+			foreach (Animator a in Animator.playing.ToArray())
+				if (!a.Advance(Time.deltaTime)) Animator.playing.Remove(a);
 			foreach (Coroutine c in routines.ToArray())
 				if (c.owner == null || c.owner.destroyed) c.done = true;
 				else if (c.Ready()) c.Resume();
@@ -355,14 +368,18 @@ namespace UnityEngine
 
 		/// <summary>Creates a scene's root objects, one per entry of component types (named after its first type), all before
 		/// any Awake: an unset inspector field of a project component type that one of these components has is wired to it, as
-		/// the scene would have it, the others get placeholders; then the objects are activated in order, all of them findable
-		/// from the first Awake on.</summary>
-		public static GameObject[] CreateScene(params Type[][] objects)
+		/// the scene would have it, the others get placeholders, and so do the fields of the project components on those
+		/// placeholders (the scene's child objects); wire then sets what the scene holds beyond that (links, children, start
+		/// states); then the objects are activated in order, all of them findable from the first Awake on.</summary>
+		public static GameObject[] CreateScene(Type[][] objects, Action<GameObject[]> wire = null)
 		{
-			var gos = objects.Select(ts => { var go = new GameObject(ts[0].Name); go.SetActive(false); foreach (Type t in ts) go.AddComponent(t); return go; }).ToArray();
+			var gos = objects.Select(ts => { var go = new GameObject(ts[0].Name, true); foreach (Type t in ts) go.AttachNew(t); return go; }).ToArray();
 			var scene = gos.SelectMany(go => go.components).ToList();
 			foreach (Component c in scene) FillInspectorFields(c, 3, scene);
-			foreach (var go in gos) go.m_active = true; // all findable before the first Awake, as in a loaded scene
+			foreach (MonoBehaviour c in gos.SelectMany(go => go.GetComponentsInChildren<MonoBehaviour>(true)).Except(scene).ToList())
+				if (c.GetType().Assembly != typeof(Object).Assembly) FillInspectorFields(c, 3, scene);
+			if (wire != null) wire(gos);
+			foreach (var go in gos) go.Register(); // all findable before the first Awake, as in a loaded scene
 			foreach (var go in gos) go.ActivateTree();
 			return gos;
 		}
@@ -441,6 +458,39 @@ namespace UnityEngine
 			if (target == null || !target.activeInHierarchy) return;
 			foreach (Component c in target.components.ToArray())
 				if (c is MonoBehaviour && !c.destroyed) Messages.Send(c, enter ? "OnTriggerEnter" : "OnTriggerExit", new object[] { other });
+		}
+
+		// Unity's trigger messages: a pair of active colliders, one of them a trigger and one with a Rigidbody or a
+		// CharacterController, whose bounds begin to overlap gets OnTriggerEnter on both objects, OnTriggerExit when they part.
+		static class Triggers
+		{
+			internal static readonly HashSet<(Collider, Collider)> pairs = new HashSet<(Collider, Collider)>();
+
+			internal static void Run()
+			{
+				var all = GameObject.live.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<Collider>()).Where(c => c.enabled && !c.destroyed).ToList();
+				var now = new HashSet<(Collider, Collider)>();
+				for (int i = 0; i < all.Count; i++)
+					for (int j = i + 1; j < all.Count; j++)
+					{
+						Collider a = all[i], b = all[j];
+						if ((a.isTrigger || b.isTrigger) && (Moves(a) || Moves(b)) && a.gameObject != b.gameObject && a.bounds.Intersects(b.bounds)) now.Add((a, b));
+					}
+				foreach (var p in pairs.Where(p => !now.Contains(p) && !p.Item1.destroyed && !p.Item2.destroyed && all.Contains(p.Item1) && all.Contains(p.Item2)).ToList())
+				{
+					SendTrigger(p.Item1.gameObject, p.Item2, false);
+					SendTrigger(p.Item2.gameObject, p.Item1, false);
+				}
+				foreach (var p in now.Where(p => !pairs.Contains(p)).ToList())
+				{
+					SendTrigger(p.Item1.gameObject, p.Item2, true);
+					SendTrigger(p.Item2.gameObject, p.Item1, true);
+				}
+				pairs.Clear();
+				pairs.UnionWith(now);
+			}
+
+			static bool Moves(Collider c) { return c is CharacterController || c.attachedRigidbody != null; }
 		}
 
 		/// <summary>Sends a message with no argument (e.g. "OnApplicationQuit") or one argument to every active MonoBehaviour.</summary>
