@@ -2,6 +2,9 @@
  * The start: does the Unity player's part. Points the data folder at the build output, loads the
  * first scene (PreBoot), creates each loaded scene's root objects from the table below and runs
  * frames in real time; Debug.Log lines go to the console. Stops after --seconds N when given.
+ * Resources.Load of a game prefab is answered from the prefab table, and the animators raise the
+ * events of the clip table (the parts for the match, the Title screens and the settings screens
+ * sit beside this file: Map.cs, Title.cs, Screens.cs).
  */
 using System;
 using System.Collections.Generic;
@@ -10,7 +13,7 @@ using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public static class Program
+public static partial class Program
 {
 	/// <summary>Scene name -> its root objects, each a list of the project's components.</summary>
 	public static readonly Dictionary<string, Type[][]> Scenes = new Dictionary<string, Type[][]>
@@ -76,13 +79,58 @@ public static class Program
 		} },
 	};
 
+	/// <summary>Prefab path (as Resources.Load asks for it) -> builds the prefab as its asset holds it: the project's
+	/// components and the children the code reads; paths not here load as the engine's blank placeholders.</summary>
+	public static readonly Dictionary<string, Func<GameObject>> Prefabs = new Dictionary<string, Func<GameObject>>
+	{
+		// the match (Map.cs)
+
+
+		// the Title screens (Title.cs)
+
+
+		// the settings screens (Screens.cs)
+
+
+	};
+
+	static readonly Dictionary<string, GameObject> loaded = new Dictionary<string, GameObject>();
+
+	static UnityEngine.Object LoadPrefab(string path, Type type)
+	{
+		GameObject prefab;
+		Func<GameObject> build;
+		if (!loaded.TryGetValue(path, out prefab) && Prefabs.TryGetValue(path, out build)) loaded[path] = prefab = build();
+		return prefab;
+	}
+
+	/// <summary>The animation clips' events: for an Animator whose object has the script that handles them, the events
+	/// of the clip that a state change ("parameter=value", e.g. "state=5") starts.</summary>
+	static AnimationEvent[] ClipEvents(Animator animator, string parameter, object value)
+	{
+		Dictionary<string, AnimationEvent[]> clips = null;
+		// the role's clips (Map.cs), the preview model's clips (Title.cs)
+
+		AnimationEvent[] events;
+		return clips != null && clips.TryGetValue(parameter + "=" + value, out events) ? events : null;
+	}
+
+	/// <summary>Hands the engine the scene table, the prefab table and the clip table (after EngineRunner.Reset too).</summary>
+	public static void Hook()
+	{
+		loaded.Clear();
+		EngineRunner.SceneLoadHook = CreateScene;
+		EngineRunner.ResourceHook = LoadPrefab;
+		EngineRunner.ClipHook = ClipEvents;
+	}
+
 	static void Main(string[] args)
 	{
 		int at = Array.IndexOf(args, "--seconds");
 		double seconds = at >= 0 ? double.Parse(args[at + 1], System.Globalization.CultureInfo.InvariantCulture) : double.MaxValue;
 		EngineRunner.DataPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
 		EngineRunner.PersistentDataPath = Path.Combine(EngineRunner.DataPath, "persistent");
-		EngineRunner.SceneLoadHook = CreateScene;
+		Hook();
 		SceneManager.LoadScene("PreBoot");
 		var clock = System.Diagnostics.Stopwatch.StartNew();
 		double last = 0;

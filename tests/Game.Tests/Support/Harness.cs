@@ -17,7 +17,7 @@ public static class Harness
 	public static readonly List<string> Errors = new List<string>();
 
 	/// <summary>A clean engine whose data folder's op.json names webRoot (null: the shipped op.json); the
-	/// scenes are created from the host's own table.</summary>
+	/// scenes, prefabs and clip events come from the host's own tables.</summary>
 	public static void Reset(string webRoot = null)
 	{
 		StopSocket();
@@ -29,7 +29,7 @@ public static class Harness
 		EngineRunner.DataPath = data;
 		EngineRunner.PersistentDataPath = Path.Combine(data, "persistent");
 		EngineRunner.Reset();
-		EngineRunner.SceneLoadHook = Program.CreateScene;
+		Program.Hook();
 		ResetStatics();
 		Errors.Clear();
 		Application.logMessageReceived += (text, stack, type) =>
