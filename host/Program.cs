@@ -1,6 +1,6 @@
 /*
  * The start: does the Unity player's part. Points the data folder at the build output, loads the
- * first scene (PreBoot), creates each loaded scene's root objects from the table below and runs
+ * first scene (the splash), creates each loaded scene's root objects from the table below and runs
  * frames in real time; Debug.Log lines go to the console. Stops after --seconds N when given.
  * Resources.Load of a game prefab is answered from the prefab table, and the animators raise the
  * events of the clip table (the parts for the match, the Title screens and the settings screens
@@ -18,6 +18,7 @@ public static partial class Program
 	/// <summary>Scene name -> its root objects, each a list of the project's components.</summary>
 	public static readonly Dictionary<string, Type[][]> Scenes = new Dictionary<string, Type[][]>
 	{
+		{ "Splash", new[] { new[] { typeof(UISplash) } } },
 		{ "PreBoot", new[] { new[] { typeof(PreBoot) } } },
 		{ "GameLaunch", new[] {
 			new[] { typeof(GameLauncher), typeof(ServerManager), typeof(DataManager), typeof(HttpManager), typeof(MessageCenter),
@@ -28,10 +29,17 @@ public static partial class Program
 			new[] { typeof(UISelectRole) }, new[] { typeof(UINotice) }, new[] { typeof(UIVersionUpdate) } } },
 		{ "Title", new[] { new[] { typeof(UITitle) }, new[] { typeof(UIManager) }, new[] { typeof(UILobby) }, new[] { typeof(UIRoomNew) },
 			new[] { typeof(UIStore) }, new[] { typeof(UIRank) }, new[] { typeof(TaskPanel) }, new[] { typeof(PlayerSettingPanel) },
-			new[] { typeof(UIStoreDialog) }, new[] { typeof(DayToDayPanel) }, new[] { typeof(EvroLio.AwardPanel) } } },
+			new[] { typeof(UIStoreDialog) }, new[] { typeof(DayToDayPanel) }, new[] { typeof(EvroLio.AwardPanel) },
+			new[] { typeof(PlayerAccountBind) }, new[] { typeof(ChangeBtnClick) }, new[] { typeof(UIChangeHead) }, new[] { typeof(UIChangeHeadFrame) }, new[] { typeof(PlayerHead) }, new[] { typeof(PlayerHeadFrame) }, new[] { typeof(PlayerChangeName) },
+			new[] { typeof(Gradient), typeof(UnityEngine.UI.Text) }, new[] { typeof(UIScalerControl) }, new[] { typeof(UITransformControl) } } },
 		{ "Map", new[] { new[] { typeof(GameMain) }, new[] { typeof(PoisonRingManager) }, new[] { typeof(SkillManager) },
 			new[] { typeof(SkillCacheManager) }, new[] { typeof(BulletCacheManager) }, new[] { typeof(MapItemCacheManager) },
-			new[] { typeof(UIGameResult) }, new[] { typeof(SoundManager) } } },
+			new[] { typeof(UIGameResult) }, new[] { typeof(SoundManager) },
+			new[] { typeof(EnableCameraDepthInForward), typeof(Camera) },
+			new[] { typeof(ParticleAmountIncreaser), typeof(ParticleSystem) },
+			new[] { typeof(net.evtanex.FPSCounter.FramerateCounter), typeof(net.evtanex.AutoQualityChooser.AutoQualityChooser) },
+			new[] { typeof(T4MBillBObjSC) },
+			new[] { typeof(Yuan) } } },
 	};
 
 	/// <summary>Creates the root objects of a scene that SceneManager loads.</summary>
@@ -59,6 +67,9 @@ public static partial class Program
 			welcome.UINotice = root(typeof(UINotice));
 			root(typeof(UILogin)).GetComponent<UILogin>().RegistPanel = root(typeof(UIRegistAccount));
 			root(typeof(UIRegistAccount)).GetComponent<UIRegistAccount>().LoginPanel = root(typeof(UILogin));
+			welcome.startButton.gameObject.SetActive(false);
+			welcome.FacebookBindButton.gameObject.SetActive(false);
+			LocalizedLabels(root(typeof(UILogin)).GetComponent<UILogin>());
 		} },
 		{ "Title", roots =>
 		{
@@ -76,6 +87,7 @@ public static partial class Program
 			UnityEngine.Object.DestroyImmediate(cell.dayToDayPanel.gameObject); // found in the parents at Start
 			cell.dayToDayPanel = null;
 			root(typeof(DayToDayPanel)).GetComponent<DayToDayPanel>().taskInfoPrefab = cell;
+			SettingsScreens(roots);
 		} },
 	};
 
@@ -90,6 +102,9 @@ public static partial class Program
 
 
 		// the settings screens (Screens.cs)
+		{ "Prefabs/UI/HeadIcon/HeadIcon", HeadItemPrefab }, { "Prefabs/UI/HeadFrame/HeadFrame", HeadItemPrefab },
+		{ "Prefabs/UI/HeadIcon/head_1", PortraitPrefab }, { "Prefabs/UI/HeadIcon/head_2", PortraitPrefab },
+		{ "Prefabs/UI/HeadFrame/touxiangkuang_lv0", PortraitPrefab }, { "Prefabs/UI/HeadFrame/touxiangkuang_lv1", PortraitPrefab },
 
 
 	};
@@ -131,7 +146,7 @@ public static partial class Program
 		EngineRunner.DataPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
 		EngineRunner.PersistentDataPath = Path.Combine(EngineRunner.DataPath, "persistent");
 		Hook();
-		SceneManager.LoadScene("PreBoot");
+		SceneManager.LoadScene("Splash");
 		var clock = System.Diagnostics.Stopwatch.StartNew();
 		double last = 0;
 		while (clock.Elapsed.TotalSeconds < seconds && !EngineRunner.QuitRequested)

@@ -1,6 +1,6 @@
 // Account and profile jobs of the Title-scene settings (J18-J23): binding a guest account, changing the
 // nickname, head icon and frame (both screen variants), the settings sub-panels and nickname checks; the
-// panels are built as the scene holds them, on a logged-in player.
+// panels are the Title scene's, on a logged-in player.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,32 +23,7 @@ public class AccountTests
 
 	static UIMessageBox Box { get { return Singleton<UIMessageBox>.Instance; } }
 
-	/// <summary>A panel as the scene holds it: its inspector fields filled, then wire adds what the scene's
-	/// objects carry, then it is activated (Awake, OnEnable) and its Start has run.</summary>
-	static T Panel<T>(Action<T> wire = null) where T : Component
-	{
-		GameObject go = new GameObject(typeof(T).Name);
-		go.SetActive(false);
-		T c = go.AddComponent<T>();
-		EngineRunner.FillInspectorFields(c);
-		if (wire != null) wire(c);
-		go.SetActive(true);
-		EngineRunner.Step(1f / 30f);
-		return c;
-	}
-
-	/// <summary>A grid row prefab holding four cells.</summary>
-	static GameObject Row<TRow, TCell>(Func<TRow, List<TCell>> cells) where TRow : Component where TCell : Component
-	{
-		GameObject row = EngineRunner.CreatePrefab("row", typeof(TRow));
-		for (int i = 0; i < 4; i++)
-		{
-			GameObject cell = EngineRunner.CreatePrefab("cell" + i, typeof(TCell), typeof(Image));
-			cell.transform.SetParent(row.transform, false);
-			cells(row.GetComponent<TRow>()).Add(cell.GetComponent<TCell>());
-		}
-		return row;
-	}
+	static UIManager UI { get { return Singleton<UIManager>.Instance; } }
 
 	/// <summary>Restarts and logs in again with the saved login, and with legacy local gold, which the login
 	/// uploads (J17), when gold > 0.</summary>
@@ -68,7 +43,8 @@ public class AccountTests
 		LoginTests.FastLoginToTitle(_server);
 		int uid = PlayerData.Instance.uid;
 		string mail = "b" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@test.cc";
-		PlayerAccountBind bind = Panel<PlayerAccountBind>();
+		UI.OpenUI(EnumUIType.Bind);
+		PlayerAccountBind bind = UI.bindPanel.GetComponent<PlayerAccountBind>();
 		bind.accountInput.text = mail;
 		bind.passwordInput.text = "pw1";
 		bind.confirmPasswordInput.text = "pw2";
@@ -82,7 +58,7 @@ public class AccountTests
 		Assert.Equal(mail, saved["username"]);
 		Assert.Equal("Account_EvroLio_UI", saved["loginMethod"]);
 
-		bind.gameObject.SetActive(true);
+		UI.OpenUI(EnumUIType.Bind);
 		bind.OnClickBindButton();
 		Assert.True(Harness.Until(() => Box.messageText.text == Utils.GetErrorIDS(2)));
 
@@ -90,17 +66,14 @@ public class AccountTests
 		Assert.Equal(uid, PlayerData.Instance.uid);
 	}
 
+	/// <summary>The setting panel opened, then its name screen (its button shows the screen).</summary>
 	static PlayerChangeName ChangeName()
 	{
-		return Panel<PlayerChangeName>(c =>
-		{
-			c.PlayerName.AddComponent<Text>();
-			c.NewPlayerName.AddComponent<Text>();
-			c.Inputfield.AddComponent<InputField>();
-			c.ChangeBackButton.AddComponent<Button>();
-			c.SettingBackButton.AddComponent<Button>();
-			c.Confirmpanel.SetActive(false);
-		});
+		UI.OpenUI(EnumUIType.Setting);
+		PlayerChangeName panel = UI.settingPanel.GetComponentInChildren<PlayerChangeName>(true);
+		panel.MainPlane.SetActive(true);
+		EngineRunner.Step(1f / 30f);
+		return panel;
 	}
 
 	// J19: the cost comes from the global config; with too little gold the server refuses and the name stays;
@@ -151,78 +124,58 @@ public class AccountTests
 		if (message != null) Assert.StartsWith(EldaTec.Localization.Get(message).Split('{')[0], Box.messageText.text);
 	}
 
-	// J20 J21 J22: the icon and frame screens list the owned portraits in order; choosing one and confirming
-	// saves it; the sub-panel buttons switch screens and closing shows the new icon and frame.
+	// J20 J21 J22: the head container's buttons switch between the icon and frame screens, which list the owned
+	// portraits in order; choosing one and confirming saves it; closing shows the new icon and frame.
 	[Fact]
 	public void HeadIconAndFrameChangedFromSettings()
 	{
 		LoginTests.FastLoginToTitle(_server);
-		UIChangeHead head = Panel<UIChangeHead>(c => c.headItemPrefab = Row<HeadItem, HeadInfo>(r => r.headInfoList));
+		UI.OpenUI(EnumUIType.ChangeHead);
+		ChangeBtnClick buttons = UI.changeHeadPanel.GetComponent<ChangeBtnClick>();
+		buttons.ChangeHeadPanel();
+		UIChangeHead head = buttons.ChangeHead.GetComponent<UIChangeHead>();
 		Assert.True(Harness.Until(() => head.sortHeadInfoDict.Count == 2));
 		Assert.Equal(new[] { "head_1", "head_2" }, head.sortHeadInfoDict.Keys);
 		head.grid.GetComponentsInChildren<HeadInfo>()[1].OnClickHead();
 		head.OnClickOK();
 		Assert.True(Harness.Until(() => PlayerData.Instance.role_mine.headIcon == "head_2"));
 
-		UIChangeHeadFrame frame = Panel<UIChangeHeadFrame>(c => c.headItemPrefab = Row<HeadFrameItem, HeadFrameInfo>(r => r.headInfoList));
+		buttons.ChangeHeadFramePanel();
+		Assert.False(head.gameObject.activeSelf);
+		UIChangeHeadFrame frame = buttons.ChangeHeadFrame.GetComponent<UIChangeHeadFrame>();
 		Assert.True(Harness.Until(() => frame.sortHeadInfoDict.Count == 2));
 		frame.grid.GetComponentsInChildren<HeadFrameInfo>()[1].OnClickHead();
 		frame.OnClickOK();
 		Assert.True(Harness.Until(() => PlayerData.Instance.role_mine.headFrame == "touxiangkuang_lv1"));
 
-		ChangeBtnClick buttons = Panel<ChangeBtnClick>(c =>
-		{
-			c.ChangeHead = head.gameObject;
-			c.ChangeHeadFrame = frame.gameObject;
-			c.playerSettingPanel = Panel<PlayerSettingPanel>();
-		});
-		buttons.ChangeHeadFramePanel();
-		Assert.False(head.gameObject.activeSelf);
-		buttons.ChangeHeadPanel();
-		Assert.False(frame.gameObject.activeSelf);
 		buttons.OnCloseClick();
 		Assert.False(buttons.gameObject.activeSelf);
 		Assert.Equal("head_2", buttons.playerSettingPanel.headIcon.sprite.name);
 		Assert.Equal("touxiangkuang_lv1", buttons.playerSettingPanel.headFrame.sprite.name);
 	}
 
-	/// <summary>The prefabs the PlayerHead screens load: a toggle item with its gray-out part, and images.</summary>
-	static Object HeadPrefabs(string path, Type type)
-	{
-		if (path.EndsWith("/HeadIcon/HeadIcon") || path.EndsWith("/HeadFrame/HeadFrame"))
-			return EngineRunner.CreatePrefab("item", typeof(PlayerHeadGray), typeof(Toggle));
-		return path.StartsWith("Prefabs/UI/Head") ? EngineRunner.CreatePrefab(path, typeof(Image)) : null;
-	}
-
-	// J20 J21: the other screen variant (PlayerHead, PlayerHeadFrame): toggles choose, Change saves.
+	// J20 J21: the other screen variant in the setting panel (PlayerHead, then its PlayerHeadFrame; their buttons
+	// show them): toggles choose, Change saves.
 	[Fact]
 	public void HeadIconAndFrameChangedFromPlayerHeadScreens()
 	{
 		LoginTests.FastLoginToTitle(_server);
-		EngineRunner.ResourceHook = HeadPrefabs;
-		PlayerHead head = Panel<PlayerHead>(c =>
-		{
-			EngineRunner.FillInspectorFields(c.NewHeadBG.AddComponent<PlayerHeadGray>());
-			c.NewHeadBG.AddComponent<RectTransform>();
-			c.HeadNametext.AddComponent<Text>();
-			c.Conditiontext.AddComponent<Text>();
-		});
+		UI.OpenUI(EnumUIType.Setting);
+		PlayerHead head = UI.settingPanel.GetComponentInChildren<PlayerHead>(true);
+		head.gameObject.SetActive(true);
 		Assert.True(Harness.Until(() => head.HeadToggleGroup.transform.childCount == 2));
 		head.HeadToggleGroup.transform.GetChild(1).GetComponent<Toggle>().isOn = true;
 		Assert.Equal("head_2", head.indexID);
 		head.OnClickChangeButton();
 		Assert.True(Harness.Until(() => PlayerData.Instance.role_mine.headIcon == "head_2"));
 
-		PlayerHeadFrame frame = Panel<PlayerHeadFrame>(c =>
-		{
-			EngineRunner.FillInspectorFields(c.NewHeadBG.AddComponent<PlayerHeadGray>());
-			c.NewHeadBG.AddComponent<RectTransform>();
-			c.HeadframeNametext.AddComponent<Text>();
-			c.Conditiontext.AddComponent<Text>();
-		});
+		head.gameObject.SetActive(false);
+		PlayerHeadFrame frame = head.PlayerHeadFrame.GetComponent<PlayerHeadFrame>();
+		frame.gameObject.SetActive(true);
 		Assert.True(Harness.Until(() => frame.HeadFrameToggleGroup.transform.childCount == 2));
 		frame.HeadFrameToggleGroup.transform.GetChild(1).GetComponent<Toggle>().isOn = true;
 		frame.OnClickChangeButton();
 		Assert.True(Harness.Until(() => PlayerData.Instance.role_mine.headFrame == "touxiangkuang_lv1"));
+		Assert.Empty(Harness.Errors);
 	}
 }
