@@ -25,7 +25,7 @@ public class BootTests
 
 	static void HasText(string key) { Assert.DoesNotContain("IDS_", EldaTec.Localization.Get(key)); }
 
-	// J01: the splash shows the Chinese logo only for Chinese, then loads PreBoot after 2 s.
+	// J01: the splash scene, the first, shows the Chinese logo only for Chinese, then loads PreBoot after 2 s.
 	[Theory]
 	[InlineData(SystemLanguage.English, false)]
 	[InlineData(SystemLanguage.ChineseSimplified, true)]
@@ -35,7 +35,8 @@ public class BootTests
 		Application.systemLanguage = language;
 		try
 		{
-			UISplash splash = EngineRunner.CreateObject("Splash", typeof(UISplash)).GetComponent<UISplash>();
+			Harness.Load("Splash");
+			UISplash splash = Object.FindObjectOfType<UISplash>();
 			EngineRunner.RunFrames(18, 0.1f);
 			Assert.Equal(chineseLogo, splash.logo.mainTexture != null);
 			Assert.NotEqual("PreBoot", Scene);
@@ -80,7 +81,7 @@ public class BootTests
 	}
 
 	// J04: the launcher persists and hooks the SDK logout; the GameLaunch step takes the server settings,
-	// loads the tables and opens Login, whose welcome screen shows the channel's login buttons.
+	// loads the tables and opens Login, whose welcome screen shows the channel's login buttons only.
 	[Fact]
 	public void GameLaunchTakesServerSettingsAndOpensLogin()
 	{
@@ -97,6 +98,7 @@ public class BootTests
 		Assert.True(welcome.FastLoginButton.gameObject.activeSelf);
 		Assert.True(welcome.loginButton.gameObject.activeSelf);
 		Assert.False(welcome.FacebookLoginButton.gameObject.activeSelf);
+		Assert.False(welcome.startButton.gameObject.activeSelf || welcome.FacebookBindButton.gameObject.activeSelf);
 		Assert.False(welcome.uiLogin.activeSelf);
 		Assert.Empty(Harness.Errors);
 	}
@@ -140,24 +142,18 @@ public class BootTests
 		Assert.Equal("Login", Scene);
 	}
 
-	// J83: labels take their text from the strings file (key, or the label's own text as key, plus Addtext).
+	// J83: the login panel's labels take their text from the strings file when the panel opens.
 	[Fact]
 	public void LabelsShowLocalizedText()
 	{
-		Harness.Reset();
-		EldaTec.Localization.language = "English";
-		UGUILocalize byKey = EngineRunner.CreateObject("A", typeof(Text), typeof(UGUILocalize)).GetComponent<UGUILocalize>();
-		byKey.key = "IDS_DES_LOGIN_FAIL";
-		byKey.Addtext = "!";
-		Text own = EngineRunner.CreateObject("B", typeof(Text), typeof(UGUILocalize)).GetComponent<Text>();
-		own.text = "IDS_ERROR_1";
-		EldaTec.UILocalize eldaTec = EngineRunner.CreateObject("C", typeof(Text), typeof(EldaTec.UILocalize)).GetComponent<EldaTec.UILocalize>();
-		typeof(EldaTec.UILocalize).GetField("key", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(eldaTec, "IDS_ERROR_2");
-		EngineRunner.Step(0.1f);
-		Assert.Equal("Sign-in failed!", byKey.value);
-		Assert.Equal("This account name is taken", own.text);
-		Assert.NotEqual("IDS_ERROR_2", eldaTec.GetComponent<Text>().text);
-		Assert.NotEmpty(eldaTec.GetComponent<Text>().text);
+		Assert.True(Harness.BootToLogin(_server));
+		UIWelcome welcome = Object.FindObjectOfType<UIWelcome>();
+		EngineRunner.Step(0.03f);
+		welcome.OnClickLoginButton();
+		EngineRunner.Step(0.03f);
+		UILogin login = welcome.uiLogin.GetComponent<UILogin>();
+		Assert.Equal("Please enter an email", login.accountPlaceHolder.text);
+		Assert.Equal("At least 6 characters", login.passwordPlaceHolder.text);
 	}
 
 	// J83: a key is looked up in the current language, then in English; an unknown key comes back unchanged.

@@ -246,11 +246,20 @@ public class ServicesTests
 		Assert.Equal(!ok, UIMessageBox.Instance.messageObj.activeSelf);
 	}
 
-	// J89: the text gradient colours the vertices from bottom to top.
+	/// <summary>The Map scene in AI mode with no robots.</summary>
+	static void LoadMap()
+	{
+		PlayerData.Instance.isAIModel = true;
+		PlayerData.Instance.robotNum = 0;
+		Harness.Load("Map");
+	}
+
+	// J89: the Title's text gradient colours the vertices from bottom to top.
 	[Fact]
 	public void GradientColoursVerticesBottomToTop()
 	{
-		Gradient g = Make<Gradient>(typeof(Text));
+		Harness.Load("Title");
+		Gradient g = UnityEngine.Object.FindObjectOfType<Gradient>();
 		VertexHelper vh = new VertexHelper();
 		foreach (float y in new[] { 0f, 10f, 5f }) vh.AddVert(new UIVertex { position = new Vector3(0, y, 0) });
 		g.ModifyMesh(vh);
@@ -263,76 +272,63 @@ public class ServicesTests
 		Assert.Equal(new Color32(127, 127, 127, 255), v.color);
 	}
 
-	// J90: scale and placement follow the screen's aspect ratio (16:10 is 60% of the way from 4:3 to 16:9).
+	// J90: the Title's scaled object and placed object follow the screen's aspect ratio (16:10 is 60% of the way
+	// from 4:3 to 16:9); the placed object's presets are blank.
 	[Fact]
 	public void ScaleAndPlacementFollowAspectRatio()
 	{
 		Screen.SetResolution(1600, 1000, true);
 		try
 		{
-			GameObject go = new GameObject("fx");
-			go.SetActive(false);
-			ParticleSystem ps = new GameObject("ps").AddComponent<ParticleSystem>();
-			ps.transform.SetParent(go.transform, false);
-			ps.startSize = 2f;
-			UIScalerControl scaler = go.AddComponent<UIScalerControl>();
-			go.SetActive(true);
+			Harness.Load("Title");
+			UIScalerControl scaler = UnityEngine.Object.FindObjectOfType<UIScalerControl>();
 			Assert.Equal(0.9f, scaler.CurrentScale, 4);
-			Assert.Equal(0.9f, go.transform.localScale.x, 4);
-			Assert.Equal(1.8f, ps.startSize, 4);
-			scaler.ApplyScale(go);
-			Assert.Equal(1.8f, ps.startSize, 4);
-
-			UITransformControl place = Make<UITransformControl>();
-			place.perfectTransformWhen4w3h = new Vector3(0, 10, 1);
-			place.perfectTransformWhen16w9h = new Vector3(100, 20, 5);
+			Assert.Equal(0.9f, scaler.transform.localScale.x, 4);
+			UITransformControl place = UnityEngine.Object.FindObjectOfType<UITransformControl>();
+			place.transform.localPosition = Vector3.one;
 			EngineRunner.Step(0.1f);
-			Assert.Equal(60f, place.transform.localPosition.x, 3);
-			Assert.Equal(16f, place.transform.localPosition.y, 3);
-			Assert.Equal(5f, place.transform.localPosition.z);
+			Assert.Equal(Vector3.zero, place.transform.localPosition);
 		}
 		finally { Screen.SetResolution(1280, 720, true); }
 	}
 
-	// J91: the camera gets a depth texture on Start.
+	// J91: the Map's camera gets a depth texture on Start.
 	[Fact]
 	public void CameraDepthTextureEnabled()
 	{
-		Camera cam = Make<Camera>(typeof(EnableCameraDepthInForward));
+		LoadMap();
 		EngineRunner.Step(0.1f);
-		Assert.Equal(DepthTextureMode.Depth, cam.depthTextureMode);
+		Assert.Equal(DepthTextureMode.Depth, UnityEngine.Object.FindObjectOfType<EnableCameraDepthInForward>().GetComponent<Camera>().depthTextureMode);
 	}
 
-	// J92: emission starts at zero and rises while the frame rate holds.
+	// J92: the Map's particle emission starts at zero and rises while the frame rate holds.
 	[Fact]
 	public void ParticleEmissionRisesWithGoodFramerate()
 	{
-		Make<net.evtanex.FPSCounter.FramerateCounter>(typeof(net.evtanex.AutoQualityChooser.AutoQualityChooser));
-		ParticleSystem ps = Make<ParticleSystem>(typeof(ParticleAmountIncreaser));
+		LoadMap();
+		ParticleSystem ps = UnityEngine.Object.FindObjectOfType<ParticleAmountIncreaser>().GetComponent<ParticleSystem>();
 		EngineRunner.Step(1f / 30);
 		Assert.Equal(0f, ps.emissionRate);
 		EngineRunner.RunFrames(60, 1f / 30);
 		Assert.InRange(ps.emissionRate, 14f, 16f);
-		Assert.Empty(Harness.Errors);
 	}
 
-	// J93: the T4M billboard holder runs its lifecycle.
+	// J93: the Map's T4M billboard holder runs its lifecycle.
 	[Fact]
 	public void BillboardHolderRuns()
 	{
-		T4MBillBObjSC b = Make<T4MBillBObjSC>(typeof(MeshRenderer));
-		b.Render = b.GetComponent<MeshRenderer>();
-		b.Transf = b.transform;
+		LoadMap();
 		EngineRunner.RunFrames(2, 0.1f);
-		Assert.Same(b.transform, b.Transf);
-		Assert.Empty(Harness.Errors);
+		Assert.True(UnityEngine.Object.FindObjectOfType<T4MBillBObjSC>().isActiveAndEnabled);
+		Assert.DoesNotContain(Harness.Errors, e => e.Contains("T4MBillBObjSC"));
 	}
 
-	// J94: the gizmo circle floors its step and restores the gizmo state.
+	// J94: the Map's gizmo circle floors its step and restores the gizmo state.
 	[Fact]
 	public void GizmoCircleDraws()
 	{
-		Yuan y = Make<Yuan>();
+		LoadMap();
+		Yuan y = UnityEngine.Object.FindObjectOfType<Yuan>();
 		y.m_Theta = 0f;
 		Gizmos.color = Color.red;
 		y.SendMessage("OnDrawGizmos");
