@@ -3,13 +3,10 @@
 // panels are the Title scene's, on a logged-in player.
 using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.Linq;
 using EvroLio.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using Object = UnityEngine.Object;
 
 [Collection("server")]
 public class AccountTests
