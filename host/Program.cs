@@ -29,9 +29,12 @@ public static partial class Program
 		{ "Title", new[] { new[] { typeof(UITitle) }, new[] { typeof(UIManager) }, new[] { typeof(UILobby) }, new[] { typeof(UIRoomNew) },
 			new[] { typeof(UIStore) }, new[] { typeof(UIRank) }, new[] { typeof(TaskPanel) }, new[] { typeof(PlayerSettingPanel) },
 			new[] { typeof(UIStoreDialog) }, new[] { typeof(DayToDayPanel) }, new[] { typeof(EvroLio.AwardPanel) } } },
-		{ "Map", new[] { new[] { typeof(GameMain) }, new[] { typeof(PoisonRingManager) }, new[] { typeof(SkillManager) },
-			new[] { typeof(SkillCacheManager) }, new[] { typeof(BulletCacheManager) }, new[] { typeof(MapItemCacheManager) },
-			new[] { typeof(UIGameResult) }, new[] { typeof(SoundManager) } } },
+		{ "Map", new[] { new[] { typeof(Camera), typeof(CameraFollow), typeof(CameraShakeEffect), typeof(CameraStretch) },
+			new[] { typeof(PoisonRingManager) }, new[] { typeof(GameMain) }, new[] { typeof(SkillManager) }, new[] { typeof(SkillCacheManager) },
+			new[] { typeof(BulletCacheManager) }, new[] { typeof(MapItemCacheManager) }, new[] { typeof(UIGameResult) }, new[] { typeof(SoundManager) },
+			new[] { typeof(Joystick) }, new[] { typeof(Grass), typeof(BoxCollider) }, new[] { typeof(Grass), typeof(BoxCollider) },
+			new[] { typeof(House), typeof(BoxCollider) }, new[] { typeof(House), typeof(BoxCollider) }, new[] { typeof(Wall), typeof(BoxCollider) },
+			new[] { typeof(Wall), typeof(BoxCollider) }, new[] { typeof(River), typeof(BoxCollider) } } },
 	};
 
 	/// <summary>Creates the root objects of a scene that SceneManager loads.</summary>
@@ -77,6 +80,7 @@ public static partial class Program
 			cell.dayToDayPanel = null;
 			root(typeof(DayToDayPanel)).GetComponent<DayToDayPanel>().taskInfoPrefab = cell;
 		} },
+		{ "Map", LinkMap },
 	};
 
 	/// <summary>Prefab path (as Resources.Load asks for it) -> builds the prefab as its asset holds it: the project's
@@ -84,7 +88,20 @@ public static partial class Program
 	public static readonly Dictionary<string, Func<GameObject>> Prefabs = new Dictionary<string, Func<GameObject>>
 	{
 		// the match (Map.cs)
-
+		{ "Prefabs/Role/PlayerRole", () => RoleModel("PlayerRole", typeof(PlayerActor)) },
+		{ "Prefabs/Role/PlayerWomenRole", () => RoleModel("PlayerWomenRole", typeof(PlayerActor)) },
+		{ "Prefabs/Role/AIRole", () => RoleModel("AIRole", typeof(AIActor)) },
+		{ "Prefabs/UISkillButton", () => SkillButton("UISkillButton") },
+		{ "Prefabs/UISkillButtonArmor", () => SkillButton("UISkillButtonArmor") },
+		{ "Prefabs/Icon/Goods", () => Trigger(EngineRunner.CreatePrefab("Goods", typeof(MapCell), typeof(BoxCollider)), Vector3.one).gameObject },
+		{ "Prefabs/Bullet/HandGunBullet", () => Shot("HandGunBullet", typeof(GunBullet), 1.2f) },
+		{ "Prefabs/Bullet/AkBullet", () => Shot("AkBullet", typeof(GunBullet), 1.2f) },
+		{ "Prefabs/Bullet/SniperBullet", () => Shot("SniperBullet", typeof(GunBullet), 1.2f) },
+		{ "Prefabs/Bullet/BazookaBullet", () => Shot("BazookaBullet", typeof(GunBullet), 1.2f) },
+		{ "Prefabs/Bullet/Fist", () => Shot("Fist", typeof(Fist), 0.05f) }, // scaled 30 times in the hand
+		{ "Prefabs/Bullet/BaseballBullet", () => Shot("BaseballBullet", typeof(Bullet), 1.5f) },
+		{ "Prefabs/Bullet/ParabolaBullet", () => Shot("ParabolaBullet", typeof(ParabolaBullet), 0.5f) },
+		{ "Prefabs/UI/Title/RoomItem", () => EngineRunner.CreatePrefab("RoomItem", typeof(UIRoomItem)) },
 
 		// the Title screens (Title.cs)
 
@@ -110,6 +127,7 @@ public static partial class Program
 	{
 		Dictionary<string, AnimationEvent[]> clips = null;
 		// the role's clips (Map.cs), the preview model's clips (Title.cs)
+		if (animator.GetComponent<Actor>() != null) clips = RoleClips;
 
 		AnimationEvent[] events;
 		return clips != null && clips.TryGetValue(parameter + "=" + value, out events) ? events : null;
