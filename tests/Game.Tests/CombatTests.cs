@@ -99,6 +99,32 @@ public class CombatTests
 		Assert.True(Harness.Errors.Count == 0, string.Join(" | ", Harness.Errors));
 	}
 
+	// J43 J45 J54 J64: from the Title's Play, BattleBegin loads the program's Map with the player and nine robots;
+	// walking onto the nearest loot picks it up; the robots play on for a while, and nothing logs an error.
+	[Fact]
+	public void MatchFromTitleRunsWithoutErrors()
+	{
+		LoginTests.FastLoginToTitle(_server);
+		Object.FindObjectOfType<UITitle>().PlayGameOnClick();
+		Assert.True(Harness.Until(() => SceneManager.GetActiveScene().name == "Map" && GameMain.Instance.localPlayerActor != null, 20),
+			"match; errors: " + string.Join(" | ", Harness.Errors));
+		GameMain gm = GameMain.Instance;
+		PlayerActor p = gm.localPlayerActor;
+		Assert.Equal(9, gm.aiActorDict.Count);
+		MapCell loot = gm.mapCellDict.Values.OrderBy(c => Vector3.Distance(c.transform.position, p.transform.position)).First();
+		string item = loot.itemData.id;
+		Vector3 to = loot.transform.position - p.transform.position;
+		Joystick j = MoveJoystick;
+		j.OnPointerDown(Touch(Vector2.zero));
+		j.OnBeginDrag(Touch(Vector2.zero));
+		j.OnDrag(Touch(new Vector2(to.x, to.z).normalized * 300));
+		Assert.True(Harness.Until(() => loot == null, 5), "picked up");
+		j.OnPointerUp(Touch(Vector2.zero));
+		Assert.True(p.roleData.itemNumDict.ContainsKey(item), item);
+		Harness.Until(() => false, 8);
+		Assert.Empty(Harness.Errors.Where(e => !e.StartsWith("winNum:"))); // BattleBegin's own debug line is logged as an error
+	}
+
 	// J45: dragging the scene's move joystick runs the player at MoveSpeed toward the drag; release stops it.
 	[Fact]
 	public void JoystickDragMovesPlayer()
