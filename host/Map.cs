@@ -123,7 +123,7 @@ public static partial class Program
 		return go;
 	}
 
-	/// <summary>A projectile or hit volume: its script, a trigger box of the given side and a Rigidbody.</summary>
+	/// <summary>A projectile or hit volume: its script, a trigger box of the given size and a Rigidbody.</summary>
 	static GameObject Shot(string name, Type bullet, float size)
 	{
 		GameObject go = EngineRunner.CreatePrefab(name, bullet, typeof(BoxCollider), typeof(Rigidbody));
