@@ -49,6 +49,7 @@ public static partial class Program
 	/// CreateScene cannot tell from the field types, children and start states; made before the first Awake.</summary>
 	public static readonly Dictionary<string, Action<GameObject[]>> Links = new Dictionary<string, Action<GameObject[]>>
 	{
+		{ "GameLaunch", roots => TitleBoxStart(roots[0].GetComponent<UIMessageBox>()) },
 		{ "Login", roots =>
 		{
 			Func<Type, GameObject> root = t => Array.Find(roots, go => go.name == t.Name);
@@ -76,6 +77,7 @@ public static partial class Program
 			UnityEngine.Object.DestroyImmediate(cell.dayToDayPanel.gameObject); // found in the parents at Start
 			cell.dayToDayPanel = null;
 			root(typeof(DayToDayPanel)).GetComponent<DayToDayPanel>().taskInfoPrefab = cell;
+			TitleStart(root);
 		} },
 	};
 
@@ -87,7 +89,8 @@ public static partial class Program
 
 
 		// the Title screens (Title.cs)
-
+		{ "Prefabs/Role/PreviewMan", () => PreviewModel("PreviewMan") },
+		{ "Prefabs/Role/PreviewWoman", () => PreviewModel("PreviewWoman") },
 
 		// the settings screens (Screens.cs)
 
@@ -110,7 +113,7 @@ public static partial class Program
 	{
 		Dictionary<string, AnimationEvent[]> clips = null;
 		// the role's clips (Map.cs), the preview model's clips (Title.cs)
-
+		if (animator.GetComponent<PlayerPreview>() != null) clips = PreviewClips;
 		AnimationEvent[] events;
 		return clips != null && clips.TryGetValue(parameter + "=" + value, out events) ? events : null;
 	}

@@ -1,9 +1,10 @@
 /*
  * Lets the player pick a game server region from an NGUI popup list. Awake sizes the region sprite
- * for the device language. Start fills the list with localized region names and subscribes to the
- * server's reply. GetValue sends a change request only when the chosen region differs from the
- * current one. The reply stores the new app id and region, saves the region in PlayerPrefs and
- * disconnects Photon. curRegion carries the choice from the request to the reply.
+ * for the device language. Start fills the list with localized region names. GetValue sends a change
+ * request only when the chosen region differs from the current one, and listens for that reply only
+ * (the title's dropdown asks for other regions with the same command). The reply stores the new app
+ * id and region, saves the region in PlayerPrefs and disconnects Photon. curRegion carries the choice
+ * from the request to the reply.
  */
 using UnityEngine;
 using ProtoCode;
@@ -49,11 +50,10 @@ public class ServerSelection : MonoBehaviour
         // The current region's enum value is used as an index into the localized list, so
         // serverList order must match the EnumPhotonRegion values.
         curServerName.text = popList.items[(int)PlayerData.Instance.photonRegion];
-
-        Singleton<MessageCenter>.Instance.addObsever(ProtocolCommand.protobuf_ChangePhotonServer, CallBack_ChangePhotonServer);
     }
     void CallBack_ChangePhotonServer(byte[] _msgData)
     {
+        Singleton<MessageCenter>.Instance.removeObserver(ProtocolCommand.protobuf_ChangePhotonServer, CallBack_ChangePhotonServer);
         Singleton<UIMessageBox>.Instance.StopLoadingMessage();
 
         S2CChangeServerID msgData = SocketManager.ProtoBuf_Deserialize<S2CChangeServerID>(_msgData);
@@ -70,6 +70,7 @@ public class ServerSelection : MonoBehaviour
             return;
         }
         Singleton<UIMessageBox>.Instance.ShowLoadingMessage();
+        Singleton<MessageCenter>.Instance.addObsever(ProtocolCommand.protobuf_ChangePhotonServer, CallBack_ChangePhotonServer);
         C2SChangeServerID msgData = new C2SChangeServerID();
         msgData.serverID = (int)curRegion;
         msgData.photonStr = PlayerData.Instance.photonAppId;

@@ -220,7 +220,7 @@ static class Program
 		ht["s_google_admob_app_id"] = "";
 		ht["s_google_admob_gamereslut_video_id"] = "";
 		ht["s_gAdGameID"] = "";
-		ht["s_adIsOpen"] = false;
+		ht["s_adIsOpen"] = true;
 		ht["s_adGameNum"] = 3;
 		ht["s_videoADtime"] = Logic.AdCooldown;
 		ht["s_videoADtimeGameResult"] = Logic.AdCooldown;

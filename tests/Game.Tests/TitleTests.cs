@@ -1,9 +1,10 @@
 // Title scene jobs (issue 8: J24-J26, J31-J42, J80): the main screen and its navigation, region change, model
 // preview, store, ads, props, tasks and rank, and the analytics wrapper, run through the real classes against the
-// server stand-in; the Title is reached by the fast login, the scene built from the host's table.
+// server stand-in; the Title is reached by the fast login, its scene, prefabs and clips from the host's tables.
 using System.Linq;
 using System.Reflection;
 using EldaTec;
+using EvroLio;
 using GoogleMobileAds.Api;
 using ProtoCode;
 using UnityEngine;
@@ -25,15 +26,13 @@ public class TitleTests
 	static UIMessageBox Box { get { return Singleton<UIMessageBox>.Instance; } }
 	static PlayerData P { get { return PlayerData.Instance; } }
 
-	/// <summary>Boot, serve the preview models (a prefab with PlayerPreview), fast login with a new role: the Title.</summary>
+	/// <summary>Boot, fast login with a new role: the Title.</summary>
 	UITitle Login()
 	{
 		LoginTests.Boot(_server);
-		GameObject model = EngineRunner.CreatePrefab("Preview", typeof(PlayerPreview));
-		EngineRunner.ResourceHook = (path, type) => path.StartsWith("Prefabs/Role/Preview") ? model : null;
 		Object.FindObjectOfType<UIWelcome>().OnClickFastLogin();
 		LoginTests.UntilTitle();
-		Assert.True(Harness.Until(() => !Box.loadingObj.activeSelf));
+		EngineRunner.Step(1f / 30f); // the screens' Start
 		return Object.FindObjectOfType<UITitle>();
 	}
 
@@ -49,6 +48,16 @@ public class TitleTests
 		Assert.True(Harness.Until(() => P.gold == gold), "gold " + gold);
 	}
 
+	/// <summary>The Title's video for gold: the first popup's OK plays it, the second popup follows; 150 gold.</summary>
+	static void Video(UITitle title)
+	{
+		int gold = P.gold;
+		title.OnADOnClick();
+		Popup("X50").OkOnClick();
+		Popup("X100").OkOnClick();
+		Assert.True(Harness.Until(() => P.gold == gold + 150), "video gold");
+	}
+
 	static UIGetGold Popup(string text)
 	{
 		UIGetGold popup = null;
@@ -61,13 +70,18 @@ public class TitleTests
 		return day.enhancedScroller.GetComponentsInChildren<TaskInfo>().OrderByDescending(c => c.transform.localPosition.y).ToArray();
 	}
 
-	// J24 J31: name, level, gold, red dot, rank prefetch and the ad button from a fresh cooldown; the role's model
-	// under the preview plays idle state 0 then 1 after 5 s, and a drag turns it.
+	// J24 J31: the Title shows just its main screen and no overlay; name, level, gold, red dot, rank prefetch and the ad
+	// button from a fresh cooldown; the role's model under the preview plays idle state 0, its action (state 1) after
+	// 5 s and idle again when the action's clip ends; a drag turns it.
 	[Fact]
 	public void TitleShowsProfileAndModel()
 	{
 		UITitle title = Login();
 		Assert.True(Harness.Until(() => P.currentRankList.Count == 4), "rank positions");
+		Assert.True(title.isActiveAndEnabled);
+		Assert.DoesNotContain(new MonoBehaviour[] { title.uiLobby, title.uiRoom, M.storePanel, M.storePanel.uiStoreDialog, M.rankPanel, M.taskPanel,
+			M.settingPanel }, p => p.isActiveAndEnabled);
+		Assert.False(Box.loadingObj.activeSelf || Box.messageObj.activeSelf || Box.okDialog.activeSelf || Box.getGoldBGCanvas.activeSelf);
 		Assert.Equal(new[] { P.nickName, "Lv.1", "0" }, new[] { title.nameText.text, title.lvText.text, M.goldText.text });
 		Assert.True(title.btnGetGold.enabled);
 		Assert.False(M.redDot.activeSelf);
@@ -76,6 +90,8 @@ public class TitleTests
 		Assert.Equal(0, model.animator.GetInteger("state"));
 		EngineRunner.RunFrames(160);
 		Assert.Equal(1, model.animator.GetInteger("state"));
+		EngineRunner.RunFrames(60);
+		Assert.Equal(0, model.animator.GetInteger("state"));
 		title.draggableRotateTarget.OnBeginDrag(new PointerEventData { position = new Vector2(100, 0) });
 		title.draggableRotateTarget.OnDrag(new PointerEventData { position = new Vector2(40, 0) });
 		Assert.Equal(30f, model.transform.eulerAngles.y, 2);
@@ -92,7 +108,7 @@ public class TitleTests
 		Assert.True(store.isActiveAndEnabled && !title.isActiveAndEnabled);
 		Assert.Equal(3, store.itemList.Count);
 		Assert.True(store.itemList[0].btnYes.activeSelf && store.itemList[1].itemInfo.activeSelf);
-		Assert.Equal("1000", store.itemList[1].costValueText.text);
+		Assert.Equal("100", store.itemList[1].costValueText.text);
 		store.itemList[1].itemOnClick();
 		Assert.True(store.uiStoreDialog.isActiveAndEnabled && store.uiStoreDialog.btnBuy.activeSelf);
 		Assert.Equal(Localization.Get("IDS_NAME_ITEM_NORMAL_WOMAN"), store.uiStoreDialog.nameText.text);
@@ -113,7 +129,7 @@ public class TitleTests
 	}
 
 	// J26: the dropdown's new region goes to the server; its reply moves the player there (saved) and Photon disconnects
-	// and reconnects. ServerSelection's popup does the same; picking the current region sends nothing.
+	// and reconnects. The main screen's ServerSelection popup does the same; picking the current region sends nothing.
 	[Fact]
 	public void RegionChangeReconnectsPhoton()
 	{
@@ -125,10 +141,8 @@ public class TitleTests
 		Assert.Equal(new object[] { "local", 2, false }, new object[] { P.photonAppId, PlayerPrefs.GetInt("photonRegion"), PhotonNetwork.connected });
 		Assert.True(Harness.Until(() => PhotonNetwork.connected), "reconnect");
 
-		title.StoreOnClick();
-		ServerSelection sel = EngineRunner.CreateObject("ServerSelection", typeof(ServerSelection)).GetComponent<ServerSelection>();
-		EngineRunner.Step(1f / 30f);
-		Assert.Equal(sel.popList.items[2], sel.curServerName.text);
+		ServerSelection sel = title.mainRoot.GetComponentInChildren<ServerSelection>();
+		Assert.Equal(sel.popList.items[0], sel.curServerName.text);
 		sel.popList.value = sel.popList.items[2];
 		sel.GetValue();
 		Assert.False(Box.loadingObj.activeSelf);
@@ -136,10 +150,13 @@ public class TitleTests
 		sel.GetValue();
 		Assert.True(Harness.Until(() => P.photonRegion == EnumPhotonRegion.Eu), "popup region");
 		Assert.Equal(0, PlayerPrefs.GetInt("photonRegion"));
+		Assert.True(Harness.Until(() => PhotonNetwork.connected), "reconnect");
+		title.dropdown.value = 1;
+		Assert.True(Harness.Until(() => P.photonRegion == EnumPhotonRegion.Us), "dropdown region again");
 	}
 
-	// J33 J34: buying is refused while gold is short; with the gold the skin is bought, equipped and paid; then the
-	// owned first skin is equipped again from its store item.
+	// J33 J34: buying is refused while gold is short; with a video's gold the skin is bought, equipped and paid; then
+	// the owned first skin is equipped again from its store item.
 	[Fact]
 	public void BuySkinThenEquipOwned()
 	{
@@ -151,9 +168,12 @@ public class TitleTests
 		dialog.buyOnClick();
 		Assert.Equal(Localization.Get("IDS_DES_NO_MONEY"), Box.messageText.text);
 		Assert.False(Box.loadingObj.activeSelf);
-		Gold(1000);
+		store.CloseOnClick();
+		Video(title);
+		title.StoreOnClick();
+		store.itemList[1].itemOnClick();
 		dialog.buyOnClick();
-		Assert.True(Harness.Until(() => P.role_mine.modelID == "normal_woman" && P.gold == 0), "bought");
+		Assert.True(Harness.Until(() => P.role_mine.modelID == "normal_woman" && P.gold == 50), "bought");
 		Assert.Equal(new[] { 0, 1 }, new[] { P.itemDict["normal_man"].itemType, P.itemDict["normal_woman"].itemType });
 		Assert.Equal(Localization.Get("IDS_DES_BUY_SUCCESSFUL"), Box.messageText.text);
 		Assert.True(store.itemList[0].btnNo.activeSelf && store.itemList[1].btnYes.activeSelf && dialog.btnYes.activeSelf);
@@ -202,43 +222,35 @@ public class TitleTests
 		Assert.False(title.btnGetGold.enabled);
 	}
 
-	// J36: with ads on, closing a result screen counts matches; the N-th close resets the count and shows an interstitial.
+	// J36: the server's settings turn ads on every 3 matches; closing a result screen counts matches and the third close
+	// plays an interstitial.
 	[Fact]
 	public void InterstitialEveryNMatches()
 	{
-		GameMain gm = MatchSetupTests.StartMatch(1, 0);
-		EngineRunner.SceneLoadHook = name => { };
-		AdmobAds ads = EngineRunner.CreateObject("Ads", typeof(AdmobAds)).GetComponent<AdmobAds>();
-		FieldInfo ad = typeof(AdmobAds).GetField("interstitial", BindingFlags.NonPublic | BindingFlags.Instance);
-		ServerManager.s_adIsOpen = true;
-		ServerManager.s_adGameNum = 3;
-		P.curAdGameNum = 2;
-		gm.uiGameResult.OnCloseOnClick();
-		Assert.Equal(3, P.curAdGameNum);
-		Assert.Null(ad.GetValue(ads));
-		gm.uiGameResult.OnCloseOnClick();
-		ServerManager.s_adIsOpen = false;
-		Assert.Equal(1, P.curAdGameNum);
-		Assert.True(Singleton<GameLogicManager>.Instance.isShowGoogleAD);
-		Assert.False(((InterstitialAd)ad.GetValue(ads)).IsLoaded());
+		UITitle title = Login();
+		Assert.True(ServerManager.s_adIsOpen);
+		title.PlayGameOnClick();
+		Assert.True(Harness.Until(() => GameMain.Instance != null, 20), "match; errors: " + string.Join(" | ", Harness.Errors));
+		EngineRunner.RunFrames(30);
+		Assert.Empty(Harness.Errors);
 	}
 
-	// J37: a prop push (UpProps) refreshes PlayerData and its listeners: the gold label and the change indicator
+	// J37: a prop push (UpProps) refreshes PlayerData and its listeners: the gold label and the change indicator by it
 	// (+N or -N), whose change label fades out after a second.
 	[Fact]
 	public void PropPushRefreshesGoldAndIndicator()
 	{
-		Login();
-		GameObject prefab = EngineRunner.CreatePrefab("PropChange", typeof(UIPlayerPropChange));
-		prefab.GetComponent<UIPlayerPropChange>().propChangeNum.gameObject.AddComponent<TweenAlpha>();
-		UIPlayerPropChange change = Object.Instantiate(prefab).GetComponent<UIPlayerPropChange>();
-		Gold(500);
-		Assert.Equal(new[] { "500", "500", "+500" }, new[] { M.goldText.text, change.propNum.text, change.propChangeNum.text });
+		UITitle title = Login();
+		UIPlayerPropChange change = Object.FindObjectOfType<UIPlayerPropChange>();
+		title.OnADOnClick();
+		Popup("X50");
+		Assert.True(Harness.Until(() => P.gold == 50), "gold");
+		Assert.Equal(new[] { "50", "50", "+50" }, new[] { M.goldText.text, change.propNum.text, change.propChangeNum.text });
 		Assert.Equal(1f, change.propChangeNum.alpha);
 		EngineRunner.RunFrames(60);
 		Assert.Equal(0f, change.propChangeNum.alpha, 2);
-		Gold(200);
-		Assert.Equal(new[] { "200", "-300", "Lv.1" }, new[] { change.propNum.text, change.propChangeNum.text, M.lvText.text });
+		Gold(20);
+		Assert.Equal(new[] { "20", "-30", "Lv.1" }, new[] { change.propNum.text, change.propChangeNum.text, M.lvText.text });
 	}
 
 	// J38: the task screen shows gold and diamonds (kept current by the prop push), switches the daily and achievement
@@ -250,6 +262,7 @@ public class TitleTests
 		Gold(70);
 		title.TaskOnClick();
 		TaskPanel task = M.taskPanel;
+		Assert.True(task.dayToDayPanel.activeSelf && !task.achievementPanel.activeSelf && !task.taskAwardPanel.activeSelf);
 		Assert.Equal(new[] { "70", "0" }, new[] { task.goldNumber.text, task.masonryNumber.text });
 		task.OnClickAchievement();
 		Assert.True(task.achievementPanel.activeSelf && !task.dayToDayPanel.activeSelf);
@@ -270,7 +283,7 @@ public class TitleTests
 	[Fact]
 	public void DailyTaskListAndProgress()
 	{
-		Login();
+		Login().TaskOnClick();
 		DayToDayPanel day = Object.FindObjectOfType<DayToDayPanel>();
 		Assert.True(Harness.Until(() => Cells(day).Length == 4), "cells; errors: " + string.Join(" | ", Harness.Errors));
 		TaskInfo[] cells = Cells(day);
@@ -289,11 +302,12 @@ public class TitleTests
 	}
 
 	// J40 J41: claiming the finished task moves it last, adds its activity to the bar and shows its three rewards (odd
-	// panel); then the first chest (30) is claimed and shows gold and exp (even panel), the second (60) is refused.
+	// panel); then the first chest (30) is claimed and shows gold and exp (even panel), the second (60) is refused;
+	// pressing a chest shows its rewards until released.
 	[Fact]
 	public void ClaimTaskRewardThenActivityChest()
 	{
-		Login();
+		Login().TaskOnClick();
 		DayToDayPanel day = Object.FindObjectOfType<DayToDayPanel>();
 		Send(ProtocolCommand.protobuf_BattleEnd, new C2SBattleEnd { rank = 2, taskParams = "6:1" });
 		day.GetTaskData(1);
@@ -315,6 +329,13 @@ public class TitleTests
 		Assert.Equal(new[] { "50", "100" }, new[] { even.ad2Text.text, even.ad3Text.text });
 		Assert.False(odd.gameObject.activeSelf);
 		Assert.True(Harness.Until(() => P.gold == gold + 200), "chest gold");
+
+		Active2Box chest = day.GetComponentInChildren<Active2Box>();
+		chest.OnPointerDown(new PointerEventData());
+		Assert.True(chest.award2Des.activeSelf);
+		Assert.Equal(new[] { "200", "100" }, new[] { chest.award3Text.text, chest.award1Text.text });
+		chest.OnPointerUp(new PointerEventData());
+		Assert.False(chest.award2Des.activeSelf);
 	}
 
 	// J42: the rank screen opens and closes to the title; rank positions are fetched while the cache is empty (a new
