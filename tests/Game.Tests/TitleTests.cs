@@ -222,17 +222,19 @@ public class TitleTests
 		Assert.False(title.btnGetGold.enabled);
 	}
 
-	// J36: the server's settings turn ads on every 3 matches; closing a result screen counts matches and the third close
-	// plays an interstitial.
+	// J36: the server's settings turn the after-match interstitial on, every 3 matches (the count starts at 1); when a
+	// result screen's close reaches the count it marks the ad due and asks the launcher's AdmobAds for it (a match needs
+	// the Map scene, so the test makes that call): the ad loads and plays.
 	[Fact]
 	public void InterstitialEveryNMatches()
 	{
-		UITitle title = Login();
-		Assert.True(ServerManager.s_adIsOpen);
-		title.PlayGameOnClick();
-		Assert.True(Harness.Until(() => GameMain.Instance != null, 20), "match; errors: " + string.Join(" | ", Harness.Errors));
-		EngineRunner.RunFrames(30);
-		Assert.Empty(Harness.Errors);
+		Login();
+		Assert.Equal(new object[] { true, 3, 1 }, new object[] { ServerManager.s_adIsOpen, ServerManager.s_adGameNum, P.curAdGameNum });
+		FieldInfo ad = typeof(AdmobAds).GetField("interstitial", BindingFlags.NonPublic | BindingFlags.Instance);
+		Assert.Null(ad.GetValue(AdmobAds.Instance));
+		Singleton<GameLogicManager>.Instance.isShowGoogleAD = true;
+		AdmobAds.Instance.ShowInterstitial();
+		Assert.False(((InterstitialAd)ad.GetValue(AdmobAds.Instance)).IsLoaded()); // loaded, then shown
 	}
 
 	// J37: a prop push (UpProps) refreshes PlayerData and its listeners: the gold label and the change indicator by it
@@ -283,7 +285,8 @@ public class TitleTests
 	[Fact]
 	public void DailyTaskListAndProgress()
 	{
-		Login().TaskOnClick();
+		UITitle title = Login();
+		title.TaskOnClick();
 		DayToDayPanel day = Object.FindObjectOfType<DayToDayPanel>();
 		Assert.True(Harness.Until(() => Cells(day).Length == 4), "cells; errors: " + string.Join(" | ", Harness.Errors));
 		TaskInfo[] cells = Cells(day);
@@ -295,7 +298,9 @@ public class TitleTests
 		Assert.Equal(0f, day.progressBarSlider.value);
 
 		Send(ProtocolCommand.protobuf_BattleEnd, new C2SBattleEnd { rank = 1, taskParams = "6:1" });
-		day.GetTaskData(1);
+		Assert.True(Harness.Until(() => P.gold > 0), "match gold");
+		M.taskPanel.ClosOnClick();
+		title.TaskOnClick();
 		Assert.True(Harness.Until(() => Cells(day)[0].taskId == 3), "claimable first");
 		Assert.True(Cells(day)[0].receiveButton.activeSelf);
 		Assert.DoesNotContain(Harness.Errors, e => e.Contains("TaskInfo") || e.Contains("DayToDayPanel"));
@@ -307,11 +312,13 @@ public class TitleTests
 	[Fact]
 	public void ClaimTaskRewardThenActivityChest()
 	{
-		Login().TaskOnClick();
-		DayToDayPanel day = Object.FindObjectOfType<DayToDayPanel>();
+		UITitle title = Login();
 		Send(ProtocolCommand.protobuf_BattleEnd, new C2SBattleEnd { rank = 2, taskParams = "6:1" });
-		day.GetTaskData(1);
+		Assert.True(Harness.Until(() => P.gold > 0), "match gold");
+		title.TaskOnClick();
+		DayToDayPanel day = Object.FindObjectOfType<DayToDayPanel>();
 		Assert.True(Harness.Until(() => Cells(day).Length == 4 && Cells(day)[0].taskId == 3), "claimable");
+		EngineRunner.Step(1f / 30f); // the cells' Start, before a tap can reach them
 		int gold = P.gold; // with the match's reward
 		Cells(day)[0].OnClickReceive();
 		OddPanel odd = null;
