@@ -58,6 +58,7 @@ public static partial class Program
 	/// CreateScene cannot tell from the field types, children and start states; made before the first Awake.</summary>
 	public static readonly Dictionary<string, Action<GameObject[]>> Links = new Dictionary<string, Action<GameObject[]>>
 	{
+		{ "GameLaunch", roots => TitleBoxStart(roots[0].GetComponent<UIMessageBox>()) },
 		{ "Login", roots =>
 		{
 			Func<Type, GameObject> root = t => Array.Find(roots, go => go.name == t.Name);
@@ -88,6 +89,7 @@ public static partial class Program
 			UnityEngine.Object.DestroyImmediate(cell.dayToDayPanel.gameObject); // found in the parents at Start
 			cell.dayToDayPanel = null;
 			root(typeof(DayToDayPanel)).GetComponent<DayToDayPanel>().taskInfoPrefab = cell;
+			TitleStart(root);
 			SettingsScreens(roots);
 		} },
 		{ "Map", LinkMap },
@@ -114,14 +116,13 @@ public static partial class Program
 		{ "Prefabs/UI/Title/RoomItem", () => EngineRunner.CreatePrefab("RoomItem", typeof(UIRoomItem)) },
 
 		// the Title screens (Title.cs)
-
+		{ "Prefabs/Role/PreviewMan", () => PreviewModel("PreviewMan") },
+		{ "Prefabs/Role/PreviewWoman", () => PreviewModel("PreviewWoman") },
 
 		// the settings screens (Screens.cs)
 		{ "Prefabs/UI/HeadIcon/HeadIcon", HeadItemPrefab }, { "Prefabs/UI/HeadFrame/HeadFrame", HeadItemPrefab },
 		{ "Prefabs/UI/HeadIcon/head_1", PortraitPrefab }, { "Prefabs/UI/HeadIcon/head_2", PortraitPrefab },
 		{ "Prefabs/UI/HeadFrame/touxiangkuang_lv0", PortraitPrefab }, { "Prefabs/UI/HeadFrame/touxiangkuang_lv1", PortraitPrefab },
-
-
 	};
 
 	static readonly Dictionary<string, GameObject> loaded = new Dictionary<string, GameObject>();
@@ -141,7 +142,7 @@ public static partial class Program
 		Dictionary<string, AnimationEvent[]> clips = null;
 		// the role's clips (Map.cs), the preview model's clips (Title.cs)
 		if (animator.GetComponent<Actor>() != null) clips = RoleClips;
-
+		if (animator.GetComponent<PlayerPreview>() != null) clips = PreviewClips;
 		AnimationEvent[] events;
 		return clips != null && clips.TryGetValue(parameter + "=" + value, out events) ? events : null;
 	}
