@@ -63,6 +63,7 @@ public static partial class Program
 			Place(house[i], centre + new Vector3(10 * i - 5, 0, -12), new Vector3(10, 6, 10), true);
 			Place(wall[i], centre + new Vector3(0, 0, 50 * i - 25), new Vector3(12, 4, 1), false);
 		}
+		house[1].GetComponent<House>().roof = house[0].GetComponent<House>().roof; // brother houses: one building, one roof
 		wall[1].GetComponent<Wall>().isAir = true;
 		Place(all(typeof(River))[0], centre + new Vector3(25, 0, 0), new Vector3(6, 4, 60), true);
 	}

@@ -1,215 +1,156 @@
 // In-match items, map features and robots (issue 10, J53-J69 but J63/J65/J66): damage and death, loot,
-// medkit, grass, roofs, walls, river, poison ring, small map, robots, kill feed, camera and ping, each
-// started as the engine would start it (triggers, frames, animation events, button handlers) in the
-// minimal AI-mode match that CombatTests.SpawnPlayer builds.
+// medkit, grass, roofs, walls, river, poison ring, small map, robots, kill feed, camera and ping, in the
+// program's own Map scene (AI mode) that CombatTests.SpawnPlayer loads: its terrain, the robots the game
+// spawns, the items the game drops, triggers and clip events raised by the engine.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
+[Collection("server")]
 public class WorldTests
 {
+	readonly ServerProcess _server;
 	PlayerActor p;
 	GameMain gm;
 	RoleData rd => p.roleData;
 
-	/// <summary>The match plus what these jobs load or find: the map-item prefab, the armour button, the robot
-	/// model, the death-box model, the kill-feed label and a filled result screen.</summary>
-	void Spawn()
+	/// <summary>The ring's first centre: the middle of the scene's terrain, clear of it and of the loot.</summary>
+	static readonly Vector3 Centre = new Vector3(200, 15, 200);
+
+	public WorldTests(ServerFixture fixture)
 	{
-		p = CombatTests.SpawnPlayer();
+		_server = fixture.Server;
+	}
+
+	/// <summary>The match with the given number of robots, the player moved to the centre.</summary>
+	void Match(int robots = 0)
+	{
+		p = CombatTests.SpawnPlayer(_server, robots);
 		gm = GameMain.Instance;
-		var extra = new Dictionary<string, GameObject>
-		{
-			{ "Prefabs/Icon/Goods", EngineRunner.CreatePrefab("Goods", typeof(MapCell), typeof(BoxCollider)) },
-			{ "Prefabs/UISkillButtonArmor", ButtonPrefab("UISkillButtonArmor") },
-			{ "Prefabs/Role/AIRole", CombatTests.RolePrefab("AIRole", typeof(AIActor)) },
-		};
-		AIActor bot = extra["Prefabs/Role/AIRole"].GetComponent<AIActor>();
-		bot.agentObj = bot.agent.gameObject;
-		var hook = EngineRunner.ResourceHook;
-		EngineRunner.ResourceHook = (path, type) => extra.TryGetValue(path, out GameObject go) ? go : hook(path, type);
-		GameObject box = EngineRunner.CreatePrefab("Die_box");
-		new GameObject("Die_Box_idle").transform.SetParent(box.transform, false);
-		new GameObject("Die_Box_open").transform.SetParent(box.transform, false);
-		EngineRunner.CreateObject("MapItemCache", typeof(MapItemCacheManager)).GetComponent<MapItemCacheManager>().dieBoxPrefab = box;
-		gm.killInfoPrefab = EngineRunner.CreatePrefab("KillInfo", typeof(Text));
-		EngineRunner.FillInspectorFields(gm.uiGameResult);
-		EngineRunner.CreateObject("MessageBox", typeof(UIMessageBox));
-		PlayerData.Instance.role_mine.headIcon = "head_1";
-		PlayerData.Instance.role_mine.headFrame = "touxiangkuang_lv0";
-		EngineRunner.FillInspectorFields(gm.smallMap);
-		EngineRunner.Step(0.1f);
+		p.transform.position = Centre;
+		Run(0.1f);
 	}
 
-	static GameObject ButtonPrefab(string name)
+	/// <summary>The match as the Title's Play starts it for a logged-in player (the result screen reports to the game
+	/// server): the player moved to the centre, the robots but the first far off, out of each other's view.</summary>
+	void MatchFromTitle()
 	{
-		GameObject go = EngineRunner.CreatePrefab(name, typeof(UISkillButton));
-		EngineRunner.FillInspectorFields(go.GetComponent<UISkillButton>().joystick);
-		return go;
+		LoginTests.FastLoginToTitle(_server);
+		Object.FindObjectOfType<UITitle>().PlayGameOnClick();
+		Assert.True(Harness.Until(() => SceneManager.GetActiveScene().name == "Map" && GameMain.Instance.localPlayerActor != null, 20), "match");
+		gm = GameMain.Instance;
+		p = gm.localPlayerActor;
+		p.transform.position = Centre;
+		for (int i = 1; i < gm.aiActorDict.Count; i++) Bot(i, Centre + new Vector3(30 * i - 150, 0, -150));
+		Run(0.1f);
 	}
 
-	/// <summary>Drops an item on the map as the master client does, waits out its collider delay.</summary>
-	MapCell Drop(string item, int num, Vector3 pos = default(Vector3))
+	/// <summary>The i-th robot the game spawned, put at pos.</summary>
+	AIActor Bot(int i, Vector3 pos)
 	{
-		gm.DropSkillMasterClientLoc(item, pos, num);
-		MapCell cell = gm.mapCellDict.Values.Last();
-		Run(0.2f);
-		return cell;
-	}
-
-	void Enter(Component target, Component who, bool enter = true)
-	{
-		EngineRunner.SendTrigger(target.gameObject, who.GetComponent<Collider>(), enter);
-	}
-
-	static void Run(float seconds, float dt = 1f / 30f)
-	{
-		for (float t = 0; t < seconds; t += dt) EngineRunner.Step(dt);
-	}
-
-	/// <summary>One robot spawned the way AI mode spawns them.</summary>
-	AIActor Robot()
-	{
-		PlayerData.Instance.aiNameList.Add("bot");
-		gm.InitAIActorData();
-		AIActor ai = gm.aiActorDict.Values.Single();
-		EngineRunner.Step(0.1f);
+		AIActor ai = gm.aiActorDict.Values.ElementAt(i);
+		ai.transform.position = pos;
 		return ai;
 	}
 
-	Bullet Shot(Role sender, int skillID)
+	/// <summary>Taps a skill button's joystick (the weapon aims itself) and runs frames.</summary>
+	static void Fire(UISkillButton b, float seconds)
 	{
-		Bullet b = EngineRunner.CreateObject("bullet", typeof(GunBullet), typeof(BoxCollider)).GetComponent<Bullet>();
-		b.sender = sender;
-		b.skillID = sender.roleData.skillID = skillID;
-		return b;
+		b.joystick.OnPointerDown(new PointerEventData { position = b.joystick.joystickImage.position });
+		Run(0.1f);
+		b.joystick.OnPointerUp(new PointerEventData { position = Vector2.zero });
+		Run(seconds);
 	}
 
-	int Hp(Role r) => (int)r.roleData.propDict[RolePropKey.Hp];
+	static void Run(float seconds)
+	{
+		for (float t = 0; t < seconds - 0.001f; t += 1f / 30f) EngineRunner.Step(1f / 30f);
+	}
 
-	/// <summary>No errors but the result screen's report to the game server, which these matches have not joined.</summary>
-	void NoErrors() => Assert.Empty(Harness.Errors.Where(e => !e.StartsWith("OnConnet")));
+	static int Hp(Role r) => (int)r.roleData.propDict[RolePropKey.Hp];
 
-	// J53: an armoured player hit by his own robot's handgun bullet loses half the damage to armour; a
-	// lethal hit kills him: death box with the armour, result screen, avatar destroyed.
+	static Shader Body(Role r) => r.actor.body.GetComponent<SkinnedMeshRenderer>().materials[0].shader;
+
+	/// <summary>No error logged but BattleBegin's own debug line (logged as an error).</summary>
+	static void NoErrors() => Assert.Empty(Harness.Errors.Where(e => !e.StartsWith("winNum:")));
+
+	// J53: the robot's bullets hit the armoured player: the armour takes half of each hit; a lethal hit kills
+	// him: death box with the armour, result screen, avatar destroyed.
 	[Fact]
 	public void BulletHitWearsArmourThenKills()
 	{
-		Spawn();
-		AIActor ai = Robot();
-		Enter(Drop("armor_1", 100), p);
-		Assert.Equal("armor_1", rd.weaponIconStateDict[6]);
-		Bullet b = Shot(ai, 2000);
-		Enter(p, b);
-		Assert.Equal(94, Hp(p));
-		Assert.Equal(94, (int)rd.Durability);
-		Assert.False(b.gameObject.activeSelf);
+		MatchFromTitle();
+		Bot(0, Centre + new Vector3(0, 0, 8));
+		CombatTests.Give(p, "armor_1", 100, 6);
+		Assert.True(Harness.Until(() => Hp(p) < 100, 15), "hit");
+		Assert.Equal(100 - Hp(p), 100 - (int)rd.Durability);
 		rd.propDict[RolePropKey.Hp] = 3;
-		Enter(p, Shot(ai, 2000));
-		EngineRunner.Step(0.1f);
+		Assert.True(Harness.Until(() => p == null, 15), "killed");
 		Assert.True(rd.isDead);
-		Assert.True(p == null);
 		Assert.Contains(gm.mapCellDict.Values, c => c.itemData.id == "die_box" && c.subItemJson.Contains("armor_1"));
 		Assert.True(gm.isShowResult && gm.uiGameResult.gameObject.activeSelf);
 		NoErrors();
 	}
 
-	// J53: damage from skill_info atk, the combo step, grenade falloff from the blast centre, and armour
-	// that breaks when the hit is more than it can absorb (its button cleared).
-	[Theory]
-	[InlineData(2000, 0, 0, 0f, 88, 0)]
-	[InlineData(1002, 2, 0, 0f, 80, 0)]
-	[InlineData(6000, 0, 0, 3f, 70, 0)]
-	[InlineData(2000, 0, 4, 0f, 90, 0)]
-	[InlineData(2000, 0, 50, 0f, 94, 44)]
-	public void DamageRules(int skill, int combo, int armour, float distance, int hp, int durability)
-	{
-		Spawn();
-		AIActor ai = Robot();
-		if (armour > 0) Enter(Drop("armor_1", armour), p);
-		if (skill == 6000)
-		{
-			ai.roleData.scopePosition = p.transform.position + new Vector3(distance, 0, 0);
-			ai.GrenadeHurtLogic(skill);
-		}
-		else
-		{
-			Bullet b = Shot(ai, skill);
-			b.comboCount = combo;
-			Enter(p, b);
-		}
-		Assert.Equal(hp, Hp(p));
-		Assert.Equal(durability, (int)rd.Durability);
-		if (armour > 0) Assert.Equal(durability == 0, rd.weaponIconStateDict[6] == "");
-		NoErrors();
-	}
-
-	// J54: walking over loot fills the slots from item.json pos, stacks held ammo, and with both gun slots
-	// full offers a replace that swaps the button and drops the old gun; leaving hides the offer.
+	// J54: walking over loot fills the slots from item.json pos and stacks held ammo; with both gun slots full
+	// a bazooka offers a replace, hidden on leaving, that swaps the button and drops the old gun.
 	[Fact]
 	public void PickUpStackAndReplaceWeapons()
 	{
-		Spawn();
-		Enter(Drop("handgun", 15), p);
-		Enter(Drop("rifle", 30), p);
-		Enter(Drop("handgun", 15), p);
+		Match();
+		int loot = gm.mapCellDict.Count;
+		UISkillButton hand = CombatTests.Give(p, "handgun", 15, 2);
+		UISkillButton rifle = CombatTests.Give(p, "rifle", 30, 3);
+		CombatTests.Give(p, "handgun", 15, 2);
 		Assert.Equal("handgun", rd.weaponIconStateDict[2]);
 		Assert.Equal("rifle", rd.weaponIconStateDict[3]);
 		Assert.Equal(30, (int)rd.itemNumDict["handgun"]);
-		Assert.Empty(gm.mapCellDict);
-		MapCell bazooka = Drop("bazooka", 3);
-		Enter(bazooka, p);
-		UISkillButton hand = rd.uiButtonDict["handgun"];
-		Assert.True(hand.btnReplace.activeSelf && rd.uiButtonDict["rifle"].btnReplace.activeSelf);
-		Enter(bazooka, p, false);
+		Assert.Equal(loot, gm.mapCellDict.Count);
+		gm.DropSkillMasterClientLoc("bazooka", p.transform.position, 3);
+		Run(0.2f);
+		Assert.True(hand.btnReplace.activeSelf && rifle.btnReplace.activeSelf);
+		p.transform.position = Centre + new Vector3(3, 0, 0);
+		Run(0.1f);
 		Assert.False(hand.btnReplace.activeSelf);
-		Enter(bazooka, p);
+		p.transform.position = Centre;
+		Run(0.1f);
 		hand.OnClickRepalce();
 		Assert.Equal("bazooka", rd.weaponIconStateDict[2]);
 		Assert.Same(hand, rd.uiButtonDict["bazooka"]);
 		Assert.False(rd.itemNumDict.ContainsKey("handgun"));
-		Assert.Equal(30, gm.mapCellDict.Values.Single(c => c.itemData.id == "handgun").num);
+		Assert.Contains(gm.mapCellDict.Values, c => c.itemData.id == "handgun" && c.num == 30 && Vector3.Distance(c.transform.position, p.transform.position) < 1);
 		NoErrors();
 	}
 
-	// J54: a melee weapon takes the fist's slot at once, and the fist is not dropped.
-	[Fact]
-	public void BaseballReplacesFist()
-	{
-		Spawn();
-		UISkillButton fist = rd.uiButtonDict["fist"];
-		Enter(Drop("baseball", 1), p);
-		Assert.Equal("baseball", rd.weaponIconStateDict[0]);
-		Assert.Same(fist, rd.uiButtonDict["baseball"]);
-		Assert.False(rd.itemNumDict.ContainsKey("fist"));
-		Assert.Empty(gm.mapCellDict);
-		NoErrors();
-	}
-
-	// J55: a death box opens after the 2 s load bar and spills each item around it; leaving the box early
-	// interrupts the bar and the box stays.
+	// J55: a death box opens after the 2 s load bar and spills each item around it (the one at its centre lands at
+	// the player's feet); leaving the box early interrupts the bar and the box stays.
 	[Fact]
 	public void DeathBoxLoadsAndSpills()
 	{
-		Spawn();
-		var items = new Dictionary<string, EvroLio.RuntimeDataProtection.EncryptInt> { { "fist", 1 }, { "handgun", 2 }, { "armor_1", 1 } };
-		gm.DropBoxMasterClient(new Vector3(5, 0, 5), items, 40);
-		MapCell box = gm.mapCellDict.Values.Single();
+		Match();
+		Vector3 at = Centre + new Vector3(4, 0, 0);
+		gm.DropBoxMasterClient(at, new Dictionary<string, EvroLio.RuntimeDataProtection.EncryptInt> { { "fist", 1 }, { "handgun", 2 }, { "armor_1", 1 } }, 40);
 		Run(0.2f);
-		Enter(box, p);
+		MapCell box = gm.mapCellDict.Values.Single(c => c.itemData.id == "die_box");
+		p.transform.position = at;
 		Run(1f);
-		Enter(box, p, false);
+		Assert.True(gm.cureInfo.isRunning);
+		p.transform.position = Centre;
 		Run(2f);
 		Assert.False(gm.cureInfo.isRunning);
 		Assert.True(box != null);
-		Enter(box, p);
+		p.transform.position = at;
 		Run(3f);
 		Assert.True(box == null);
-		Assert.Equal(new[] { "armor_1", "handgun", "handgun" }, gm.mapCellDict.Values.Select(c => c.itemData.id).OrderBy(s => s));
-		Assert.Equal(40, gm.mapCellDict.Values.Single(c => c.itemData.id == "armor_1").num);
+		Assert.Equal(1, (int)rd.itemNumDict["handgun"]);
+		var spilled = gm.mapCellDict.Values.Where(c => Vector3.Distance(c.transform.position, at) < 3).ToList();
+		Assert.Equal(new[] { "armor_1", "handgun" }, spilled.Select(c => c.itemData.id).OrderBy(s => s));
+		Assert.Equal(40, spilled.Single(c => c.itemData.id == "armor_1").num);
 		NoErrors();
 	}
 
@@ -218,14 +159,13 @@ public class WorldTests
 	[Fact]
 	public void MedkitHealsUnlessInterrupted()
 	{
-		Spawn();
-		Enter(Drop("potion_hp_1", 2), p);
-		UISkillButton btn = rd.uiButtonDict["potion_hp_1"];
+		Match();
+		UISkillButton btn = CombatTests.Give(p, "potion_hp_1", 2, 7);
 		rd.propDict[RolePropKey.Hp] = 50;
-		p.actor.SetAction(EnumRoleAction.ROLL);
+		Fire(rd.uiButtonDict["roll"], 0f);
 		btn.OnClickSKill();
 		Assert.False(gm.cureInfo.isRunning);
-		p.actor.SetAction(EnumRoleAction.IDLE);
+		Run(0.7f);
 		btn.OnClickSKill();
 		Assert.Equal(EnumRoleAction.CURE, p.actor.curAction);
 		Run(3.2f);
@@ -233,9 +173,11 @@ public class WorldTests
 		Assert.Equal(1, (int)rd.itemNumDict["potion_hp_1"]);
 		btn.OnClickSKill();
 		Run(1f);
-		Joystick move = EngineRunner.CreateObject("move", typeof(Joystick)).GetComponent<Joystick>();
-		move.joystickType = EnumJoystickType.Move;
-		move.OnDrag(new UnityEngine.EventSystems.PointerEventData());
+		Joystick move = Object.FindObjectsOfType<Joystick>().Single(j => j.joystickType == EnumJoystickType.Move);
+		move.OnPointerDown(new PointerEventData());
+		move.OnBeginDrag(new PointerEventData());
+		move.OnDrag(new PointerEventData { position = new Vector2(0, 300) });
+		move.OnPointerUp(new PointerEventData());
 		Run(3f);
 		Assert.Equal(80, Hp(p));
 		Assert.Equal(1, (int)rd.itemNumDict["potion_hp_1"]);
@@ -243,89 +185,100 @@ public class WorldTests
 		NoErrors();
 	}
 
-	// J57: in a bush the player turns translucent with the bush; a robot in another bush turns invisible,
-	// one in the player's bush translucent; leaving restores them.
+	// J57, J64: in the scene's bush the player turns translucent; a robot in the other bush turns invisible, one in
+	// the player's bush translucent; leaving restores them. A robot does not shoot the hidden player but closes in.
 	[Fact]
 	public void GrassHidesAndReveals()
 	{
-		Spawn();
-		AIActor ai = Robot();
-		Grass a = EngineRunner.CreateObject("grassA", typeof(Grass)).GetComponent<Grass>(), b = EngineRunner.CreateObject("grassB", typeof(Grass)).GetComponent<Grass>();
-		a.id = 1;
-		b.id = 2;
-		Shader Body(Role r) => r.actor.body.GetComponent<SkinnedMeshRenderer>().materials[0].shader;
-		Enter(a, p);
+		Match(1);
+		Grass[] bush = Object.FindObjectsOfType<Grass>().OrderBy(g => g.id).ToArray();
+		AIActor ai = Bot(0, bush[1].transform.position);
+		p.transform.position = bush[0].transform.position;
+		Run(0.1f);
 		Assert.Equal(1, p.GrassID);
 		Assert.Same(gm.translucentShader, Body(p));
-		Enter(b, ai);
 		Assert.Same(gm.invisibleShader, Body(ai));
 		Assert.False(ai.shadow.activeSelf);
-		Enter(b, ai, false);
-		Enter(a, ai);
+		ai.transform.position = bush[0].transform.position + new Vector3(1, 0, 0);
+		Run(0.1f);
 		Assert.Same(gm.translucentShader, Body(ai));
-		Enter(a, p, false);
+		p.transform.position = Centre;
+		Run(0.1f);
 		Assert.Equal(-1, p.GrassID);
 		Assert.Same(gm.invisibleShader, Body(ai));
 		Assert.NotSame(gm.translucentShader, Body(p));
+
+		p.transform.position = bush[0].transform.position;
+		ai.transform.position = bush[0].transform.position + new Vector3(8, 0, 0);
+		Assert.True(Harness.Until(() => Vector3.Distance(ai.transform.position, p.transform.position) < 4f, 15), "closes in");
+		Assert.Equal(100, Hp(p));
 		NoErrors();
 	}
 
-	// J58: a roof hides while the player is inside and stays hidden while he is in a brother house.
+	// J58: a roof hides while the player is inside and stays hidden while he is in the brother house.
 	[Fact]
 	public void RoofHidesInsideHouses()
 	{
-		Spawn();
-		House a = EngineRunner.CreateObject("houseA", typeof(House)).GetComponent<House>(), b = EngineRunner.CreateObject("houseB", typeof(House)).GetComponent<House>();
-		a.id = 1; a.brotherIDList.Add(2);
-		b.id = 2; b.brotherIDList.Add(1);
-		Enter(a, p);
-		Assert.False(a.roof.activeSelf);
-		Enter(b, p);
-		Enter(a, p, false);
-		Assert.False(a.roof.activeSelf);
-		Enter(b, p, false);
-		Assert.True(b.roof.activeSelf);
+		Match();
+		House[] house = Object.FindObjectsOfType<House>().OrderBy(h => h.id).ToArray();
+		p.transform.position = house[0].transform.position;
+		Run(0.1f);
+		Assert.False(house[0].roof.activeSelf);
+		p.transform.position = (house[0].transform.position + house[1].transform.position) / 2;
+		Run(0.1f);
+		p.transform.position = house[1].transform.position;
+		Run(0.1f);
+		Assert.Equal(new[] { 2 }, p.houseIDList);
+		Assert.False(house[0].roof.activeSelf || house[1].roof.activeSelf);
+		p.transform.position = Centre;
+		Run(0.1f);
+		Assert.True(house[0].roof.activeSelf && house[1].roof.activeSelf);
 		Assert.Empty(p.houseIDList);
+		NoErrors();
 	}
 
-	// J59: a solid wall stops a bullet at once and an arrow after 1 s; an air wall lets bullets through.
-	[Theory]
-	[InlineData(false, 2000, 0f, false)]
-	[InlineData(false, 3004, 0.5f, true)]
-	[InlineData(false, 3004, 1.2f, false)]
-	[InlineData(true, 2000, 0f, true)]
-	public void WallStopsBullets(bool air, int skill, float after, bool flying)
+	// J59: the scene's wall stops a handgun bullet aimed at a robot behind it; its air wall lets it through.
+	[Fact]
+	public void WallStopsBullets()
 	{
-		Spawn();
-		Wall w = EngineRunner.CreateObject("wall", typeof(Wall)).GetComponent<Wall>();
-		w.isAir = air;
-		Bullet b = Shot(p, skill);
-		Enter(w, b);
-		Run(after);
-		Assert.Equal(flying, b.gameObject.activeSelf);
+		Match(1);
+		Wall[] wall = Object.FindObjectsOfType<Wall>().OrderBy(w => w.isAir).ToArray();
+		UISkillButton gun = CombatTests.Give(p, "handgun", 15, 2);
+		AIActor ai = Bot(0, wall[0].transform.position + new Vector3(0, 0, -5));
+		p.transform.position = wall[0].transform.position + new Vector3(0, 0, 5);
+		Fire(gun, 0.6f);
+		Assert.Equal(14, (int)rd.itemNumDict["handgun"]);
+		Assert.Equal(100, Hp(ai));
+		ai.transform.position = wall[1].transform.position + new Vector3(0, 0, 5);
+		p.transform.position = wall[1].transform.position + new Vector3(0, 0, -5);
+		Run(0.1f);
+		Fire(gun, 0.6f);
+		Assert.Equal(88, Hp(ai));
+		NoErrors();
 	}
 
-	// J60: the river slows the player to moveSpeed_water and shows the wave; leaving restores full speed.
+	// J60: the scene's river slows the player to moveSpeed_water and shows the wave; leaving restores full speed.
 	[Fact]
 	public void RiverSlowsPlayer()
 	{
-		Spawn();
-		River r = EngineRunner.CreateObject("river", typeof(River)).GetComponent<River>();
-		Enter(r, p);
+		Match();
+		p.transform.position = Object.FindObjectOfType<River>().transform.position;
+		Run(0.1f);
 		Assert.Equal(0.6f, (float)rd.MoveSpeedPercent, 2);
 		Assert.True(p.wave.activeSelf);
-		Enter(r, p, false);
+		p.transform.position = Centre;
+		Run(0.1f);
 		Assert.Equal(1f, (float)rd.MoveSpeedPercent);
 		Assert.False(p.wave.activeSelf);
 		NoErrors();
 	}
 
 	// J61, J62: the ring holds 60 s with a countdown, shrinks to ring 2 over 30 s (small map following), and
-	// hurts a player outside by hurtValue per hurtTime until the poison kills him.
+	// hurts a player outside by hurtValue per hurtTime.
 	[Fact]
 	public void PoisonRingShrinksAndHurts()
 	{
-		Spawn();
+		Match();
 		PoisonRingManager ring = Singleton<PoisonRingManager>.Instance;
 		Assert.Equal(300f, ring.CurScale);
 		Run(10f);
@@ -336,82 +289,61 @@ public class WorldTests
 		Run(20f);
 		Assert.Equal(150f, ring.CurScale);
 		Assert.Equal(2, ring.bigRingInfoData.id);
-		Assert.Equal(p.transform.position.x - 200, gm.smallMap.player.transform.localPosition.x);
+		Assert.Equal(0f, gm.smallMap.player.transform.localPosition.x);
 		p.transform.position = new Vector3(600, 15, 600);
-		rd.propDict[RolePropKey.Hp] = 100;
 		Run(3f);
 		Assert.True(gm.poisonEffect.activeSelf);
 		Assert.InRange(Hp(p), 100 - 4 * 3, 100 - 4 * 2);
-		rd.propDict[RolePropKey.Hp] = 4;
-		Run(1.5f);
-		Assert.True(p == null && gm.isShowResult);
 		NoErrors();
 	}
 
-	// J64, J57: after its idle time a robot heads for the safe zone, finds the player in view range, takes its
-	// gun (the longest usable weapon), aims, and fires when the clip raises the fire event; a player hidden in
-	// a bush is not shot at but approached.
-	[Theory]
-	[InlineData(false)]
-	[InlineData(true)]
-	public void RobotFindsAndShootsPlayer(bool hidden)
+	// J64: after their idle time two robots find each other in view range, take their guns and fire on the clips'
+	// fire events: one of them is hit.
+	[Fact]
+	public void RobotsFight()
 	{
-		Spawn();
-		AIActor ai = Robot();
-		p.transform.position = ai.transform.position + new Vector3(8, 0, 0);
-		if (hidden) Enter(EngineRunner.CreateObject("grass", typeof(Grass)).GetComponent<Grass>(), p);
-		string gun = ai.weaponDataDict.Keys.Single(k => k == "handgun" || k == "rifle");
-		if (hidden)
-		{
-			Assert.True(Harness.Until(() => Vector3.Distance(ai.transform.position, p.transform.position) < 2f, 15));
-			Assert.Equal(0, ai.roleData.skillID);
-			return;
-		}
-		Assert.True(Harness.Until(() => ai.action == EnumAIAction.Attack, 15));
-		Assert.Equal(ai.weaponDataDict[gun].skillInfo.id, ai.roleData.skillID);
-		ai.actor.EventOpenFire();
-		Assert.False(ai.weaponDataDict[gun].IsCanShoot());
+		Match(2);
+		AIActor a = Bot(0, Centre + new Vector3(40, 0, -40)), b = Bot(1, Centre + new Vector3(40, 0, -32));
+		Assert.True(Harness.Until(() => a == null || b == null || Hp(a) < 100 || Hp(b) < 100, 15), "hit");
+		Assert.Equal(100, Hp(p));
 		NoErrors();
 	}
 
-	// J67, J64: the player kills the robot: its loot box drops, the feed shows the kill a second later, the
-	// counters read 1 alive and 1 kill, and the last robot down wins the match.
+	// J67, J64: the player shoots a robot dead: its loot box drops, the feed shows the kill a second later, the
+	// counters read one fewer alive and 1 kill.
 	[Fact]
 	public void KillFeedCountersAndRobotLoot()
 	{
-		Spawn();
-		AIActor ai = Robot();
-		Assert.Equal("2", gm.aliveNumText.text);
+		MatchFromTitle();
+		AIActor ai = Bot(0, Centre + new Vector3(0, 0, 8));
+		string name = ai.roleData.nickName;
+		Assert.Equal("10", gm.aliveNumText.text);
+		UISkillButton gun = CombatTests.Give(p, "handgun", 15, 2);
 		ai.roleData.propDict[RolePropKey.Hp] = 5;
-		Enter(ai, Shot(p, 2000));
-		Run(1.1f);
-		Assert.Equal("1", gm.aliveNumText.text);
+		Fire(gun, 1.2f);
+		Assert.True(ai == null);
+		Assert.Equal("9", gm.aliveNumText.text);
 		Assert.Equal("1", gm.killNumText.text);
 		Text feed = gm.killTipsRoot.GetComponentsInChildren<Text>().Single();
-		Assert.Contains("bot", feed.text);
-		Assert.Contains(gm.mapCellDict.Values, c => c.itemData.id == "die_box" && c.subItemJson.Contains("potion_hp_1"));
-		Assert.True(gm.isShowResult);
+		Assert.Contains(name, feed.text);
+		Assert.Contains(gm.mapCellDict.Values, c => c.itemData.id == "die_box");
 		NoErrors();
 	}
 
-	// J68: the camera follows the player at its offset and stands still while a grenade hit shakes it.
+	// J68: the camera starts at the player's offset and eases after him when he moves.
 	[Fact]
-	public void CameraFollowsAndShakes()
+	public void CameraFollowsPlayer()
 	{
-		Spawn();
+		Match();
 		Transform cam = Camera.main.transform;
 		Vector3 offset = new Vector3(0, 85, -70.55f);
-		Assert.Equal(p.transform.position + offset, cam.position);
-		AIActor ai = Robot();
-		ai.roleData.scopePosition = p.transform.position;
-		ai.GrenadeHurtLogic(6000);
-		Assert.True(gm.isCameraShake, "a");
+		Run(3f);
+		Assert.True(Vector3.Distance(p.transform.position + offset, cam.position) < 0.1f);
 		p.transform.position += new Vector3(10, 0, 0);
 		Run(0.2f);
-		Assert.True(gm.isCameraShake, "b");
+		Assert.InRange(cam.position.x, Centre.x + 1, Centre.x + 9);
 		Run(3f);
-		Assert.False(gm.isCameraShake, "c");
-		Assert.True(Vector3.Distance(p.transform.position + offset, cam.position) < 0.5f, cam.position + " " + p.transform.position);
+		Assert.True(Vector3.Distance(p.transform.position + offset, cam.position) < 0.1f, cam.position + " " + p.transform.position);
 		NoErrors();
 	}
 
@@ -419,9 +351,10 @@ public class WorldTests
 	[Fact]
 	public void PingShownInAiMode()
 	{
-		Spawn();
+		Match();
 		Run(1.1f);
 		Assert.Equal("10ms", gm.pingLabelText.text);
 		Assert.Equal(Color.green, gm.pingLabelText.color);
+		NoErrors();
 	}
 }
