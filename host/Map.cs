@@ -131,6 +131,14 @@ public static partial class Program
 		return go;
 	}
 
+	/// <summary>The NGUI result screen's panel of n moved rank boards (Prefabs/Map/GameResultRankInfo1..3).</summary>
+	static GameObject RankInfo(int n)
+	{
+		GameObject go = EngineRunner.CreatePrefab("GameResultRankInfo" + n, typeof(GameResultRankInfo));
+		for (int i = 0; i < n; i++) go.GetComponent<GameResultRankInfo>().rankInfoItemList.Add((GameResultRankInfoItem)Spot(typeof(GameResultRankInfoItem), go, Vector3.zero));
+		return go;
+	}
+
 	static AnimationEvent Event(float time, string function, int parameter = 0)
 	{
 		return new AnimationEvent { time = time, functionName = function, intParameter = parameter };

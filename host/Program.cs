@@ -114,6 +114,9 @@ public static partial class Program
 		{ "Prefabs/Bullet/BaseballBullet", () => Shot("BaseballBullet", typeof(Bullet), 1.5f) },
 		{ "Prefabs/Bullet/ParabolaBullet", () => Shot("ParabolaBullet", typeof(ParabolaBullet), 0.5f) },
 		{ "Prefabs/UI/Title/RoomItem", () => EngineRunner.CreatePrefab("RoomItem", typeof(UIRoomItem)) },
+		{ "Prefabs/Map/GameResultRankInfo1", () => RankInfo(1) }, { "Prefabs/Map/GameResultRankInfo2", () => RankInfo(2) }, { "Prefabs/Map/GameResultRankInfo3", () => RankInfo(3) },
+		{ "Prefabs/Map/GameResult_NGUI", () => EngineRunner.CreatePrefab("GameResult_NGUI", typeof(GameResult_NGUI)) }, // the result screen's NGUI
+		{ "Prefabs/Map/GameResult", () => EngineRunner.CreatePrefab("GameResult", typeof(GameResult)) }, // and legacy variants, which no code opens
 
 		// the Title screens (Title.cs)
 		{ "Prefabs/Role/PreviewMan", () => PreviewModel("PreviewMan") },

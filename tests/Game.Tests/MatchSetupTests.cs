@@ -1,7 +1,7 @@
 // Matchmaking, room and match setup (issue 9, J27-J30, J43, J44, J63, J65, J66, J70): the Title's lobby
 // against the server stand-in, BattleBegin, the room and the Map scene's load, then GameMain's setup of the
-// player, the seeded loot and ring, the robots, the Photon stream and the reconnects. StartMatch builds a Map
-// scene with spawn, grass and loot slots for other tests.
+// player, the seeded loot and ring, the robots, the Photon stream and the reconnects, in the program's own Map
+// scene with its seats, robot spots and loot spots.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -21,56 +21,11 @@ public class MatchSetupTests
 		_server = fixture.Server;
 	}
 
-	/// <summary>Serves the prefabs the Map and the room load by path: player and robot models, skill button,
-	/// ground item, room item.</summary>
-	public static void Prefabs()
+	/// <summary>A match as BattleBegin leaves it for a lone player (AI mode) with the given seed and robots: boot against
+	/// the server stand-in to Login (managers, settings, tables), then the program's Map scene loaded.</summary>
+	GameMain StartMatch(int seed, int robots)
 	{
-		var prefabs = new Dictionary<string, GameObject>
-		{
-			{ "Prefabs/Role/PlayerRole", CombatTests.RolePrefab("PlayerRole", typeof(PlayerActor)) },
-			{ "Prefabs/Role/AIRole", CombatTests.RolePrefab("AIRole", typeof(AIActor)) },
-			{ "Prefabs/UISkillButton", EngineRunner.CreatePrefab("UISkillButton", typeof(UISkillButton)) },
-			{ "Prefabs/Icon/Goods", EngineRunner.CreatePrefab("Goods", typeof(MapCell), typeof(BoxCollider)) },
-			{ "Prefabs/UI/Title/RoomItem", EngineRunner.CreatePrefab("RoomItem", typeof(UIRoomItem)) },
-		};
-		EngineRunner.FillInspectorFields(prefabs["Prefabs/UISkillButton"].GetComponent<UISkillButton>().joystick);
-		AIActor ai = prefabs["Prefabs/Role/AIRole"].GetComponent<AIActor>();
-		ai.agentObj = ai.agent.gameObject;
-		EngineRunner.ResourceHook = (path, type) => prefabs.TryGetValue(path, out GameObject go) ? go : null;
-	}
-
-	/// <summary>The Map scene's objects (CombatTests.Scene) with 12 spawn points, 12 grass points and 10 loot points
-	/// (refresh ids 0 and 1 in turn) under GameMain's roots; used as the SceneLoadHook for "Map".</summary>
-	public static void MapScene()
-	{
-		CombatTests.Scene(new[] { typeof(Camera), typeof(CameraFollow), typeof(CameraShakeEffect), typeof(CameraStretch) },
-			new[] { typeof(PoisonRingManager) }, new[] { typeof(GameMain) }, new[] { typeof(SkillManager) }, new[] { typeof(SkillCacheManager) },
-			new[] { typeof(BulletCacheManager) }, new[] { typeof(MapItemCacheManager) }, new[] { typeof(UIGameResult) }, new[] { typeof(SoundManager) });
-		GameMain gm = GameMain.Instance;
-		gm.uiGameResult.gameObject.SetActive(false);
-		gm.netReconnected.SetActive(false);
-		for (int i = 0; i < 12; i++)
-		{
-			Slot<PlayerBirthInfo>(gm.playerPosRoot, new Vector3(10 * i + 10, 15, 20));
-			Slot<PlayerBirthInfo>(gm.aiPlayerPosRoot, new Vector3(10 * i + 10, 15, 60));
-		}
-		for (int i = 0; i < 10; i++) Slot<ItemPosInfo>(gm.itemPosRoot, new Vector3(10 * i, 15, 100)).refreshID = (EnumRefreshID)(i % 2);
-	}
-
-	static T Slot<T>(GameObject root, Vector3 pos) where T : MonoBehaviour
-	{
-		T slot = new GameObject(typeof(T).Name).AddComponent<T>();
-		EngineRunner.FillInspectorFields(slot);
-		slot.transform.SetParent(root.transform, false);
-		slot.transform.position = pos;
-		return slot;
-	}
-
-	/// <summary>A match as BattleBegin leaves it for a lone player (AI mode), set up directly: the managers of the
-	/// launcher scene with the tables, PlayerData, then the Map scene loaded and GameMain started.</summary>
-	public static GameMain StartMatch(int seed, int robots)
-	{
-		Harness.Reset();
+		Assert.True(Harness.BootToLogin(_server));
 		PlayerData pd = PlayerData.Instance;
 		pd.nickName = "me";
 		pd.role_mine = new ProtoCode.RoleInfo { modelID = "normal_man" };
@@ -79,12 +34,6 @@ public class MatchSetupTests
 		pd.robotNum = robots;
 		pd.randomSpeed = seed;
 		pd.isAIModel = true;
-		GameObject go = EngineRunner.CreateObject("Managers", typeof(DataManager), typeof(GameLogicManager), typeof(MessageCenter),
-			typeof(PhotonManager), typeof(TimerManager), typeof(AnalyticsWrapper));
-		go.GetComponent<AnalyticsWrapper>().enabled = false;
-		Singleton<DataManager>.Instance.LoadAll();
-		Prefabs();
-		EngineRunner.SceneLoadHook = name => { if (name == "Map") MapScene(); else Program.CreateScene(name); };
 		Harness.Load("Map");
 		EngineRunner.Step(0.1f);
 		return GameMain.Instance;
@@ -116,8 +65,6 @@ public class MatchSetupTests
 		LoginTests.FastLoginToTitle(_server);
 		UITitle title = Object.FindObjectOfType<UITitle>();
 		UILobby lobby = title.uiLobby;
-		lobby.gameObject.SetActive(false);
-		title.uiRoom.gameObject.SetActive(false);
 		title.PlayGameOnClick();
 		Assert.True(Harness.Until(() => lobby.gameObject.activeSelf), "lobby shown");
 		string first = lobby.needWaitTimeText.text;
@@ -135,8 +82,6 @@ public class MatchSetupTests
 	public void BattleBeginLoadsMapAndSetsUpMatch()
 	{
 		LoginTests.FastLoginToTitle(_server);
-		Prefabs();
-		EngineRunner.SceneLoadHook = name => { if (name == "Map") MapScene(); else Program.CreateScene(name); };
 		Object.FindObjectOfType<UITitle>().PlayGameOnClick();
 		Assert.True(Harness.Until(() => GameMain.Instance != null && GameMain.Instance.localPlayerActor != null && SceneManager.GetActiveScene().name == "Map", 20),
 			"match; errors: " + string.Join(" | ", Harness.Errors));
@@ -160,10 +105,7 @@ public class MatchSetupTests
 	public void TwoPlayerRoomJoinsPhotonAndStartsTogether()
 	{
 		LoginTests.FastLoginToTitle(_server);
-		Prefabs();
-		EngineRunner.SceneLoadHook = name => { if (name == "Map") MapScene(); else Program.CreateScene(name); };
 		UIRoomNew room = Object.FindObjectOfType<UITitle>().uiRoom;
-		for (int i = 0; i < 2; i++) Slot<UIRoomLoading>(room.gameObject, Vector3.zero);
 		Push(ProtocolCommand.protobuf_BattleBegin, new S2CBattleBegin { roomID = 77, pos = 1, roomPersonCount = 2, robotCountNum = 6, randomSeed = 5 });
 		Assert.True(Harness.Until(() => PhotonNetwork.room != null), "room joined");
 		Assert.Equal("77", PhotonNetwork.room.Name);
@@ -291,7 +233,7 @@ public class MatchSetupTests
 		Assert.Equal(new object[] { 2, 1, 1 }, new[] { data[5], data[6], data[7] });
 
 		bot.roleData.propDict[RolePropKey.Hp] = (EvroLio.RuntimeDataProtection.EncryptInt)100;
-		GameObject prefab = CombatTests.RolePrefab("Remote", typeof(PlayerActor));
+		GameObject prefab = Resources.Load<GameObject>("Prefabs/Role/PlayerRole");
 		prefab.SetActive(false);
 		PlayerActor remote = Object.Instantiate(prefab).GetComponent<PlayerActor>();
 		PhotonView view = remote.GetComponent<PhotonView>();
@@ -316,8 +258,6 @@ public class MatchSetupTests
 	public void ReconnectKeepsSocketAndRespawnsPlayer()
 	{
 		LoginTests.FastLoginToTitle(_server);
-		Prefabs();
-		EngineRunner.SceneLoadHook = name => { if (name == "Map") MapScene(); else Program.CreateScene(name); };
 		PlayerData.Instance.robotNum = 1;
 		Harness.Load("Map");
 		EngineRunner.Step(0.1f);

@@ -1,13 +1,13 @@
 // Match end (issue 11, J71-J75): game over (the last robot down, the player's death), the result screens
 // with the server's BattleEnd, rank and UpProps replies, back to Title or straight back into the queue,
 // and the match's analytics events. A guest logged in on the server stand-in plays a minimal AI-mode
-// match (the Map scene built from CombatTests' helpers, one robot).
+// match (one robot) in the program's own Map scene.
 using System.Collections.Generic;
 using System.Linq;
 using ProtoCode;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -25,17 +25,14 @@ public class ResultTests
 		_server = fixture.Server;
 	}
 
-	/// <summary>Fast login to Title, then the Map scene loaded as the game loads it after BattleBegin in AI mode
-	/// with one robot: MatchSetupTests' scene and prefabs, plus the death box, the kill-feed label and the
-	/// result screen's rank panel and rank-item prefab.</summary>
+	/// <summary>Fast login to Title, then the program's Map scene loaded as the room loads it after BattleBegin in AI
+	/// mode with one robot.</summary>
 	void Match()
 	{
 		LoginTests.FastLoginToTitle(_server);
 		// the Title's own replies (ranks, tasks) come in before the match starts
 		Assert.True(Harness.Until(() => PlayerData.Instance.currentRankList.Count == 4), "title ranks");
 		Harness.Until(() => false, 0.5f);
-		MatchSetupTests.Prefabs();
-		EngineRunner.SceneLoadHook = name => { if (name == "Map") MapScene(); else Program.CreateScene(name); };
 		PlayerData pd = PlayerData.Instance;
 		pd.isAIModel = true;
 		pd.roomPlayerCount = 1;
@@ -52,47 +49,29 @@ public class ResultTests
 		bot = gm.aiActorDict.Values.Single();
 	}
 
-	static void MapScene()
-	{
-		MatchSetupTests.MapScene();
-		GameObject box = EngineRunner.CreatePrefab("Die_box");
-		new GameObject("Die_Box_idle").transform.SetParent(box.transform, false);
-		new GameObject("Die_Box_open").transform.SetParent(box.transform, false);
-		Object.FindObjectOfType<MapItemCacheManager>().dieBoxPrefab = box;
-		GameMain gm = GameMain.Instance;
-		gm.killInfoPrefab = EngineRunner.CreatePrefab("KillInfo", typeof(Text));
-		UIGameResult ui = gm.uiGameResult;
-		ui.gameResultInfo = new GameObject("RankInfo", typeof(RectTransform));
-		ui.gameResultInfoItem = EngineRunner.CreatePrefab("RankInfoItem", typeof(GameResultRankInfoItem));
-		EngineRunner.FillInspectorFields(ui.gameResultInfoItem.GetComponent<GameResultRankInfoItem>());
-	}
-
-	/// <summary>A handgun bullet from shooter entering target's trigger.</summary>
-	static void Shoot(Role shooter, Role target)
-	{
-		Bullet b = EngineRunner.CreateObject("bullet", typeof(GunBullet), typeof(BoxCollider)).GetComponent<Bullet>();
-		b.sender = shooter;
-		b.skillID = shooter.roleData.skillID = 2000;
-		EngineRunner.SendTrigger(target.gameObject, b.GetComponent<Collider>(), true);
-	}
-
 	static Dictionary<string, string> Event(string name)
 	{
 		return Umeng.Analytics.Sent.Where(e => e.Key == name).Select(e => e.Value).SingleOrDefault();
 	}
 
-	/// <summary>The player's 8th kill: he shoots the last robot.</summary>
+	/// <summary>The player's 8th kill: the last robot (5 HP), 8 units ahead, is hit by his bazooka round.</summary>
 	void Win()
 	{
 		gm.killInfoDict[me.roleData.id] = Enumerable.Repeat("earlier", 7).ToList();
 		bot.roleData.propDict[RolePropKey.Hp] = 5;
-		Shoot(me, bot);
+		bot.transform.position = me.transform.position + new Vector3(0, 0, 8);
+		Joystick j = CombatTests.Give(me, "bazooka", 3, 2).joystick;
+		j.OnPointerDown(new PointerEventData { position = j.joystickImage.position });
+		j.OnPointerUp(new PointerEventData());
+		Assert.True(Harness.Until(() => gm.uiGameResult.gameObject.activeSelf, 3), "won");
 	}
 
+	/// <summary>The robot, 6 units ahead, shoots the player (3 HP) dead once it starts acting.</summary>
 	void Die()
 	{
 		me.roleData.propDict[RolePropKey.Hp] = 3;
-		Shoot(bot, me);
+		bot.transform.position = me.transform.position + new Vector3(0, 0, 6);
+		Assert.True(Harness.Until(() => gm.uiGameResult.gameObject.activeSelf, 15), "shot dead");
 	}
 
 	void NoErrors()
@@ -107,10 +86,6 @@ public class ResultTests
 	public void LastRobotDownWinsAndLevelsUp()
 	{
 		Match();
-		CombatTests.Give(me, "handgun", 1, 2);
-		gm.UMSetCurUseWeaponData("handgun");
-		gm.UMSetCurHitData("handgun");
-		gm.UMSetCurHitData("handgun");
 		Win();
 		UIGameResult ui = gm.uiGameResult;
 		Assert.True(ui.gameObject.activeSelf);
@@ -121,9 +96,9 @@ public class ResultTests
 		Assert.True(ui.win.activeSelf);
 		Assert.True(Harness.Until(() => ui.gameResultInfo.transform.childCount == 4));
 		Assert.Equal(180f, ui.gameResultInfo.GetComponent<RectTransform>().sizeDelta.y);
-		Assert.Equal("1", Event("handgun_use")["count"]);
-		Assert.Equal("2", Event("handgun_hit")["count"]);
-		Assert.Equal("handgun", Event("win use weapon")["weapon1"]);
+		Assert.Equal("1", Event("bazooka_use")["count"]);
+		Assert.Equal("1", Event("bazooka_hit")["count"]);
+		Assert.Equal("bazooka", Event("win use weapon")["weapon1"]);
 		Assert.Equal(PlayerData.Instance.startGameTime, Event("game_time")["s_time"]);
 		NoErrors();
 	}
@@ -146,7 +121,7 @@ public class ResultTests
 		Assert.Equal(new[] { "0", "2", "/2" }, new[] { ui.killText.text, ui.curRankText.text, ui.playerNumText.text });
 		Assert.False(ui.win.activeSelf);
 		Assert.Contains(bot.roleData.nickName, ui.loseText.text);
-		Assert.Equal("2000", Event("dead_way")["way"]);
+		Assert.Contains(Event("dead_way")["way"], bot.weaponDataDict.Values.Select(w => w.skillInfo.id.ToString()));
 		Assert.Equal("True", Event("ai_model")["isAI"]);
 		Assert.True(Harness.Until(() => PlayerData.Instance.currentRankList != cached), "rank reply");
 		Assert.Equal(0, ui.gameResultInfo.transform.childCount);
@@ -159,22 +134,13 @@ public class ResultTests
 	}
 
 	// J73: the NGUI result screen after a loss with one kill: the labels, the two rank boards that moved (the
-	// kill boards) in the prefab for two, the exp label after UpProps; its close button goes back to Title.
+	// kill boards) in the prefab for two, the exp label after UpProps; its close button goes back to Title. The
+	// legacy result screen shows the loss with the killer's name.
 	[Fact]
-	public void NguiResultScreen()
+	public void NguiAndLegacyResultScreens()
 	{
 		Match();
-		GameObject rankPrefab = EngineRunner.CreatePrefab("GameResultRankInfo2", typeof(GameResultRankInfo));
-		for (int i = 0; i < 2; i++)
-		{
-			GameObject item = EngineRunner.CreatePrefab("item" + i, typeof(GameResultRankInfoItem));
-			EngineRunner.FillInspectorFields(item.GetComponent<GameResultRankInfoItem>());
-			item.transform.SetParent(rankPrefab.transform, false);
-			rankPrefab.GetComponent<GameResultRankInfo>().rankInfoItemList.Add(item.GetComponent<GameResultRankInfoItem>());
-		}
-		var hook = EngineRunner.ResourceHook;
-		EngineRunner.ResourceHook = (path, type) => path == "Prefabs/Map/GameResultRankInfo2" ? rankPrefab : hook(path, type);
-		GameResult_NGUI ui = EngineRunner.CreateObject("GameResult_NGUI", typeof(GameResult_NGUI)).GetComponent<GameResult_NGUI>();
+		GameResult_NGUI ui = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Map/GameResult_NGUI")).GetComponent<GameResult_NGUI>();
 		EngineRunner.Step(0.1f);
 		Assert.Equal("0/100", ui.playerExpLabel.text);
 		ui.InitGameResult(false, 2, 1, 2, "bot");
@@ -184,24 +150,13 @@ public class ResultTests
 		GameResultRankInfo info = ui.rankInfo.GetComponentInChildren<GameResultRankInfo>();
 		List<int> now = PlayerData.Instance.currentRankList;
 		Assert.Equal(new[] { now[1] + "", now[3] + "" }, info.rankInfoItemList.Select(i => i.curRankText.text).ToArray());
+		GameResult legacy = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Map/GameResult")).GetComponent<GameResult>();
+		legacy.RefreshUI(2, 1, 200, "bot");
+		Assert.Equal(new[] { "2", "1", "200", PlayerData.Instance.roomName }, new[] { legacy.rankNum.text, legacy.killNum.text, legacy.rewardLabel.text, legacy.name.text });
+		Assert.True(legacy.lose.activeSelf && !legacy.win.activeSelf);
 		NoErrors();
 		ui.btnClose.SendMessage("OnClick");
 		Assert.True(Harness.Until(() => SceneManager.GetActiveScene().name == "Title"));
-	}
-
-	// J73: the legacy result screen: a kill name shows the loss with it, none shows the win.
-	[Theory]
-	[InlineData("bot", false)]
-	[InlineData("", true)]
-	public void LegacyResultScreen(string killName, bool win)
-	{
-		Harness.Reset();
-		GameResult ui = EngineRunner.CreateObject("GameResult", typeof(GameResult)).GetComponent<GameResult>();
-		PlayerData.Instance.roomName = "7";
-		ui.RefreshUI(3, 2, 100, killName);
-		Assert.Equal(new[] { "3", "2", "100", "7" }, new[] { ui.rankNum.text, ui.killNum.text, ui.rewardLabel.text, ui.name.text });
-		Assert.Equal(win, ui.win.activeSelf);
-		Assert.Equal(!win, ui.lose.activeSelf);
 	}
 
 	// J74: Restart or Close on the result screen after a death: back to Title; Restart queues again
@@ -224,16 +179,16 @@ public class ResultTests
 	}
 
 	// J72: a board counts as moved when the new place is better than the cached one, or the first one; the
-	// panel grows with the count and the cache takes the new places (a win ranks on all four boards).
+	// panel grows with the count (none moved: it keeps the scene's size) and the cache takes the new places (a win
+	// ranks on all four boards).
 	[Theory]
-	[InlineData(new[] { 999, 1, 999, 1 }, 2, 100f)]
-	[InlineData(new[] { 1, 1, 1, 1 }, 0, 40f)]
+	[InlineData(new[] { 999, 999, 999, 1 }, 3, 140f)]
+	[InlineData(new[] { 1, 1, 1, 1 }, 0, 100f)]
 	public void RankBoardsThatMoved(int[] cached, int items, float height)
 	{
 		Match();
 		List<int> list = PlayerData.Instance.currentRankList = cached.ToList();
 		UIGameResult ui = gm.uiGameResult;
-		ui.gameResultInfo.GetComponent<RectTransform>().sizeDelta = new Vector2(300, 40);
 		Win();
 		Assert.True(Harness.Until(() => PlayerData.Instance.currentRankList != list), "rank reply");
 		Assert.True(PlayerData.Instance.currentRankList.All(r => r > 0));
