@@ -47,13 +47,6 @@ public class CombatTests
 		return Program.Prefabs[role == typeof(AIActor) ? "Prefabs/Role/AIRole" : "Prefabs/Role/PlayerRole"]();
 	}
 
-	/// <summary>The program's Map scene, whatever objects are asked for (kept for the tests not yet on it).</summary>
-	public static GameObject[] Scene(params System.Type[][] objects)
-	{
-		Program.CreateScene("Map");
-		return null;
-	}
-
 	/// <summary>Drops the item at the player's feet as the master client drops loot and runs frames: the engine's
 	/// trigger picks it up into the slot item.json gives it (pos is that slot). Returns its skill button.</summary>
 	public static UISkillButton Give(PlayerActor p, string itemId, int num, int pos)
@@ -99,8 +92,9 @@ public class CombatTests
 		Assert.True(Harness.Errors.Count == 0, string.Join(" | ", Harness.Errors));
 	}
 
-	// J43 J45 J54 J64: from the Title's Play, BattleBegin loads the program's Map with the player and nine robots;
-	// walking onto the nearest loot picks it up; the robots play on for a while, and nothing logs an error.
+	// J43 J45 J46 J54 J64 J71 J74: from the Title's Play, BattleBegin loads the program's Map with the player and nine
+	// robots; walking onto the nearest loot picks it up; a handgun shot hits a robot ahead, which (once it acts) shoots
+	// the weakened player dead; the result screen's close returns to Title, and nothing logs an error.
 	[Fact]
 	public void MatchFromTitleRunsWithoutErrors()
 	{
@@ -121,7 +115,13 @@ public class CombatTests
 		Assert.True(Harness.Until(() => loot == null, 5), "picked up");
 		j.OnPointerUp(Touch(Vector2.zero));
 		Assert.True(p.roleData.itemNumDict.ContainsKey(item), item);
-		Harness.Until(() => false, 8);
+		AIActor bot = Robot(p, 0, new Vector3(0, 0, 8));
+		Shoot(Give(p, "handgun", 15, 2), Vector2.zero);
+		Assert.True(Harness.Until(() => Hp(bot) < 100, 1), "hit");
+		p.roleData.propDict[RolePropKey.Hp] = 3;
+		Assert.True(Harness.Until(() => gm.uiGameResult.gameObject.activeSelf, 15), "shot dead");
+		gm.uiGameResult.OnCloseOnClick();
+		Assert.True(Harness.Until(() => SceneManager.GetActiveScene().name == "Title"), "back to Title");
 		Assert.Empty(Harness.Errors.Where(e => !e.StartsWith("winNum:"))); // BattleBegin's own debug line is logged as an error
 	}
 
