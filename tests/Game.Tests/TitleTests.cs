@@ -9,6 +9,7 @@ using GoogleMobileAds.Api;
 using ProtoCode;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -222,18 +223,28 @@ public class TitleTests
 		Assert.False(title.btnGetGold.enabled);
 	}
 
-	// J36: the server's settings turn the after-match interstitial on, every 3 matches (the count starts at 1); when a
-	// result screen's close reaches the count it marks the ad due and asks the launcher's AdmobAds for it (a match needs
-	// the Map scene, so the test makes that call): the ad loads and plays.
+	// J36: the server's settings turn the after-match interstitial on, every 3 matches (the count starts at 1): three
+	// matches from the Title's Play, each ended by a robot shooting the weakened player, and the result screen's close;
+	// the third close marks the ad due and asks the launcher's AdmobAds for it: the ad loads and plays.
 	[Fact]
 	public void InterstitialEveryNMatches()
 	{
 		Login();
 		Assert.Equal(new object[] { true, 3, 1 }, new object[] { ServerManager.s_adIsOpen, ServerManager.s_adGameNum, P.curAdGameNum });
 		FieldInfo ad = typeof(AdmobAds).GetField("interstitial", BindingFlags.NonPublic | BindingFlags.Instance);
-		Assert.Null(ad.GetValue(AdmobAds.Instance));
-		Singleton<GameLogicManager>.Instance.isShowGoogleAD = true;
-		AdmobAds.Instance.ShowInterstitial();
+		for (int i = 0; i < 3; i++)
+		{
+			Assert.Null(ad.GetValue(AdmobAds.Instance));
+			Object.FindObjectOfType<UITitle>().PlayGameOnClick();
+			Assert.True(Harness.Until(() => SceneManager.GetActiveScene().name == "Map" && GameMain.Instance.localPlayerActor != null, 20), "match " + i);
+			GameMain gm = GameMain.Instance;
+			gm.localPlayerActor.roleData.propDict[RolePropKey.Hp] = 3;
+			gm.aiActorDict.Values.First().transform.position = gm.localPlayerActor.transform.position + new Vector3(0, 0, 6);
+			Assert.True(Harness.Until(() => gm.uiGameResult.gameObject.activeSelf, 15), "shot dead " + i);
+			gm.uiGameResult.OnCloseOnClick();
+			Assert.True(Harness.Until(() => Object.FindObjectOfType<UITitle>() != null), "Title " + i);
+			EngineRunner.Step(1f / 30f); // the screens' Start
+		}
 		Assert.False(((InterstitialAd)ad.GetValue(AdmobAds.Instance)).IsLoaded()); // loaded, then shown
 	}
 
