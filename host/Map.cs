@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public static partial class Program
 {
 	/// <summary>The Map scene's links, children and start states: the main camera, the HUD, the seats, robot spots and
-	/// loot spots around the ring's first centre (200, 200), the effects, the result screen and the terrain.</summary>
+	/// loot spots around the ring's first centre (200, 200), the effects and muzzle flash pools, the result screen and the terrain.</summary>
 	static void LinkMap(GameObject[] roots)
 	{
 		Func<Type, GameObject[]> all = t => Array.FindAll(roots, go => go.GetComponent(t) != null);
@@ -44,6 +44,14 @@ public static partial class Program
 		}
 
 		all(typeof(SkillManager))[0].GetComponent<SkillManager>().effectInfrared = EngineRunner.CreatePrefab("Weapon_Gun_SniperRifle_RedThread", typeof(Infrared));
+		SkillCacheManager muzzles = all(typeof(SkillCacheManager))[0].GetComponent<SkillCacheManager>(); // two hidden flashes per gun
+		foreach (List<MuzzleEffect> pool in new[] { muzzles.handGunMuzzleCache, muzzles.akGunMuzzleCache, muzzles.shotGunMuzzleCache, muzzles.uziMuzzleCache, muzzles.sniperMuzzleCache, muzzles.bazookaMuzzleCache })
+			for (int i = 0; i < 2; i++)
+			{
+				pool.Add((MuzzleEffect)Spot(typeof(MuzzleEffect), muzzles.gameObject, Vector3.zero));
+				pool[i].time = 0.1f;
+				pool[i].gameObject.SetActive(false);
+			}
 		GameObject box = EngineRunner.CreatePrefab("Die_box");
 		EngineRunner.Placeholder(typeof(GameObject), "Die_Box_idle", box);
 		((GameObject)EngineRunner.Placeholder(typeof(GameObject), "Die_Box_open", box)).SetActive(false);

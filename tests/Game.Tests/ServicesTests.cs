@@ -337,52 +337,62 @@ public class ServicesTests
 		Assert.Equal(Matrix4x4.identity, Gizmos.matrix);
 	}
 
-	// J95: a muzzle flash comes from the pool and hides itself; hit effects are removed after a moment.
+	// J95: in the program's Map a muzzle flash comes from its pool (a free one first) and hides itself after its time; a
+	// handgun round hitting a robot puts a hit effect there for a moment; a bazooka round's blast stays its 3 s.
 	[Fact]
 	public void MuzzleFlashAndHitEffectsExpire()
 	{
-		SkillCacheManager cache = Make<SkillCacheManager>();
-		MuzzleEffect busy = Make<MuzzleEffect>(), free = Make<MuzzleEffect>();
-		free.gameObject.SetActive(false);
-		cache.handGunMuzzleCache.AddRange(new[] { busy, free });
-		MuzzleEffect m = SkillCacheManager.Instance.GetHandGunMuzzleEffect();
-		Assert.Same(free, m);
-		m.time = 0.2f;
-		m.gameObject.SetActive(true);
+		PlayerActor p = CombatTests.SpawnPlayer(null, 1);
+		SkillCacheManager cache = SkillCacheManager.Instance;
+		MuzzleEffect m = cache.GetHandGunMuzzleEffect();
+		m.gameObject.SetActive(true); // as Actor.OpenMuzzleEffect shows it
 		m.PlayerMuzzleEffect();
-		EngineRunner.RunFrames(3, 0.1f);
-		Assert.False(m.gameObject.activeSelf);
-		free.gameObject.SetActive(true);
-		Assert.Same(busy, cache.GetHandGunMuzzleEffect());
-		Assert.False(busy.gameObject.activeSelf);
-
-		SkillManager skills = Make<SkillManager>();
-		skills.PlayEffectHit(new Vector3(1, 2, 3));
-		Transform hit = skills.transform.Find("effectHit(Clone)");
-		Assert.Equal(new Vector3(1, 2, 3), hit.position);
+		Assert.NotSame(m, cache.GetHandGunMuzzleEffect());
 		EngineRunner.RunFrames(5, 0.1f);
-		Assert.True(hit == null);
+		Assert.False(m.gameObject.activeSelf);
+
+		GameMain.Instance.aiActorDict.Values.Single().transform.position = p.transform.position + new Vector3(0, 0, 8);
+		Transform skills = SkillManager.Instance.transform, blasts = GameMain.Instance.bulletRoot.transform;
+		Fire(CombatTests.Give(p, "handgun", 15, 2));
+		Assert.True(Harness.Until(() => skills.Find("effectHit(Clone)") != null, 1), "hit effect");
+		Assert.True(Harness.Until(() => skills.Find("effectHit(Clone)") == null, 1), "hit effect gone");
+		Fire(CombatTests.Give(p, "bazooka", 3, 3));
+		Assert.True(Harness.Until(() => blasts.Find("effectBazookaBlast(Clone)") != null, 1), "blast");
+		EngineRunner.RunFrames(25, 0.1f);
+		Assert.NotNull(blasts.Find("effectBazookaBlast(Clone)"));
+		EngineRunner.RunFrames(6, 0.1f);
+		Assert.Null(blasts.Find("effectBazookaBlast(Clone)"));
 	}
 
-	// J96: the over-head HP bar fills by hp / global hp; the room slot spinner and name.
+	static void Fire(UISkillButton b)
+	{
+		b.joystick.OnPointerDown(new UnityEngine.EventSystems.PointerEventData { position = b.joystick.joystickImage.position });
+		b.joystick.OnPointerUp(new UnityEngine.EventSystems.PointerEventData());
+	}
+
+	// J96: the role prefab's over-head HP bar fills by hp / global hp; a seat of the Title's room panel hides its spinner
+	// when it takes a room item with the player's name, and shows it again when cleared.
 	[Fact]
 	public void HpBarAndRoomSlot()
 	{
-		LoadTables();
-		RoleInfo info = Make<RoleInfo>();
-		info.RefeshHp(25);
-		Assert.Equal(0.25f, info.hpSpr.fillAmount);
+		PlayerActor p = CombatTests.SpawnPlayer(null);
+		p.roleInfo.RefeshHp(25);
+		Assert.Equal(0.25f, p.roleInfo.hpSpr.fillAmount);
 
-		UIRoomLoading room = Make<UIRoomLoading>();
-		room.HideLoadingSpr();
-		Assert.False(room.loadingImg.gameObject.activeSelf || room.loadingBG.gameObject.activeSelf);
-		room.ShowLoadingSpr();
-		Assert.True(room.loadingImg.gameObject.activeSelf && room.loadingBG.gameObject.activeSelf);
-		UIRoomItem item = UnityEngine.Object.Instantiate(EngineRunner.CreatePrefab("RoomItem", typeof(UIRoomItem)), room.transform).GetComponent<UIRoomItem>();
-		item.RefreshItem("Bob");
-		Assert.Equal("Bob", item.nickNameText.text);
-		room.ClearRoomItem();
+		Harness.Load("Title");
+		PhotonManager.instance.Connect();
 		EngineRunner.Step(0.1f);
-		Assert.True(room.transform.Find("RoomItem(Clone)") == null);
+		PhotonNetwork.CreateRoom("r", null, null);
+		Assert.True(Harness.Until(() => PhotonNetwork.room != null), "room");
+		UIRoomNew room = UnityEngine.Object.FindObjectOfType<UITitle>().uiRoom;
+		room.ShowRoomItem(1, "Bob");
+		UIRoomLoading seat = room.itemsSlots[1];
+		Assert.False(seat.loadingImg.gameObject.activeSelf || seat.loadingBG.gameObject.activeSelf);
+		Assert.Equal("Bob", seat.GetComponentInChildren<UIRoomItem>(true).nickNameText.text);
+		seat.ClearRoomItem();
+		seat.ShowLoadingSpr();
+		EngineRunner.Step(0.1f);
+		Assert.True(seat.loadingImg.gameObject.activeSelf && seat.loadingBG.gameObject.activeSelf);
+		Assert.Null(seat.GetComponentInChildren<UIRoomItem>(true));
 	}
 }
