@@ -58,6 +58,8 @@ public static partial class Program
 		all(typeof(MapItemCacheManager))[0].GetComponent<MapItemCacheManager>().dieBoxPrefab = box;
 		UIGameResult result = gm.uiGameResult;
 		result.gameObject.SetActive(false);
+		all(typeof(GameResult_NGUI))[0].SetActive(false); // the result screen's NGUI and legacy variants
+		all(typeof(GameResult))[0].SetActive(false);
 		result.gameResultInfo.AddComponent<RectTransform>();
 		result.gameResultInfoItem = EngineRunner.CreatePrefab("GameResultRankInfo", typeof(GameResultRankInfoItem));
 

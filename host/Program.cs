@@ -40,7 +40,7 @@ public static partial class Program
 			new[] { typeof(Wall), typeof(BoxCollider) }, new[] { typeof(River), typeof(BoxCollider) },
 			new[] { typeof(ParticleAmountIncreaser), typeof(ParticleSystem) },
 			new[] { typeof(net.evtanex.FPSCounter.FramerateCounter), typeof(net.evtanex.AutoQualityChooser.AutoQualityChooser) },
-			new[] { typeof(T4MBillBObjSC) }, new[] { typeof(Yuan) } } },
+			new[] { typeof(T4MBillBObjSC) }, new[] { typeof(Yuan) }, new[] { typeof(GameResult_NGUI) }, new[] { typeof(GameResult) } } },
 	};
 
 	/// <summary>Creates the root objects of a scene that SceneManager loads.</summary>
@@ -115,8 +115,6 @@ public static partial class Program
 		{ "Prefabs/Bullet/ParabolaBullet", () => Shot("ParabolaBullet", typeof(ParabolaBullet), 0.5f) },
 		{ "Prefabs/UI/Title/RoomItem", () => EngineRunner.CreatePrefab("RoomItem", typeof(UIRoomItem)) },
 		{ "Prefabs/Map/GameResultRankInfo1", () => RankInfo(1) }, { "Prefabs/Map/GameResultRankInfo2", () => RankInfo(2) }, { "Prefabs/Map/GameResultRankInfo3", () => RankInfo(3) },
-		{ "Prefabs/Map/GameResult_NGUI", () => EngineRunner.CreatePrefab("GameResult_NGUI", typeof(GameResult_NGUI)) }, // the result screen's NGUI
-		{ "Prefabs/Map/GameResult", () => EngineRunner.CreatePrefab("GameResult", typeof(GameResult)) }, // and legacy variants, which no code opens
 
 		// the Title screens (Title.cs)
 		{ "Prefabs/Role/PreviewMan", () => PreviewModel("PreviewMan") },

@@ -131,6 +131,9 @@ namespace UnityEngine
 
 		internal static void ResetCache() { cache.Clear(); }
 
+		/// <summary>The scenes' components of type T, inactive ones too.</summary>
+		public static T[] FindObjectsOfTypeAll<T>() where T : Component { return GameObject.live.SelectMany(go => go.components).OfType<T>().ToArray(); }
+
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 

@@ -140,7 +140,8 @@ public class ResultTests
 	public void NguiAndLegacyResultScreens()
 	{
 		Match();
-		GameResult_NGUI ui = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Map/GameResult_NGUI")).GetComponent<GameResult_NGUI>();
+		GameResult_NGUI ui = Resources.FindObjectsOfTypeAll<GameResult_NGUI>()[0];
+		ui.gameObject.SetActive(true);
 		EngineRunner.Step(0.1f);
 		Assert.Equal("0/100", ui.playerExpLabel.text);
 		ui.InitGameResult(false, 2, 1, 2, "bot");
@@ -150,7 +151,7 @@ public class ResultTests
 		GameResultRankInfo info = ui.rankInfo.GetComponentInChildren<GameResultRankInfo>();
 		List<int> now = PlayerData.Instance.currentRankList;
 		Assert.Equal(new[] { now[1] + "", now[3] + "" }, info.rankInfoItemList.Select(i => i.curRankText.text).ToArray());
-		GameResult legacy = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Map/GameResult")).GetComponent<GameResult>();
+		GameResult legacy = Resources.FindObjectsOfTypeAll<GameResult>()[0];
 		legacy.RefreshUI(2, 1, 200, "bot");
 		Assert.Equal(new[] { "2", "1", "200", PlayerData.Instance.roomName }, new[] { legacy.rankNum.text, legacy.killNum.text, legacy.rewardLabel.text, legacy.name.text });
 		Assert.True(legacy.lose.activeSelf && !legacy.win.activeSelf);
