@@ -38,15 +38,6 @@ public class CombatTests
 		return GameMain.Instance.localPlayerActor;
 	}
 
-	/// <summary>SpawnPlayer with no server (kept for the tests not yet on it).</summary>
-	public static PlayerActor SpawnPlayer() { return SpawnPlayer(null); }
-
-	/// <summary>The prefab path's model as host/ builds it (kept for the tests not yet on the Map scene).</summary>
-	public static GameObject RolePrefab(string name, System.Type role)
-	{
-		return Program.Prefabs[role == typeof(AIActor) ? "Prefabs/Role/AIRole" : "Prefabs/Role/PlayerRole"]();
-	}
-
 	/// <summary>Drops the item at the player's feet as the master client drops loot and runs frames: the engine's
 	/// trigger picks it up into the slot item.json gives it (pos is that slot). Returns its skill button.</summary>
 	public static UISkillButton Give(PlayerActor p, string itemId, int num, int pos)
