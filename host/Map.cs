@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public static partial class Program
 {
 	/// <summary>The Map scene's links, children and start states: the main camera, the HUD, the seats, robot spots and
-	/// loot spots around the ring's first centre (200, 200), the effects and muzzle flash pools, the result screen and the terrain.</summary>
+	/// loot spots around the ring's first centre (200, 200), the effects and muzzle flash pools, the result screen, the hit-log list and the terrain.</summary>
 	static void LinkMap(GameObject[] roots)
 	{
 		Func<Type, GameObject[]> all = t => Array.FindAll(roots, go => go.GetComponent(t) != null);
@@ -62,6 +62,9 @@ public static partial class Program
 		all(typeof(GameResult))[0].SetActive(false);
 		result.gameResultInfo.AddComponent<RectTransform>();
 		result.gameResultInfoItem = EngineRunner.CreatePrefab("GameResultRankInfo", typeof(GameResultRankInfoItem));
+		LogInfo log = all(typeof(LogInfo))[0].GetComponent<LogInfo>(); // the debug hit-log list, hidden
+		log.logItem = EngineRunner.CreatePrefab("LogItem", typeof(LogItem));
+		log.gameObject.SetActive(false);
 
 		// the terrain: two bushes, two brother houses, a wall and an air wall, a river
 		GameObject[] bush = all(typeof(Grass)), house = all(typeof(House)), wall = all(typeof(Wall));

@@ -31,7 +31,7 @@ public static partial class Program
 			new[] { typeof(UIStore) }, new[] { typeof(UIRank) }, new[] { typeof(TaskPanel) }, new[] { typeof(PlayerSettingPanel) },
 			new[] { typeof(UIStoreDialog) }, new[] { typeof(DayToDayPanel) }, new[] { typeof(EvroLio.AwardPanel) },
 			new[] { typeof(PlayerAccountBind) }, new[] { typeof(ChangeBtnClick) }, new[] { typeof(UIChangeHead) }, new[] { typeof(UIChangeHeadFrame) }, new[] { typeof(PlayerHead) }, new[] { typeof(PlayerHeadFrame) }, new[] { typeof(PlayerChangeName) },
-			new[] { typeof(Gradient) }, new[] { typeof(UIScalerControl) }, new[] { typeof(UITransformControl) } } },
+			new[] { typeof(Gradient) }, new[] { typeof(UIScalerControl) }, new[] { typeof(UITransformControl) }, new[] { typeof(SoundManager), typeof(SoundTrigger) } } },
 		{ "Map", new[] { new[] { typeof(Camera), typeof(CameraFollow), typeof(CameraShakeEffect), typeof(CameraStretch), typeof(EnableCameraDepthInForward) },
 			new[] { typeof(PoisonRingManager) }, new[] { typeof(GameMain) }, new[] { typeof(SkillManager) }, new[] { typeof(SkillCacheManager) },
 			new[] { typeof(BulletCacheManager) }, new[] { typeof(MapItemCacheManager) }, new[] { typeof(UIGameResult) }, new[] { typeof(SoundManager) },
@@ -40,7 +40,7 @@ public static partial class Program
 			new[] { typeof(Wall), typeof(BoxCollider) }, new[] { typeof(River), typeof(BoxCollider) },
 			new[] { typeof(ParticleAmountIncreaser), typeof(ParticleSystem) },
 			new[] { typeof(net.evtanex.FPSCounter.FramerateCounter), typeof(net.evtanex.AutoQualityChooser.AutoQualityChooser) },
-			new[] { typeof(T4MBillBObjSC) }, new[] { typeof(Yuan) }, new[] { typeof(GameResult_NGUI) }, new[] { typeof(GameResult) } } },
+			new[] { typeof(T4MBillBObjSC) }, new[] { typeof(Yuan) }, new[] { typeof(GameResult_NGUI) }, new[] { typeof(GameResult) }, new[] { typeof(LogInfo) } } },
 	};
 
 	/// <summary>Creates the root objects of a scene that SceneManager loads.</summary>
@@ -75,7 +75,7 @@ public static partial class Program
 		} },
 		{ "Title", roots =>
 		{
-			// the panels, and the prefabs the scene's panels instantiate (list cells, award popups)
+			// the panels, the prefabs the scene's panels instantiate (list cells, award popups), the music
 			Func<Type, GameObject> root = t => Array.Find(roots, go => go.name == t.Name);
 			root(typeof(UIRank)).GetComponent<UIRank>().UIMain = root(typeof(UITitle));
 			TaskPanel task = root(typeof(TaskPanel)).GetComponent<TaskPanel>();
@@ -89,6 +89,7 @@ public static partial class Program
 			UnityEngine.Object.DestroyImmediate(cell.dayToDayPanel.gameObject); // found in the parents at Start
 			cell.dayToDayPanel = null;
 			root(typeof(DayToDayPanel)).GetComponent<DayToDayPanel>().taskInfoPrefab = cell;
+			root(typeof(SoundManager)).GetComponent<SoundTrigger>().audioName = "title_background"; // the Title's music
 			TitleStart(root);
 			SettingsScreens(roots);
 		} },

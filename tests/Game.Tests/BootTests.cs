@@ -16,11 +16,11 @@ public class BootTests
 
 	static string Scene { get { return SceneManager.GetActiveScene().name; } }
 
-	static DataManager LoadTables()
+	/// <summary>The tables as the GameLaunch scene loads them on the way to Login.</summary>
+	DataManager LoadTables()
 	{
-		DataManager dm = EngineRunner.CreateObject("Data", typeof(DataManager)).GetComponent<DataManager>();
-		dm.LoadAll();
-		return dm;
+		Assert.True(Harness.BootToLogin(_server));
+		return Singleton<DataManager>.Instance;
 	}
 
 	static void HasText(string key) { Assert.DoesNotContain("IDS_", EldaTec.Localization.Get(key)); }
@@ -175,7 +175,6 @@ public class BootTests
 	[InlineData(99, "Error 99")]
 	public void ErrorCodesShowTheirText(int code, string text)
 	{
-		Harness.Reset();
 		LoadTables();
 		Assert.Equal(text, Utils.GetErrorIDS(code));
 	}
@@ -184,7 +183,6 @@ public class BootTests
 	[Fact]
 	public void EveryTableLoadsAndItsReferencesAgree()
 	{
-		Harness.Reset();
 		DataManager dm = LoadTables();
 		Assert.Empty(Harness.Errors);
 		foreach (ItemData item in dm.itemDataList.dataList)
@@ -228,7 +226,6 @@ public class BootTests
 	[InlineData(101, 0)]
 	public void WeightedPickTakesTheRowTheRollFallsIn(int roll, int typeId)
 	{
-		Harness.Reset();
 		RobotTypeData type = LoadTables().robotTypeList.GetRobotTypeDataByWeight("1,2", roll);
 		Assert.Equal(typeId, type == null ? 0 : type.id);
 	}

@@ -12,8 +12,13 @@ using ProtoCode;
 using UnityEngine;
 using Xunit;
 
+[Collection("server")]
 public class ProtocolTests
 {
+	readonly ServerProcess _server;
+
+	public ProtocolTests(ServerFixture fixture) { _server = fixture.Server; }
+
 	// A frame as the server writes it: 4-byte big-endian length with the 6-byte header, 2-byte command, body.
 	static byte[] Frame(ProtocolCommand cmd, params byte[] body)
 	{
@@ -69,20 +74,21 @@ public class ProtocolTests
 		Assert.Null(FCJson.jsonDecode(json));
 	}
 
-	// Issue 4 rule: every observer of a command is called; one removed by another during dispatch is not.
+	// Issue 4 rule: every observer of a command is called; one removed by another during dispatch is not (the launcher's
+	// MessageCenter, with a command no screen observes).
 	[Fact]
 	public void MessageCenterMulticastsAndHonoursRemoval()
 	{
-		Harness.Reset();
-		MessageCenter center = EngineRunner.CreateObject("mc", typeof(MessageCenter)).GetComponent<MessageCenter>();
+		Assert.True(Harness.BootToLogin(_server));
+		MessageCenter center = MessageCenter.Instance;
 		List<string> calls = new List<string>();
 		Callback_NetMessage_Handle b = data => calls.Add("b" + data[0]);
-		center.addObsever(ProtocolCommand.protobuf_UpProps, data => { calls.Add("a" + data[0]); center.removeObserver(ProtocolCommand.protobuf_UpProps, b); });
-		center.addObsever(ProtocolCommand.protobuf_UpProps, b);
-		center.addObsever(ProtocolCommand.protobuf_UpProps, data => calls.Add("c" + data[0]));
+		center.addObsever(ProtocolCommand.protobuf_RedDot, data => { calls.Add("a" + data[0]); center.removeObserver(ProtocolCommand.protobuf_RedDot, b); });
+		center.addObsever(ProtocolCommand.protobuf_RedDot, b);
+		center.addObsever(ProtocolCommand.protobuf_RedDot, data => calls.Add("c" + data[0]));
 		center.addObsever(ProtocolCommand.protobuf_Ping, data => calls.Add("p"));
 		Queue<Event_NetMessageData> queue = SocketManager.Instance.netMessageDataQueue;
-		for (byte i = 1; i <= 2; i++) queue.Enqueue(new Event_NetMessageData { _eventType = ProtocolCommand.protobuf_UpProps, _eventData = new[] { i } });
+		for (byte i = 1; i <= 2; i++) queue.Enqueue(new Event_NetMessageData { _eventType = ProtocolCommand.protobuf_RedDot, _eventData = new[] { i } });
 		EngineRunner.Step(0.1f);
 		Assert.Equal(new[] { "a1", "c1", "a2", "c2" }, calls);
 		Assert.Empty(queue);

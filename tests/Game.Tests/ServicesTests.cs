@@ -7,51 +7,41 @@ using System.Linq;
 using EvroLio.AssetBundleSystem;
 using EvroLio.RuntimeDataProtection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
+[Collection("server")]
 public class ServicesTests
 {
-	public ServicesTests() { Harness.Reset(); }
+	readonly ServerProcess _server;
 
-	static T Make<T>(params Type[] more) where T : Component
+	public ServicesTests(ServerFixture fixture)
 	{
-		return EngineRunner.CreateObject(typeof(T).Name, new[] { typeof(T) }.Concat(more).ToArray()).GetComponent<T>();
-	}
-
-	static void LoadTables()
-	{
-		Make<DataManager>(typeof(UIMessageBox));
-		DataManager.Instance.LoadAll();
+		_server = fixture.Server;
+		Harness.Reset();
 	}
 
 	// J81: DebugManager uploads the captured errors to ServerManager.s_logServerUrl; the server keeps them.
-	[Collection("server")]
-	public class LogUpload
+	[Fact]
+	public void ErrorsAreUploadedToTheLogServer()
 	{
-		readonly ServerProcess _server;
-		public LogUpload(ServerFixture fixture) { _server = fixture.Server; }
-
-		[Fact]
-		public void ErrorsAreUploadedToTheLogServer()
-		{
-			Assert.True(Harness.BootToLogin(_server));
-			Assert.EndsWith("/log", ServerManager.s_logServerUrl);
-			int before;
-			lock (_server.Output) before = _server.Output.Count;
-			for (int i = 0; i < 5; i++) Debug.LogError("test error " + i);
-			Func<string> upload = () => { lock (_server.Output) return _server.Output.Skip(before).FirstOrDefault(l => l.StartsWith("[log]")); };
-			Assert.True(Harness.Until(() => upload() != null));
-			Assert.Matches(@"_\d+_\d{3}\.log \([1-9]\d* chars\)", upload());
-		}
+		Assert.True(Harness.BootToLogin(_server));
+		Assert.EndsWith("/log", ServerManager.s_logServerUrl);
+		int before;
+		lock (_server.Output) before = _server.Output.Count;
+		for (int i = 0; i < 5; i++) Debug.LogError("test error " + i);
+		Func<string> upload = () => { lock (_server.Output) return _server.Output.Skip(before).FirstOrDefault(l => l.StartsWith("[log]")); };
+		Assert.True(Harness.Until(() => upload() != null));
+		Assert.Matches(@"_\d+_\d{3}\.log \([1-9]\d* chars\)", upload());
 	}
 
-	// J81: the in-game hit-log list shows one item per line.
+	// J81: the Map's hidden hit-log list shows one item per line.
 	[Fact]
 	public void HitLogListShowsOneItemPerLine()
 	{
-		LogInfo info = Make<LogInfo>();
-		info.logItem = EngineRunner.CreatePrefab("LogItem", typeof(LogItem));
+		LoadMap();
+		LogInfo info = Resources.FindObjectsOfTypeAll<LogInfo>()[0];
 		info.InitLogInfo(new List<string> { "a hit b", "b hit a" });
 		LogItem[] items = info.grid.GetComponentsInChildren<LogItem>();
 		Assert.Equal(new[] { "a hit b", "b hit a" }, items.Select(i => i.logLabel.text));
@@ -137,43 +127,43 @@ public class ServicesTests
 		Assert.Equal(d, new EncryptDouble(d).Get());
 	}
 
-	// J87: a SoundTrigger starts the music, footsteps follow land and water, mute persists in PlayerPrefs.
+	// J87: the Title's SoundTrigger starts its music; in a match the RUN clip's steps play footsteps, on land and (after the river
+	// starts its own music) in the river; mute stops them and persists in PlayerPrefs into the next scene's SoundManager.
 	[Fact]
 	public void SoundPlaysFootstepsAndKeepsMute()
 	{
-		SoundManager sound = Make<SoundManager>();
-		SoundTrigger trigger = Make<SoundTrigger>();
-		trigger.audioName = "title";
+		Harness.Load("Title");
 		EngineRunner.Step(0.1f);
-		Assert.Equal("title", sound.bgAudioSource.clip.name);
-		Assert.True(sound.bgAudioSource.isPlaying);
+		Assert.Equal("title_background", SoundManager.Instance.bgAudioSource.clip.name);
+		Assert.True(SoundManager.Instance.bgAudioSource.isPlaying);
 
-		GameObject prefab = EngineRunner.CreatePrefab("Actor", typeof(Actor));
-		prefab.GetComponent<Actor>().body.AddComponent<SkinnedMeshRenderer>();
-		Actor actor = UnityEngine.Object.Instantiate(prefab).GetComponent<Actor>();
-		actor.isWalkAudio = true;
-		actor.EventPlayAudioStart();
-		Assert.Equal("run1", sound.sfxAudioPlayerRunSource.clip.name);
-		actor.SetInRiver(true);
-		actor.EventPlayAudioEnd();
-		actor.EventPlayAudioStart();
-		Assert.Equal("run_river3", sound.sfxAudioPlayerRunSource.clip.name);
+		PlayerActor p = CombatTests.SpawnPlayer(_server);
+		SoundManager sound = SoundManager.Instance;
+		Joystick j = UnityEngine.Object.FindObjectsOfType<Joystick>().Single(x => x.joystickType == EnumJoystickType.Move);
+		Vector3 to = UnityEngine.Object.FindObjectOfType<River>().transform.position - p.transform.position;
+		Action run = () =>
+		{
+			j.OnPointerUp(new PointerEventData());
+			j.OnPointerDown(new PointerEventData { position = Vector2.zero });
+			j.OnBeginDrag(new PointerEventData { position = Vector2.zero });
+			j.OnDrag(new PointerEventData { position = new Vector2(to.x, to.z).normalized * 300 });
+		};
+		Func<AudioSource, string> clip = a => a.isPlaying ? a.clip.name : null;
+		run();
+		Assert.True(Harness.Until(() => clip(sound.sfxAudioPlayerRunSource) == "run1", 1), "land steps");
+		Assert.True(Harness.Until(() => clip(sound.bgAudioSource) == "river", 20), "river music");
+		run();
+		Assert.True(Harness.Until(() => clip(sound.sfxAudioPlayerRunSource) == "run_river1", 1), "river steps");
 
-		sound.GenerateAndPlayAuidoSFX("Audio/sfx/shot");
 		sound.OffAllSFX();
-		Assert.False(sound.sfxAudioSource.isPlaying);
-		EngineRunner.Reset();
-		sound = Make<SoundManager>();
-		EngineRunner.Step(0.1f);
-		sound.GenerateAndPlayAuidoSFX("Audio/sfx/shot");
-		Assert.False(sound.sfxAudioSource.isPlaying);
-		sound.OnAllSFX();
-		sound.GenerateAndPlayAuidoSFX("Audio/sfx/shot");
-		Assert.True(sound.sfxAudioSource.isPlaying);
+		Assert.False(sound.sfxAudioPlayerRunSource.isPlaying);
 		Assert.Empty(Harness.Errors);
+		Harness.Load("Title");
+		EngineRunner.Step(0.1f);
+		Assert.False(SoundManager.Instance.bgAudioSource.isPlaying);
 	}
 
-	// J88: the helpers callers use.
+	// J88: the helpers callers use (the shuffle on the Map scene's seats).
 	[Fact]
 	public void UtilsHelpers()
 	{
@@ -181,11 +171,6 @@ public class ServicesTests
 		Assert.InRange(long.Parse(Utils.GetTimeStamp()), now - 2, now + 2);
 		Assert.InRange(long.Parse(Utils.GetTimeStamp(false)), now * 1000 - 2000, now * 1000 + 2000);
 		Assert.Equal("900150983cd24fb0d6963f7d28e17f72", Utils.Md5Encryt("abc"));
-
-		List<PlayerBirthInfo> births = Enumerable.Range(0, 6).Select(i => Make<PlayerBirthInfo>()).ToList();
-		List<PlayerBirthInfo> shuffled = Utils.ShuffleList(new System.Random(3), new List<PlayerBirthInfo>(births));
-		Assert.Equal(births.OrderBy(b => b.GetInstanceID()), shuffled.OrderBy(b => b.GetInstanceID()));
-		Assert.NotEqual(births, shuffled);
 
 		Assert.Equal(new Vector2(49, 52), Utils.CurrentLocation(new Vector3(130, 0, -10)));
 		Assert.Equal(9, Utils.NieLatticeData(new Vector3(5, 0, 5)).Count);
@@ -199,6 +184,12 @@ public class ServicesTests
 		Assert.False(Assertion.Check(false, "bad {0}", 7));
 		Assert.True(Assertion.Check(true, "never"));
 		Assert.Equal(new[] { "bad 7" }, Harness.Errors);
+
+		LoadMap();
+		List<PlayerBirthInfo> births = GameMain.Instance.posSlots;
+		List<PlayerBirthInfo> shuffled = Utils.ShuffleList(new System.Random(3), new List<PlayerBirthInfo>(births));
+		Assert.Equal(births.OrderBy(b => b.GetInstanceID()), shuffled.OrderBy(b => b.GetInstanceID()));
+		Assert.NotEqual(births, shuffled);
 	}
 
 	// J88 rule: minutes and seconds, two digits each.
@@ -240,8 +231,7 @@ public class ServicesTests
 	[InlineData("SuperAdmin", false)]
 	public void NicknameCheck(string name, bool ok)
 	{
-		LoadTables();
-		UIMessageBox.Instance.messageObj.SetActive(false);
+		Assert.True(Harness.BootToLogin(_server));
 		Assert.Equal(ok, Utils.ValidateNewplayerName(name));
 		Assert.Equal(!ok, UIMessageBox.Instance.messageObj.activeSelf);
 	}
