@@ -93,7 +93,7 @@ public static class Program
 			root(typeof(DayToDayPanel)).GetComponent<DayToDayPanel>().taskInfoPrefab = cell;
 			root(typeof(SoundManager)).GetComponent<SoundTrigger>().audioName = "title_background"; // the Title's music
 			TitleStart(root);
-			SettingsScreens(roots);
+			SettingsScreens(root);
 		} },
 		{ "Map", LinkMap },
 	};
@@ -144,7 +144,6 @@ public static class Program
 	static AnimationEvent[] ClipEvents(Animator animator, string parameter, object value)
 	{
 		Dictionary<string, AnimationEvent[]> clips = null;
-		// the role's clips, the preview model's clips
 		if (animator.GetComponent<Actor>() != null) clips = RoleClips;
 		if (animator.GetComponent<PlayerPreview>() != null) clips = PreviewClips;
 		AnimationEvent[] events;
@@ -211,10 +210,10 @@ public static class Program
 		for (int i = 0; i < 10; i++)
 		{
 			Vector3 dir = Quaternion.Euler(0, 36 * i, 0) * Vector3.forward;
-			Spot(typeof(PlayerBirthInfo), gm.playerPosRoot, centre + dir * 40);
-			Spot(typeof(PlayerBirthInfo), gm.aiPlayerPosRoot, centre + dir * 20);
-			((ItemPosInfo)Spot(typeof(ItemPosInfo), gm.itemPosRoot, centre + dir * 36)).refreshID = (EnumRefreshID)1;
-			Spot(typeof(ItemPosInfo), gm.itemPosRoot, centre + dir * 44);
+			Spot<PlayerBirthInfo>(gm.playerPosRoot, centre + dir * 40);
+			Spot<PlayerBirthInfo>(gm.aiPlayerPosRoot, centre + dir * 20);
+			Spot<ItemPosInfo>(gm.itemPosRoot, centre + dir * 36).refreshID = (EnumRefreshID)1;
+			Spot<ItemPosInfo>(gm.itemPosRoot, centre + dir * 44);
 		}
 
 		all(typeof(SkillManager))[0].GetComponent<SkillManager>().effectInfrared = EngineRunner.CreatePrefab("Weapon_Gun_SniperRifle_RedThread", typeof(Infrared));
@@ -222,9 +221,10 @@ public static class Program
 		foreach (List<MuzzleEffect> pool in new[] { muzzles.handGunMuzzleCache, muzzles.akGunMuzzleCache, muzzles.shotGunMuzzleCache, muzzles.uziMuzzleCache, muzzles.sniperMuzzleCache, muzzles.bazookaMuzzleCache })
 			for (int i = 0; i < 2; i++)
 			{
-				pool.Add((MuzzleEffect)Spot(typeof(MuzzleEffect), muzzles.gameObject, Vector3.zero));
-				pool[i].time = 0.1f;
-				pool[i].gameObject.SetActive(false);
+				MuzzleEffect flash = Child<MuzzleEffect>(muzzles.gameObject);
+				flash.time = 0.1f;
+				flash.gameObject.SetActive(false);
+				pool.Add(flash);
 			}
 		GameObject box = EngineRunner.CreatePrefab("Die_box");
 		EngineRunner.Placeholder(typeof(GameObject), "Die_Box_idle", box);
@@ -256,10 +256,9 @@ public static class Program
 	}
 
 	/// <summary>A child of parent at pos carrying the component, its fields filled as the scene holds them.</summary>
-	static Component Spot(Type type, GameObject parent, Vector3 pos)
+	static T Spot<T>(GameObject parent, Vector3 pos) where T : Component
 	{
-		Component c = (Component)EngineRunner.Placeholder(type, type.Name, parent);
-		EngineRunner.FillInspectorFields(c);
+		T c = Child<T>(parent);
 		c.transform.position = pos;
 		return c;
 	}
@@ -323,7 +322,7 @@ public static class Program
 	static GameObject RankInfo(int n)
 	{
 		GameObject go = EngineRunner.CreatePrefab("GameResultRankInfo" + n, typeof(GameResultRankInfo));
-		for (int i = 0; i < n; i++) go.GetComponent<GameResultRankInfo>().rankInfoItemList.Add((GameResultRankInfoItem)Spot(typeof(GameResultRankInfoItem), go, Vector3.zero));
+		for (int i = 0; i < n; i++) go.GetComponent<GameResultRankInfo>().rankInfoItemList.Add(Child<GameResultRankInfoItem>(go));
 		return go;
 	}
 
@@ -407,9 +406,8 @@ public static class Program
 	/// <summary>The Title's settings screens: the bind panel and the head container that UIManager opens, the icon and
 	/// frame screens in the container, the name, icon and frame screens in the setting panel, all hidden as the scene
 	/// starts them, with the children their code reads.</summary>
-	static void SettingsScreens(GameObject[] roots)
+	static void SettingsScreens(Func<Type, GameObject> root)
 	{
-		Func<Type, GameObject> root = t => Array.Find(roots, go => go.name == t.Name);
 		UIManager ui = root(typeof(UIManager)).GetComponent<UIManager>();
 		ui.bindPanel = root(typeof(PlayerAccountBind));
 		ui.changeHeadPanel = root(typeof(ChangeBtnClick));

@@ -476,7 +476,8 @@ namespace UnityEngine
 						Collider a = all[i], b = all[j];
 						if ((a.isTrigger || b.isTrigger) && (Moves(a) || Moves(b)) && a.gameObject != b.gameObject && a.bounds.Intersects(b.bounds)) now.Add((a, b));
 					}
-				foreach (var p in pairs.Where(p => !now.Contains(p) && !p.Item1.destroyed && !p.Item2.destroyed && all.Contains(p.Item1) && all.Contains(p.Item2)).ToList())
+				var active = new HashSet<Collider>(all);
+				foreach (var p in pairs.Where(p => !now.Contains(p) && active.Contains(p.Item1) && active.Contains(p.Item2)).ToList())
 				{
 					SendTrigger(p.Item1.gameObject, p.Item2, false);
 					SendTrigger(p.Item2.gameObject, p.Item1, false);

@@ -63,7 +63,7 @@ public class CombatTests
 
 	/// <summary>Presses a skill button's joystick at its centre, drags by axis (one radius = 1), runs frames, releases
 	/// at release (default: a point outside the cancel zone).</summary>
-	static void Shoot(UISkillButton b, Vector2 axis, Vector2? release = null, float hold = 0.1f)
+	internal static void Shoot(UISkillButton b, Vector2 axis, Vector2? release = null, float hold = 0.1f)
 	{
 		Joystick j = b.joystick;
 		Vector2 c = j.joystickImage.position;

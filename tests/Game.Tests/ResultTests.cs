@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ProtoCode;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -60,9 +59,7 @@ public class ResultTests
 		gm.killInfoDict[me.roleData.id] = Enumerable.Repeat("earlier", 7).ToList();
 		bot.roleData.propDict[RolePropKey.Hp] = 5;
 		bot.transform.position = me.transform.position + new Vector3(0, 0, 8);
-		Joystick j = CombatTests.Give(me, "bazooka", 3, 2).joystick;
-		j.OnPointerDown(new PointerEventData { position = j.joystickImage.position });
-		j.OnPointerUp(new PointerEventData());
+		CombatTests.Shoot(CombatTests.Give(me, "bazooka", 3, 2), Vector2.zero);
 		Assert.True(Harness.Until(() => gm.uiGameResult.gameObject.activeSelf, 3), "won");
 	}
 

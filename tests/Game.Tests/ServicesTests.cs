@@ -343,21 +343,15 @@ public class ServicesTests
 
 		GameMain.Instance.aiActorDict.Values.Single().transform.position = p.transform.position + new Vector3(0, 0, 8);
 		Transform skills = SkillManager.Instance.transform, blasts = GameMain.Instance.bulletRoot.transform;
-		Fire(CombatTests.Give(p, "handgun", 15, 2));
+		CombatTests.Shoot(CombatTests.Give(p, "handgun", 15, 2), Vector2.zero);
 		Assert.True(Harness.Until(() => skills.Find("effectHit(Clone)") != null, 1), "hit effect");
 		Assert.True(Harness.Until(() => skills.Find("effectHit(Clone)") == null, 1), "hit effect gone");
-		Fire(CombatTests.Give(p, "bazooka", 3, 3));
+		CombatTests.Shoot(CombatTests.Give(p, "bazooka", 3, 3), Vector2.zero);
 		Assert.True(Harness.Until(() => blasts.Find("effectBazookaBlast(Clone)") != null, 1), "blast");
 		EngineRunner.RunFrames(25, 0.1f);
 		Assert.NotNull(blasts.Find("effectBazookaBlast(Clone)"));
 		EngineRunner.RunFrames(6, 0.1f);
 		Assert.Null(blasts.Find("effectBazookaBlast(Clone)"));
-	}
-
-	static void Fire(UISkillButton b)
-	{
-		b.joystick.OnPointerDown(new UnityEngine.EventSystems.PointerEventData { position = b.joystick.joystickImage.position });
-		b.joystick.OnPointerUp(new UnityEngine.EventSystems.PointerEventData());
 	}
 
 	// J96: the role prefab's over-head HP bar fills by hp / global hp; a seat of the Title's room panel hides its spinner

@@ -61,9 +61,7 @@ public class WorldTests
 	/// <summary>Taps a skill button's joystick (the weapon aims itself) and runs frames.</summary>
 	static void Fire(UISkillButton b, float seconds)
 	{
-		b.joystick.OnPointerDown(new PointerEventData { position = b.joystick.joystickImage.position });
-		Run(0.1f);
-		b.joystick.OnPointerUp(new PointerEventData { position = Vector2.zero });
+		CombatTests.Shoot(b, Vector2.zero);
 		Run(seconds);
 	}
 
