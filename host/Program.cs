@@ -83,14 +83,21 @@ public static class Program
 			TaskPanel task = root(typeof(TaskPanel)).GetComponent<TaskPanel>();
 			task.dayToDayPanel = root(typeof(DayToDayPanel));
 			task.taskAwardPanel = root(typeof(EvroLio.AwardPanel));
-			root(typeof(UIStore)).GetComponent<UIStore>().itemPrefab = EngineRunner.CreatePrefab("UIStoreItem", typeof(UIStoreItem));
+			UIStoreItem storeItem = EngineRunner.CreatePrefab("UIStoreItem", typeof(UIStoreItem)).GetComponent<UIStoreItem>();
+			foreach (GameObject go in new[] { storeItem.btnYes, storeItem.btnNo, storeItem.itemInfo }) go.SetActive(false); // SetItemState shows them
+			root(typeof(UIStore)).GetComponent<UIStore>().itemPrefab = storeItem.gameObject;
 			EvroLio.AwardPanel award = root(typeof(EvroLio.AwardPanel)).GetComponent<EvroLio.AwardPanel>();
 			award.evenPrefab = EngineRunner.CreatePrefab("EvenPanel", typeof(EvenPanel));
 			award.oddPrefab = EngineRunner.CreatePrefab("OddPanel", typeof(OddPanel));
 			TaskInfo cell = EngineRunner.CreatePrefab("TaskInfo", typeof(TaskInfo)).GetComponent<TaskInfo>();
 			UnityEngine.Object.DestroyImmediate(cell.dayToDayPanel.gameObject); // found in the parents at Start
 			cell.dayToDayPanel = null;
-			root(typeof(DayToDayPanel)).GetComponent<DayToDayPanel>().taskInfoPrefab = cell;
+			DayToDayPanel days = root(typeof(DayToDayPanel)).GetComponent<DayToDayPanel>();
+			UnityEngine.Object.DestroyImmediate(days.taskInfoPrefab.gameObject); // the loader's placeholder row
+			days.taskInfoPrefab = cell;
+			UITransformControl place = root(typeof(UITransformControl)).GetComponent<UITransformControl>();
+			place.perfectTransformWhen16w9h = new Vector3(0, 80, 0);
+			place.perfectTransformWhen4w3h = new Vector3(0, 130, 0);
 			root(typeof(SoundManager)).GetComponent<SoundTrigger>().audioName = "title_background"; // the Title's music
 			TitleStart(root);
 			SettingsScreens(root);
@@ -405,7 +412,7 @@ public static class Program
 
 	/// <summary>The Title's settings screens: the bind panel and the head container that UIManager opens, the icon and
 	/// frame screens in the container, the name, icon and frame screens in the setting panel, all hidden as the scene
-	/// starts them, with the children their code reads.</summary>
+	/// starts them, with the children their code reads and the buttons that open and leave them.</summary>
 	static void SettingsScreens(Func<Type, GameObject> root)
 	{
 		UIManager ui = root(typeof(UIManager)).GetComponent<UIManager>();
@@ -424,17 +431,34 @@ public static class Program
 		PlayerChangeName name = root(typeof(PlayerChangeName)).GetComponent<PlayerChangeName>();
 		name.MainPlane = name.gameObject;
 		name.PlayerName.AddComponent<Text>();
-		name.NewPlayerName.AddComponent<Text>();
-		name.Inputfield.AddComponent<InputField>();
-		name.ChangeBackButton.AddComponent<Button>();
-		name.SettingBackButton.AddComponent<Button>();
+		name.Inputfield.AddComponent<InputField>().textComponent = name.NewPlayerName.AddComponent<Text>();
+		name.ChangeBackButton.AddComponent<Button>().onClick.AddListener(name.BackButton);
+		name.SettingBackButton.AddComponent<Button>().onClick.AddListener(() => ui.OpenUI(EnumUIType.Main));
+		name.SettingBackButton.transform.SetParent(ui.settingPanel.transform, false);
 		name.Confirmpanel.SetActive(false);
+		GameObject settings = ui.settingPanel.gameObject;
+		Control(settings, "BindButton", () => ui.OpenUI(EnumUIType.Bind));
+		Control(settings, "ChangeHeadPanelButton", () => ui.OpenUI(EnumUIType.ChangeHead));
+		Control(settings, "NameButton", () => { name.MainPlane.SetActive(true); name.SettingBackButton.GetComponent<Button>().interactable = false; });
+		Control(settings, "HeadButton", () => head.gameObject.SetActive(true));
+		Control(head.gameObject, "FrameButton", () => { head.gameObject.SetActive(false); frame.gameObject.SetActive(true); });
+		Control(head.gameObject, "BackButton", () => head.gameObject.SetActive(false));
+		Control(frame.gameObject, "BackButton", () => frame.gameObject.SetActive(false));
+		Control(buttons.gameObject, "HeadTab", buttons.ChangeHeadPanel);
+		Control(buttons.gameObject, "FrameTab", buttons.ChangeHeadFramePanel);
+		Control(buttons.gameObject, "CloseButton", () => { buttons.OnCloseClick(); ui.OpenUI(EnumUIType.Setting); });
 		foreach (GameObject go in new[] { buttons.ChangeHead, buttons.ChangeHeadFrame })
 			go.transform.SetParent(buttons.transform, false);
 		foreach (GameObject go in new[] { head.gameObject, frame.gameObject, name.gameObject })
 			go.transform.SetParent(ui.settingPanel.transform, false);
 		foreach (GameObject go in new[] { ui.bindPanel, ui.changeHeadPanel, ui.settingPanel.gameObject, buttons.ChangeHead, buttons.ChangeHeadFrame, head.gameObject, frame.gameObject, name.gameObject })
 			go.SetActive(false);
+	}
+
+	/// <summary>A button of the screen whose click does what the scene's listener would.</summary>
+	static void Control(GameObject screen, string name, UnityEngine.Events.UnityAction click)
+	{
+		((Button)EngineRunner.Placeholder(typeof(Button), name, screen)).onClick.AddListener(click);
 	}
 
 	/// <summary>A grid row prefab of the icon and frame screens: four cells, hidden until a portrait fills them.</summary>

@@ -1687,6 +1687,7 @@ public class GameMain : Photon.MonoBehaviour
 		}
 		localPlayerActor.actor.HideCurWeaponModel();
 		localPlayerActor.actor.SetAction(EnumRoleAction.IDLE);
+		localPlayerActor.SetOpenFireOpModel(EnumAttackDir.Forward);
 		HideSkillAssist();
 	}
 

@@ -173,7 +173,8 @@ public class CombatTests
 		NoErrors();
 	}
 
-	// J46: releasing the skill joystick over the cancel zone cancels: no shot, no ammo spent, the aim hidden.
+	// J46: releasing the skill joystick over the cancel zone cancels: no shot, no ammo spent, the aim hidden; a tap
+	// then, with no robot in reach, fires forward.
 	[Fact]
 	public void ReleaseOverCancelZoneCancelsSkill()
 	{
@@ -185,6 +186,10 @@ public class CombatTests
 		Assert.Equal(15, (int)p.roleData.itemNumDict["handgun"]);
 		Assert.False(gm.skillAssist.gameObject.activeSelf);
 		Assert.False(gm.isPressSkill);
+		Frames(0.5f);
+		Shoot(gun, Vector2.zero);
+		Assert.Equal(p.actor.myTransform.forward, p.bulletDir);
+		Assert.NotEqual(Vector3.zero, p.bulletDir);
 		NoErrors();
 	}
 

@@ -263,7 +263,7 @@ public class ServicesTests
 	}
 
 	// J90: the Title's scaled object and placed object follow the screen's aspect ratio (16:10 is 60% of the way
-	// from 4:3 to 16:9); the placed object's presets are blank.
+	// from 4:3 to 16:9): the placed object sits between its two presets, at y 100.
 	[Fact]
 	public void ScaleAndPlacementFollowAspectRatio()
 	{
@@ -275,9 +275,9 @@ public class ServicesTests
 			Assert.Equal(0.9f, scaler.CurrentScale, 4);
 			Assert.Equal(0.9f, scaler.transform.localScale.x, 4);
 			UITransformControl place = UnityEngine.Object.FindObjectOfType<UITransformControl>();
-			place.transform.localPosition = Vector3.one;
 			EngineRunner.Step(0.1f);
-			Assert.Equal(Vector3.zero, place.transform.localPosition);
+			Assert.Equal(100f, place.transform.localPosition.y, 3);
+			Assert.Equal(0f, place.transform.localPosition.x + place.transform.localPosition.z);
 		}
 		finally { Screen.SetResolution(1280, 720, true); }
 	}
@@ -327,23 +327,21 @@ public class ServicesTests
 		Assert.Equal(Matrix4x4.identity, Gizmos.matrix);
 	}
 
-	// J95: in the program's Map a muzzle flash comes from its pool (a free one first) and hides itself after its time; a
-	// handgun round hitting a robot puts a hit effect there for a moment; a bazooka round's blast stays its 3 s.
+	// J95: in the program's Map a handgun shot shows a muzzle flash from its pool (the next one is a free one), which
+	// hides itself after its time; the round hitting a robot puts a hit effect there for a moment; a bazooka round's
+	// blast stays its 3 s.
 	[Fact]
 	public void MuzzleFlashAndHitEffectsExpire()
 	{
 		PlayerActor p = CombatTests.SpawnPlayer(null, 1);
 		SkillCacheManager cache = SkillCacheManager.Instance;
-		MuzzleEffect m = cache.GetHandGunMuzzleEffect();
-		m.gameObject.SetActive(true); // as Actor.OpenMuzzleEffect shows it
-		m.PlayerMuzzleEffect();
-		Assert.NotSame(m, cache.GetHandGunMuzzleEffect());
-		EngineRunner.RunFrames(5, 0.1f);
-		Assert.False(m.gameObject.activeSelf);
-
 		GameMain.Instance.aiActorDict.Values.Single().transform.position = p.transform.position + new Vector3(0, 0, 8);
 		Transform skills = SkillManager.Instance.transform, blasts = GameMain.Instance.bulletRoot.transform;
 		CombatTests.Shoot(CombatTests.Give(p, "handgun", 15, 2), Vector2.zero);
+		MuzzleEffect m = null;
+		Assert.True(Harness.Until(() => (m = cache.handGunMuzzleCache.FirstOrDefault(x => x.gameObject.activeSelf)) != null, 1), "muzzle flash");
+		Assert.NotSame(m, cache.GetHandGunMuzzleEffect());
+		Assert.True(Harness.Until(() => !m.gameObject.activeSelf, 1), "flash gone");
 		Assert.True(Harness.Until(() => skills.Find("effectHit(Clone)") != null, 1), "hit effect");
 		Assert.True(Harness.Until(() => skills.Find("effectHit(Clone)") == null, 1), "hit effect gone");
 		CombatTests.Shoot(CombatTests.Give(p, "bazooka", 3, 3), Vector2.zero);

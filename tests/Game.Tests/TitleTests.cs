@@ -68,7 +68,7 @@ public class TitleTests
 
 	static TaskInfo[] Cells(DayToDayPanel day)
 	{
-		return day.enhancedScroller.GetComponentsInChildren<TaskInfo>().OrderByDescending(c => c.transform.localPosition.y).ToArray();
+		return day.GetComponentsInChildren<TaskInfo>().OrderByDescending(c => c.transform.localPosition.y).ToArray();
 	}
 
 	// J24 J31: the Title shows just its main screen and no overlay; name, level, gold, red dot, rank prefetch and the ad
@@ -98,7 +98,7 @@ public class TitleTests
 		Assert.Equal(30f, model.transform.eulerAngles.y, 2);
 	}
 
-	// J25 J32: the store opens filled (one item per shop row and the "developing" one), an item opens its dialog with
+	// J25 J32: the store opens filled (one item per shop row and the "developing" one, with no buy controls), an item opens its dialog with
 	// the model; the store, rank, task and settings screens open from the title and close back to it.
 	[Fact]
 	public void NavigationAndStoreBrowsing()
@@ -110,6 +110,7 @@ public class TitleTests
 		Assert.Equal(3, store.itemList.Count);
 		Assert.True(store.itemList[0].btnYes.activeSelf && store.itemList[1].itemInfo.activeSelf);
 		Assert.Equal("100", store.itemList[1].costValueText.text);
+		Assert.False(store.itemList[2].btnYes.activeSelf || store.itemList[2].btnNo.activeSelf || store.itemList[2].itemInfo.activeSelf);
 		store.itemList[1].itemOnClick();
 		Assert.True(store.uiStoreDialog.isActiveAndEnabled && store.uiStoreDialog.btnBuy.activeSelf);
 		Assert.Equal(Localization.Get("IDS_NAME_ITEM_NORMAL_WOMAN"), store.uiStoreDialog.nameText.text);
@@ -291,7 +292,7 @@ public class TitleTests
 		Assert.True(title.isActiveAndEnabled && !task.gameObject.activeSelf);
 	}
 
-	// J39: the daily list shows the four tasks with their progress and the chest thresholds; after a won match the
+	// J39: the daily list shows just the four tasks with their progress and the chest thresholds; after a won match the
 	// claimable task moves to the front with its receive button.
 	[Fact]
 	public void DailyTaskListAndProgress()

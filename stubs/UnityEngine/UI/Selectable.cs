@@ -1,6 +1,6 @@
 // Engine stand-in: UnityEngine.UI controls (Selectable, Button, Toggle, ToggleGroup, Slider,
 // InputField, Dropdown). They hold their values; setting Toggle.isOn or Dropdown.value to a new
-// value invokes onValueChanged, as in Unity.
+// value invokes onValueChanged, and an InputField's text shows in its textComponent, as in Unity.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -102,7 +102,23 @@ namespace UnityEngine.UI
 
 	public class InputField : Selectable
 	{
-		public string text { get; set; } = string.Empty;
+		private string m_Text = string.Empty;
+
+		public Text textComponent { get; set; }
+
+		// As in Unity, the text shows in the text component.
+		public string text
+		{
+			get { return m_Text; }
+			set
+			{
+				m_Text = value ?? string.Empty;
+				if (textComponent != null)
+				{
+					textComponent.text = m_Text;
+				}
+			}
+		}
 	}
 
 	public class Dropdown : Selectable
