@@ -110,7 +110,7 @@ public class CombatTests
 		Shoot(Give(p, "handgun", 15, 2), Vector2.zero);
 		Assert.True(Harness.Until(() => Hp(bot) < 100, 1), "hit");
 		p.roleData.propDict[RolePropKey.Hp] = 3;
-		Assert.True(Harness.Until(() => gm.uiGameResult.gameObject.activeSelf, 15), "shot dead");
+		Assert.True(Harness.Until(() => gm.uiGameResult.gameObject.activeSelf, 15), "shot dead; robot hp " + Hp(bot) + "; player hp " + Hp(p));
 		gm.uiGameResult.OnCloseOnClick();
 		Assert.True(Harness.Until(() => SceneManager.GetActiveScene().name == "Title"), "back to Title");
 		Assert.Empty(Harness.Errors.Where(e => !e.StartsWith("winNum:"))); // BattleBegin's own debug line is logged as an error
