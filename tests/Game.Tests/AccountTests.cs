@@ -105,7 +105,6 @@ public class AccountTests
 		Press(Settings(), "NameButton");
 		PlayerChangeName panel = UI.settingPanel.GetComponentInChildren<PlayerChangeName>();
 		Assert.False(panel.SettingBackButton.GetComponent<Button>().interactable);
-		EngineRunner.Step(1f / 30f);
 		panel.Inputfield.GetComponent<InputField>().text = name;
 		return panel;
 	}

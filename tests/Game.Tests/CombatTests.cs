@@ -186,7 +186,6 @@ public class CombatTests
 		Assert.Equal(15, (int)p.roleData.itemNumDict["handgun"]);
 		Assert.False(gm.skillAssist.gameObject.activeSelf);
 		Assert.False(gm.isPressSkill);
-		Frames(0.5f);
 		Shoot(gun, Vector2.zero);
 		Assert.Equal(p.actor.myTransform.forward, p.bulletDir);
 		Assert.NotEqual(Vector3.zero, p.bulletDir);

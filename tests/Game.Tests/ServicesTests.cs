@@ -277,7 +277,8 @@ public class ServicesTests
 			UITransformControl place = UnityEngine.Object.FindObjectOfType<UITransformControl>();
 			EngineRunner.Step(0.1f);
 			Assert.Equal(100f, place.transform.localPosition.y, 3);
-			Assert.Equal(0f, place.transform.localPosition.x + place.transform.localPosition.z);
+			Assert.Equal(0f, place.transform.localPosition.x);
+			Assert.Equal(0f, place.transform.localPosition.z);
 		}
 		finally { Screen.SetResolution(1280, 720, true); }
 	}
