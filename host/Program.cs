@@ -442,8 +442,8 @@ public static class Program
 		Control(settings, "NameButton", () => { name.MainPlane.SetActive(true); name.SettingBackButton.GetComponent<Button>().interactable = false; });
 		Control(settings, "HeadButton", () => head.gameObject.SetActive(true));
 		Control(head.gameObject, "FrameButton", () => { head.gameObject.SetActive(false); frame.gameObject.SetActive(true); });
-		Control(head.gameObject, "BackButton", () => head.gameObject.SetActive(false));
-		Control(frame.gameObject, "BackButton", () => frame.gameObject.SetActive(false));
+		Control(head.gameObject, "BackButton", () => { head.gameObject.SetActive(false); ui.settingPanel.ChangeHead(); });
+		Control(frame.gameObject, "BackButton", () => { frame.gameObject.SetActive(false); ui.settingPanel.ChangeHead(); });
 		Control(buttons.gameObject, "HeadTab", buttons.ChangeHeadPanel);
 		Control(buttons.gameObject, "FrameTab", buttons.ChangeHeadFramePanel);
 		Control(buttons.gameObject, "CloseButton", () => { buttons.OnCloseClick(); ui.OpenUI(EnumUIType.Setting); });

@@ -56,6 +56,7 @@ public class PlayerChangeName : MonoBehaviour
   private void CallBack_Protobuf_ChangePlayerName(byte[] _msgData)
   {
      CallBackNewName = NewPlayerName.GetComponent<Text>().text;
+     PlayerCurrentNickName = CallBackNewName;
      PlayerSettingName.text = CallBackNewName;
      PlayerName.GetComponent<Text>().text = CallBackNewName;
      Singleton<UIMessageBox>.Instance.StopLoadingMessage();

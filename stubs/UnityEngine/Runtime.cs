@@ -150,6 +150,11 @@ namespace UnityEngine
 
 		class InvokeCall { public MonoBehaviour owner; public string name; public float time, repeat; }
 
+		/// <summary>The http requests of WWW still out. A frame loop that runs ahead of the clock keeps its frames to the
+		/// clock while any is, so that the time the code waits for a reply is real time.</summary>
+		public static int RequestsOut { get { return requestsOut; } }
+		internal static int requestsOut;
+
 		/// <summary>Application.dataPath: the folder standing for the package. Default: the folder of the loaded Game.dll, else of UnityEngine.dll (the build output).</summary>
 		public static string DataPath { get { return m_dataPath ?? DefaultDataPath(); } set { m_dataPath = value; } }
 		static string m_dataPath;

@@ -30,6 +30,7 @@ namespace UnityEngine
 			if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
 			{
 				m_startFrame = Time.frameCount;
+				Interlocked.Increment(ref EngineRunner.requestsOut);
 				new Thread(() => Http(url, postData, headers)) { IsBackground = true }.Start();
 			}
 			else
@@ -77,6 +78,7 @@ namespace UnityEngine
 			}
 			catch (Exception e) { m_error = e.Message; }
 			m_done = true;
+			Interlocked.Decrement(ref EngineRunner.requestsOut);
 		}
 
 		bool Done { get { return m_done && Time.frameCount != m_startFrame; } }

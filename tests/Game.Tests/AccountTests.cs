@@ -136,6 +136,10 @@ public class AccountTests
 		Assert.Equal(name, panel.PlayerSettingName.text);
 		Assert.Equal("", panel.NewPlayerName.GetComponent<Text>().text);
 		Assert.True(Harness.Until(() => PlayerData.Instance.gold == 50));
+		panel.Inputfield.GetComponent<InputField>().text = "Again1";
+		panel.OnClickConfirmButton();
+		Assert.Equal(string.Format(EldaTec.Localization.Get("IDS_DES_CHANGE_NAME"), 100, name, "Again1"), panel.Confirmpaneltext.text);
+		panel.OnClickCancelButton();
 		Press(panel, "ChangeBackButton");
 		Assert.False(panel.gameObject.activeSelf);
 		BackToMain();
@@ -194,7 +198,8 @@ public class AccountTests
 	}
 
 	// J20 J21: the other screen variant in the setting panel (PlayerHead from the panel's button, then PlayerHeadFrame
-	// from its frame button): toggles choose, Change saves; each screen's back returns to the setting panel.
+	// from its frame button): toggles choose, Change saves with a done message; each screen's back returns to the
+	// setting panel, which shows the new icon and frame.
 	[Fact]
 	public void HeadIconAndFrameChangedFromPlayerHeadScreens()
 	{
@@ -206,7 +211,12 @@ public class AccountTests
 		Assert.Equal("head_2", head.indexID);
 		head.OnClickChangeButton();
 		Assert.True(Harness.Until(() => PlayerData.Instance.role_mine.headIcon == "head_2"));
+		Assert.Equal("Avatar changed", Box.messageText.text);
+		Press(head, "BackButton");
+		Assert.False(head.gameObject.activeSelf);
+		Assert.Equal("head_2", UI.settingPanel.headIcon.sprite.name);
 
+		Press(UI.settingPanel, "HeadButton");
 		Press(head, "FrameButton");
 		PlayerHeadFrame frame = UI.settingPanel.GetComponentInChildren<PlayerHeadFrame>();
 		Assert.False(head.gameObject.activeSelf);
@@ -216,9 +226,8 @@ public class AccountTests
 		Assert.True(Harness.Until(() => PlayerData.Instance.role_mine.headFrame == "touxiangkuang_lv1"));
 		Press(frame, "BackButton");
 		Assert.False(frame.gameObject.activeSelf);
-		Press(UI.settingPanel, "HeadButton");
-		Press(head, "BackButton");
-		Assert.False(head.gameObject.activeSelf);
+		Assert.Equal("head_2", UI.settingPanel.headIcon.sprite.name);
+		Assert.Equal("touxiangkuang_lv1", UI.settingPanel.headFrame.sprite.name);
 		BackToMain();
 		Assert.Empty(Harness.Errors);
 	}

@@ -76,16 +76,18 @@ public static class Harness
 		foreach (string d in Directory.GetDirectories(from)) Copy(d, Path.Combine(to, Path.GetFileName(d)));
 	}
 
-	/// <summary>Runs frames of 1/30 s, pausing a little between them, until the condition holds; false after the
-	/// time runs out.</summary>
+	/// <summary>Runs frames of 1/30 s until the condition holds; false once the time has run out both on the clock and
+	/// in frames. Frames run ahead of the clock, pausing a little between them, but keep to the clock while an http
+	/// request is out, so that the code's own waits for a reply last as long as in the game.</summary>
 	public static bool Until(Func<bool> condition, float seconds = 10f)
 	{
 		DateTime end = DateTime.Now.AddSeconds(seconds);
-		while (!condition())
+		for (int frames = 0; !condition(); frames++)
 		{
-			if (DateTime.Now > end) return false;
+			if (DateTime.Now > end && frames >= seconds * 30) return false;
+			DateTime next = DateTime.Now.AddSeconds(1.0 / 30);
 			EngineRunner.Step(1f / 30f);
-			Thread.Sleep(2);
+			do Thread.Sleep(2); while (EngineRunner.RequestsOut > 0 && DateTime.Now < next);
 		}
 		return true;
 	}
