@@ -19,6 +19,7 @@
 //                                              itself for overlapping colliders)
 //   SendToAll(message, args)                   e.g. OnApplicationPause/OnApplicationQuit to every active behaviour
 //   OpenedURLs / QuitRequested                 what Application.OpenURL / Quit recorded
+//   RequestsOut                                WWW's http requests not yet answered
 using System;
 using System.Collections;
 using System.Collections.Generic;

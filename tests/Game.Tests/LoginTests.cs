@@ -41,7 +41,7 @@ public class LoginTests
 
 	/// <summary>Runs frames until the Title scene is active with the role in PlayerData, creating the role when the
 	/// select-role panel opens: with the proposed random nickname, or, when the server refuses it (the
-	/// name is taken), with a typed one.</summary>
+	/// name is taken; the refusal's logged error is expected), with a typed one.</summary>
 	public static void UntilTitle()
 	{
 		bool created = false;
@@ -52,6 +52,7 @@ public class LoginTests
 			{
 				Box.OkOnClick();
 				Box.okText.text = "";
+				lock (Harness.Errors) Harness.Errors.Remove("[GameLogicManager] Server error code: 4");
 				select.playerName.text = "Tester" + UnityEngine.Random.Range(100000, 999999);
 				created = false;
 			}

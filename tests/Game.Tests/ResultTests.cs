@@ -199,7 +199,7 @@ public class ResultTests
 	// once when it is over, else enabled when the per-second countdown ends.
 	[Theory]
 	[InlineData(0)]
-	[InlineData(2)]
+	[InlineData(10)]
 	public void ClaimGoldAfterAdCooldown(int left)
 	{
 		Match();

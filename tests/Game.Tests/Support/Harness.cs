@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -39,15 +40,21 @@ public static class Harness
 	}
 
 	/// <summary>Ends the socket's connection and threads; Close alone acts only while connected, so a reconnect in
-	/// progress would keep its socket and threads.</summary>
+	/// progress would keep its socket and threads. The threads are waited for, so that what they log on the way out
+	/// is logged before the next test.</summary>
 	static void StopSocket()
 	{
 		SocketManager s = SocketManager.Instance;
+		FieldInfo[] fields = typeof(SocketManager).GetFields(BindingFlags.NonPublic | BindingFlags.Instance);
+		List<Thread> threads = fields.Select(f => f.GetValue(s)).OfType<Thread>().ToList();
 		s.Close();
-		foreach (FieldInfo f in typeof(SocketManager).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
+		foreach (FieldInfo f in fields)
 			if (f.GetValue(s) is System.Net.Sockets.Socket socket) socket.Close();
-		foreach (FieldInfo f in typeof(SocketManager).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
-			if (f.GetValue(s) is Thread t) t.Abort();
+		foreach (Thread t in threads)
+		{
+			t.Abort();
+			t.Join(5000);
+		}
 	}
 
 	/// <summary>The project's statics that outlive the engine's objects (plain singletons and the instances they cache,
