@@ -34,6 +34,8 @@ public class TitleTests
 		Object.FindObjectOfType<UIWelcome>().OnClickFastLogin();
 		LoginTests.UntilTitle();
 		EngineRunner.Step(1f / 30f); // the screens' Start
+		// the title's rank request is answered before a screen is left and the title shown again, which would ask again
+		Assert.True(Harness.Until(() => P.currentRankList.Count == 4), "title ranks");
 		return Object.FindObjectOfType<UITitle>();
 	}
 
@@ -278,8 +280,11 @@ public class TitleTests
 		TaskPanel task = M.taskPanel;
 		Assert.True(task.dayToDayPanel.activeSelf && !task.achievementPanel.activeSelf && !task.taskAwardPanel.activeSelf);
 		Assert.Equal(new[] { "70", "0" }, new[] { task.goldNumber.text, task.masonryNumber.text });
+		// each tab asks for its list; the next tap comes after the reply, as a player's would
+		Assert.True(Harness.Until(() => !Box.loadingObj.activeSelf), "daily list");
 		task.OnClickAchievement();
 		Assert.True(task.achievementPanel.activeSelf && !task.dayToDayPanel.activeSelf);
+		Assert.True(Harness.Until(() => !Box.loadingObj.activeSelf), "achievement list");
 		task.OnClickDayToDay();
 		Assert.True(!task.achievementPanel.activeSelf && task.dayToDayPanel.activeSelf);
 		task.ShowTaskAwardPanel();
