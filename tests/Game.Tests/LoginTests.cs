@@ -41,7 +41,7 @@ public class LoginTests
 
 	/// <summary>Runs frames until the Title scene is active with the role in PlayerData, creating the role when the
 	/// select-role panel opens: with the proposed random nickname, or, when the server refuses it (the
-	/// name is taken; the refusal's logged error is expected), with a typed one.</summary>
+	/// name is taken; the refusal's logged error is expected), with a typed one; then until the title's ranks come.</summary>
 	public static void UntilTitle()
 	{
 		bool created = false;
@@ -63,6 +63,9 @@ public class LoginTests
 			}
 			return SceneManager.GetActiveScene().name == "Title" && PlayerData.Instance.role_mine != null;
 		}, 20), "Title; message: " + Box.okText.text + "; errors: " + string.Join(" | ", Harness.Errors));
+		// the title's rank request is answered before a screen is left and the title shown again, which would ask again
+		// while the first is still queued (SocketManager then reconnects)
+		Assert.True(Harness.Until(() => PlayerData.Instance.currentRankList.Count == 4), "title ranks");
 	}
 
 	/// <summary>Boot, fast (guest) login, create the role, enter the game: ends with the Title scene active and

@@ -30,7 +30,6 @@ public class ResultTests
 	{
 		LoginTests.FastLoginToTitle(_server);
 		// the Title's own replies (ranks, tasks) come in before the match starts
-		Assert.True(Harness.Until(() => PlayerData.Instance.currentRankList.Count == 4), "title ranks");
 		Harness.Until(() => false, 0.5f);
 		PlayerData pd = PlayerData.Instance;
 		pd.isAIModel = true;

@@ -30,12 +30,8 @@ public class TitleTests
 	/// <summary>Boot, fast login with a new role: the Title.</summary>
 	UITitle Login()
 	{
-		LoginTests.Boot(_server);
-		Object.FindObjectOfType<UIWelcome>().OnClickFastLogin();
-		LoginTests.UntilTitle();
+		LoginTests.FastLoginToTitle(_server);
 		EngineRunner.Step(1f / 30f); // the screens' Start
-		// the title's rank request is answered before a screen is left and the title shown again, which would ask again
-		Assert.True(Harness.Until(() => P.currentRankList.Count == 4), "title ranks");
 		return Object.FindObjectOfType<UITitle>();
 	}
 
