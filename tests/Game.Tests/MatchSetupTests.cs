@@ -262,7 +262,7 @@ public class MatchSetupTests
 		Harness.Load("Map");
 		EngineRunner.Step(0.1f);
 		GameMain gm = GameMain.Instance;
-		SocketManager.Instance.Close();
+		Harness.StopSocket();
 		Assert.False(SocketManager.Instance.IsConnceted);
 		SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_GetCurrentRank, new C2SGetCurrentRank { type = 5 });
 		Assert.True(Harness.Until(() => SocketManager.Instance.IsConnceted), "socket reconnected");

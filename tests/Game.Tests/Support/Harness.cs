@@ -40,9 +40,9 @@ public static class Harness
 	}
 
 	/// <summary>Ends the socket's connection and threads; Close alone acts only while connected, so a reconnect in
-	/// progress would keep its socket and threads. The threads are waited for, so that what they log on the way out
-	/// is logged before the next test.</summary>
-	static void StopSocket()
+	/// progress would keep its socket and threads. The threads are waited for, so that what they do on the way out
+	/// (log, close the socket the field then holds) is done before the next test or the next connection.</summary>
+	public static void StopSocket()
 	{
 		SocketManager s = SocketManager.Instance;
 		FieldInfo[] fields = typeof(SocketManager).GetFields(BindingFlags.NonPublic | BindingFlags.Instance);
