@@ -378,7 +378,7 @@ public class HttpManager : MonoBehaviour
     {
         Debug.LogError(string.Format("[FCComm] Error! Cmd = \"{0}\"\tRequest = \"{1}\"\n\tUrl = \"{2}\"\n\tError = {3}\n\tErrorType = \"{4}\"\n\tErrorMsg = \"{5}\"\n\tCmdIdx = {6}",
                                    cmdPair.protocalType,
-                                   cmdPair.iExtensible.ToString(),
+                                   cmdPair.iExtensible,
                                    _serverUrl,
                                    msg.errorCode,
                                    (ErrorType)msg.errorCode,
