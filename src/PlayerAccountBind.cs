@@ -42,6 +42,7 @@ public class PlayerAccountBind : MonoBehaviour
         }
         else
         {
+            Singleton<UIMessageBox>.Instance.StopLoadingMessage();
             Singleton<UIMessageBox>.Instance.ShowMessageContent(msg.errorCode.ToString(), MB_TYPE.MB_SCALE_TEXT);
         }
     }

@@ -293,13 +293,15 @@ public class SocketManager
                 {
                     if (_netSendDataQuene.Count > 0)
                     {
-                        byte[] _bytes = SocketDataToBytes(_netSendDataQuene.Dequeue());
+                        byte[] _bytes = SocketDataToBytes(_netSendDataQuene.Peek());
                         _clientSocket.Send(_bytes);
+                        _netSendDataQuene.Dequeue();
                     }
                 }
             }
             catch (Exception)
             {
+                _isConnected = false;
                 break;
             }
         }
@@ -315,6 +317,7 @@ public class SocketManager
             if (!_clientSocket.Connected)
             {
                 _isConnected = false;
+                _receiveThread = null;
                 ReConnect();
                 break;
             }
@@ -336,14 +339,20 @@ public class SocketManager
                         }
                     }
                 }
+                else
+                {
+                    _clientSocket.Close();
+                }
             }
             catch (Exception ex)
             {
                 Debug.LogError(string.Format("[SocketManager] Connection error: {0}. Disconnect it.", ex.Message));
+                _isConnected = false;
                 if (_clientSocket != null)
                 {
+                    if (_clientSocket.Connected)
+                        _clientSocket.Shutdown(SocketShutdown.Both);
                     _clientSocket.Disconnect(true);
-                    _clientSocket.Shutdown(SocketShutdown.Both);
                     _clientSocket.Close();
                 }
                 break;
@@ -454,7 +463,10 @@ public class SocketManager
     private void SendMessgeBase(ProtocolCommand _protocalType, byte[] _data)
     {
         SocketData _tmpSocketData = BytesToSocketData(_protocalType, _data);
-        _netSendDataQuene.Enqueue(_tmpSocketData);
+        lock (_netSendDataQuene)
+        {
+            _netSendDataQuene.Enqueue(_tmpSocketData);
+        }
 
         if (_clientSocket == null || !_clientSocket.Connected)
         {
@@ -471,12 +483,15 @@ public class SocketManager
     public void SendMessage(ProtocolCommand _protocalType, ProtoBuf.IExtensible data)
     {
         bool _isSend = true;
-        foreach (SocketData socketData in _netSendDataQuene)
+        lock (_netSendDataQuene)
         {
-            if (socketData._protocallType == _protocalType)
+            foreach (SocketData socketData in _netSendDataQuene)
             {
-                _isSend = false;
-                break;
+                if (socketData._protocallType == _protocalType)
+                {
+                    _isSend = false;
+                    break;
+                }
             }
         }
         if (_isSend)

@@ -44,6 +44,7 @@ public class StreamBuffer
     public void WriteBytes(byte[] _value)
     {
         WriteShort((short)_value.Length);
+        _value = (byte[])_value.Clone();
         System.Array.Reverse(_value);
         bWriter.Write(_value);
     }

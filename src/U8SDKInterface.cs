@@ -117,10 +117,8 @@ public abstract class U8SDKInterface
 		// Token: 0x06007527 RID: 29991 RVA: 0x002521F0 File Offset: 0x002503F0
 		get
 		{
-			// The login checks read _loginMethods without testing for null, so the channel JSON
-			// must carry a LoginMethods list or any SupportLogin property throws
-			// NullReferenceException; the payment, share, ad and Other checks return false on a
-			// missing list.
+			// Like the payment, share, ad and Other checks, the login checks return false when the
+			// channel JSON has no LoginMethods list.
 			return this._channelInfo.SupportLogin_Fast;
 		}
 	}
@@ -586,7 +584,7 @@ public abstract class U8SDKInterface
 				// The string sought is the enum member's name from ToString, here "Fast", so the
 				// JSON must list login methods by these exact names. Renaming a LoginMethod member
 				// changes which entry matches, and None has no check.
-				return this._loginMethods.Contains(U8SDKInterface.LoginMethod.Fast.ToString());
+				return this._loginMethods != null && this._loginMethods.Contains(U8SDKInterface.LoginMethod.Fast.ToString());
 			}
 		}
 
@@ -597,7 +595,7 @@ public abstract class U8SDKInterface
 			// Token: 0x0600759D RID: 30109 RVA: 0x00252818 File Offset: 0x00250A18
 			get
 			{
-				return this._loginMethods.Contains(U8SDKInterface.LoginMethod.Account_EvroLio_UI.ToString());
+				return this._loginMethods != null && this._loginMethods.Contains(U8SDKInterface.LoginMethod.Account_EvroLio_UI.ToString());
 			}
 		}
 
@@ -608,7 +606,7 @@ public abstract class U8SDKInterface
 			// Token: 0x0600759F RID: 30111 RVA: 0x00252842 File Offset: 0x00250A42
 			get
 			{
-				return this._loginMethods.Contains(U8SDKInterface.LoginMethod.Account_3rd_UI.ToString());
+				return this._loginMethods != null && this._loginMethods.Contains(U8SDKInterface.LoginMethod.Account_3rd_UI.ToString());
 			}
 		}
 
@@ -619,7 +617,7 @@ public abstract class U8SDKInterface
 			// Token: 0x060075A1 RID: 30113 RVA: 0x0025286C File Offset: 0x00250A6C
 			get
 			{
-				return this._loginMethods.Contains(U8SDKInterface.LoginMethod.Facebook.ToString());
+				return this._loginMethods != null && this._loginMethods.Contains(U8SDKInterface.LoginMethod.Facebook.ToString());
 			}
 		}
 
@@ -630,7 +628,7 @@ public abstract class U8SDKInterface
 			// Token: 0x060075A3 RID: 30115 RVA: 0x00252892 File Offset: 0x00250A92
 			get
 			{
-				return this._loginMethods.Contains(U8SDKInterface.LoginMethod.QQ.ToString());
+				return this._loginMethods != null && this._loginMethods.Contains(U8SDKInterface.LoginMethod.QQ.ToString());
 			}
 		}
 
@@ -641,7 +639,7 @@ public abstract class U8SDKInterface
 			// Token: 0x060075A5 RID: 30117 RVA: 0x002528B8 File Offset: 0x00250AB8
 			get
 			{
-				return this._loginMethods.Contains(U8SDKInterface.LoginMethod.WeChat.ToString());
+				return this._loginMethods != null && this._loginMethods.Contains(U8SDKInterface.LoginMethod.WeChat.ToString());
 			}
 		}
 
@@ -652,7 +650,7 @@ public abstract class U8SDKInterface
 			// Token: 0x060075A7 RID: 30119 RVA: 0x002528DE File Offset: 0x00250ADE
 			get
 			{
-				return this._loginMethods.Contains(U8SDKInterface.LoginMethod.Google.ToString());
+				return this._loginMethods != null && this._loginMethods.Contains(U8SDKInterface.LoginMethod.Google.ToString());
 			}
 		}
 

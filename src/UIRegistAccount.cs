@@ -65,7 +65,7 @@ public class UIRegistAccount : MonoBehaviour
     //register回调
     public void CallBack_Protobuf_Register(HttpCommand.NetResponse msg)
     {
-        
+        Singleton<UIMessageBox>.Instance.StopLoadingMessage();
         if (msg.Succeeded)
         {
             S2CLogin outputMsg = SocketManager.ProtoBuf_Deserialize<S2CLogin>(msg.msgData);

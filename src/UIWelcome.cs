@@ -90,6 +90,7 @@ public class UIWelcome : MonoBehaviour
 
 		if (_hadLogin)
 		{
+			ShowLoginButtons(false);
 			Hashtable lastLoginInfo = FCJson.jsonDecode(lastLoginString) as Hashtable;
 			string lastLoginMethod = lastLoginInfo["loginMethod"] as string;
 			if (lastLoginMethod == "Fast" || lastLoginMethod == "Account_EvroLio_UI")
@@ -97,8 +98,6 @@ public class UIWelcome : MonoBehaviour
 				bool showFastLoginButton = U8SDKInterface.Instance.loginState == U8SDKInterface.LoginState.loggedOut && U8SDKInterface.Instance.SupportFeature("AlwaysKeepFastLogin");
 				FastLoginButton.gameObject.SetActive(showFastLoginButton);
 			}
-
-			ShowLoginButtons(false);
 		}
 
 		if (ServerManager.showNotice)
@@ -246,7 +245,7 @@ public class UIWelcome : MonoBehaviour
 		FacebookLoginButton.gameObject.SetActive(false);
 
 		string guid = "#" + Guid.NewGuid();
-		string pwd = GetUDPassword(guid);
+		string pwd = Utils.Md5Encryt(Guid.NewGuid().ToString());
 		Hashtable htLogin = new Hashtable();
 		htLogin["username"] = guid;
 		htLogin["password"] = pwd;

@@ -91,6 +91,11 @@ public class AccountTests
 		Press(UI.settingPanel, "BindButton");
 		bind.OnClickBindButton();
 		Assert.True(Harness.Until(() => Box.messageText.text == Utils.GetErrorIDS(2)));
+		HttpManager.Instance.serverUrl = "http://127.0.0.1:" + ChannelTests.FreePort() + "/game";
+		bind.OnClickBindButton();
+		Assert.True(Harness.Until(() => Box.messageText.text == ((int)ErrorType.www_error).ToString()));
+		Assert.False(Box.loadingObj.activeSelf);
+		HttpManager.Instance.serverUrl = _server.WebRoot + "game";
 		bind.OnClickCloseButton();
 		BackToMain();
 

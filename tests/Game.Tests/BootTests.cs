@@ -123,6 +123,8 @@ public class BootTests
 			Assert.Equal("ch", sdk.channelName);
 			Assert.Equal("k", sdk.GetChannelValueByKey("UmengKey"));
 			Assert.Equal("2.0", ServerManager.s_build_tag);
+			sdk.SetChannelInfo("{\"ChannelID\":8,\"ChannelName\":\"ch\"}");
+			Assert.False(sdk.SupportLogin_Fast || sdk.SupportLogin_Google || sdk.SupportPay_GooglePlay);
 		}
 		finally { sdk.SetChannelInfo(File.ReadAllText(Path.Combine(EngineRunner.DataPath, "assets", "ChannelConfig.json"))); }
 	}

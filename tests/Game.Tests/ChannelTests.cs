@@ -64,7 +64,7 @@ public class ChannelTests
 	}
 
 	// A loopback port nothing listens on.
-	static int FreePort()
+	public static int FreePort()
 	{
 		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
 		l.Start();
@@ -105,6 +105,8 @@ public class ChannelTests
 		Assert.False(reply.Succeeded);
 		if (!refused) Assert.Equal("Logic not handle user cmd!", reply.errorMsg);
 		Assert.Equal(1, Logged(expected));
+		// a command without payload data fails the same way
+		Assert.Equal((int)expected, Post(ProtocolCommand.protobuf_GetRoles, null).errorCode);
 	}
 
 	// J76 (UIWelcome's login): a request unanswered for 5 s ends as time_out, the next wait becomes 10 s, the
@@ -171,6 +173,29 @@ public class ChannelTests
 		UIMessageBox box = Singleton<UIMessageBox>.Instance;
 		Assert.Null(GetRoles(999999, 3));
 		Assert.Equal("No role on this account", box.okText.text);
+	}
+
+	// J77: when the server closes the connection, the receive thread notices and connects again by itself, and
+	// GameLogicManager restarts the threads on the new connection.
+	[Fact]
+	public void ReconnectsWhenServerClosesConnection()
+	{
+		Assert.True(Harness.BootToLogin(_server));
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		try
+		{
+			SocketManager.Instance.CurrPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+			SocketManager.Instance.Connect();
+			listener.AcceptSocket().Close();
+			var again = listener.AcceptSocketAsync();
+			Assert.True(Harness.Until(() => again.IsCompleted && SocketManager.Instance.IsConnceted));
+			again.Result.Close();
+		}
+		finally
+		{
+			listener.Stop();
+		}
 	}
 
 	// J77: after the server dies and a new one listens on the same port, sending again makes SocketManager

@@ -81,7 +81,8 @@ public class LoginTests
 	static UIMessageBox Box { get { return Singleton<UIMessageBox>.Instance; } }
 	static Hashtable Saved { get { return FCJson.jsonDecode(PlayerPrefs.GetString("LastLoginInfo")) as Hashtable; } }
 
-	// J10 J14 J15 J16: a new guest account is made and saved, its role created with a random name, the game entered.
+	// J10 J14 J15 J16: a new guest account is made and saved (its password not derived from its name), its role
+	// created with a random name, the game entered.
 	[Fact]
 	public void FastLoginCreatesRoleAndEntersTitle()
 	{
@@ -90,7 +91,8 @@ public class LoginTests
 		Assert.StartsWith("#", guest);
 		Assert.Equal("Fast", Saved["loginMethod"]);
 		Assert.Equal(guest, Saved["username"]);
-		Assert.Equal(Utils.Md5Encryt(guest.Substring(1) + "EVROLIO"), Saved["password"]);
+		Assert.NotEqual(UIWelcome.GetUDPassword(guest), Saved["password"]);
+		Assert.Equal(32, (Saved["password"] as string).Length);
 		Assert.True(PlayerData.Instance.uid > 0);
 		Assert.False(string.IsNullOrEmpty(PlayerData.Instance.nickName));
 		Assert.Equal(PlayerData.Instance.nickName, PlayerData.Instance.role_mine.nickName);
@@ -98,8 +100,9 @@ public class LoginTests
 		Assert.False(string.IsNullOrEmpty(PlayerData.Instance.photonAppId));
 	}
 
-	// J07 J09 J17 J06: the saved login logs in again by itself (same account and role), legacy local gold goes
-	// to the server; a channel logout erases the saved login, so the Login scene then waits for the player.
+	// J07 J09 J17 J06: the saved login logs in again by itself (same account and role; a channel that always keeps the
+	// fast login shows it meanwhile), legacy local gold goes to the server; a channel logout erases the saved login, so
+	// the Login scene then waits for the player.
 	[Fact]
 	public void SavedLoginAutoLogsInUploadsGoldAndLogoutErasesIt()
 	{
@@ -107,7 +110,8 @@ public class LoginTests
 		string saved = PlayerPrefs.GetString("LastLoginInfo");
 		int uid = PlayerData.Instance.uid;
 		string nick = PlayerData.Instance.nickName;
-		Boot(_server, () => { PlayerPrefs.SetString("LastLoginInfo", saved); PlayerPrefs.SetInt("gold", 50); });
+		Boot(_server, () => { PlayerPrefs.SetString("LastLoginInfo", saved); PlayerPrefs.SetInt("gold", 50); SetChannel("\"Fast\"", "\"AlwaysKeepFastLogin\""); });
+		Assert.True(Welcome.FastLoginButton.gameObject.activeSelf && !Welcome.loginButton.gameObject.activeSelf);
 		UntilTitle();
 		Assert.Equal(uid, PlayerData.Instance.uid);
 		Assert.Equal(nick, PlayerData.Instance.nickName);
@@ -135,10 +139,11 @@ public class LoginTests
 		Assert.Equal(shown, string.Join(",", active));
 	}
 
-	static void SetChannel(string methods)
+	static void SetChannel(string methods, string other = "")
 	{
 		string path = Path.Combine(EngineRunner.DataPath, "assets", "ChannelConfig.json");
-		File.WriteAllText(path, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(path), "\"LoginMethods\": \\[[^\\]]*\\]", "\"LoginMethods\": [" + methods + "]"));
+		File.WriteAllText(path, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(path), "\"LoginMethods\": \\[[^\\]]*\\]", "\"LoginMethods\": [" + methods + "]")
+			.Replace("\"Other\": []", "\"Other\": [" + other + "]"));
 	}
 
 	// J13 J14: third-party buttons and the channel's own login UI go through the SDK to the server's login.
@@ -197,6 +202,7 @@ public class LoginTests
 		Boot(_server);
 		Register(mail, "pw1", "pw1");
 		Assert.True(Harness.Until(() => Box.okText.text == Utils.GetErrorIDS(1)));
+		Assert.False(Box.loadingObj.activeSelf);
 		Box.OkOnClick();
 
 		Object.FindObjectOfType<UIRegistAccount>().OnClickToCloseWindow();

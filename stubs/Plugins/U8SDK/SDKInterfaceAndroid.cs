@@ -12,19 +12,23 @@ using EvroLio.Utils;
 public class SDKInterfaceAndroid : SDKInterfaceDefault
 {
 	/// <summary>
-	/// Stand-in for the platform's login UI: a guest account ("#" name and password as the fast
-	/// login builds them), the same one again when the last saved login was a guest.
+	/// Stand-in for the platform's login UI: a guest account ("#" name and random password as the
+	/// fast login builds them), the same one again when the last saved login was a guest.
 	/// </summary>
 	public override void Login()
 	{
 		Hashtable last = FCJson.jsonDecode(PlayerPrefs.GetString("LastLoginInfo")) as Hashtable;
 		string guest = last == null ? null : last["username"] as string;
+		string password = last == null ? null : last["password"] as string;
 		if (guest == null || !guest.StartsWith("#"))
+		{
 			guest = "#" + Guid.NewGuid();
+			password = Utils.Md5Encryt(Guid.NewGuid().ToString());
+		}
 
 		Hashtable htLogin = new Hashtable();
 		htLogin["username"] = guest;
-		htLogin["password"] = UIWelcome.GetUDPassword(guest);
+		htLogin["password"] = password;
 		htLogin["channel"] = channelID;
 		htLogin["loginMethod"] = "Account_3rd_UI";
 		htLogin["token"] = string.Empty;
