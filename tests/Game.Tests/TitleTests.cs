@@ -293,8 +293,9 @@ public class TitleTests
 		Assert.True(title.isActiveAndEnabled && !task.gameObject.activeSelf);
 	}
 
-	// J39: the daily list shows just the four tasks with their progress and the chest thresholds; after a won match the
-	// claimable task moves to the front with its receive button.
+	// J39: the daily list shows just the four tasks with their progress and the chest thresholds; a task type's activity
+	// adds to the bar's number and opens the chests it reaches; after a won match the claimable task moves to the front
+	// with its receive button.
 	[Fact]
 	public void DailyTaskListAndProgress()
 	{
@@ -309,6 +310,10 @@ public class TitleTests
 		Assert.True(cells[0].goToButton.activeSelf && !cells[0].receiveButton.activeSelf);
 		Assert.Equal(new[] { "30", "60", "90", "120" }, new[] { day.box1.text, day.box2.text, day.box3.text, day.box4.text });
 		Assert.Equal(0f, day.progressBarSlider.value);
+		day.ShowProgress(6);
+		Assert.EndsWith(">40</color>", day.currentProgress.text);
+		Assert.Equal(0.4f, day.progressBarSlider.value, 3);
+		Assert.True(day.award1Button.activeSelf && !day.award2Button.activeSelf);
 
 		Send(ProtocolCommand.protobuf_BattleEnd, new C2SBattleEnd { rank = 1, taskParams = "6:1" });
 		Assert.True(Harness.Until(() => P.gold > 0), "match gold");
