@@ -140,12 +140,13 @@ public static class Utils
 		string minute = "00";
 		string second = "00";
 		
-		// Only minutes and seconds reach the result, each padded to two digits. For example, 125
-		// gives s = 5 and m = 2, so "02:05". Negative parts match no branch and stay "00".
+		// Minutes and seconds, each padded to two digits, and from an hour on the hours before them.
+		// For example, 125 gives "02:05" and 3700 gives "01:01:40". Negative parts match no branch and
+		// stay "00".
 		int s = time%60;
 		int m = time/60;
 		int h = 0;
-		if(m > 60)
+		if(m >= 60)
 		{
 			h = m/60;
 			m = m%60;
@@ -180,7 +181,7 @@ public static class Utils
 			second = string.Empty + s.ToString();
 		}
 		
-		return minute + ":" + second;
+		return (h > 0 ? hour + ":" : string.Empty) + minute + ":" + second;
 	}
 	
    public static string GetTimeVar()

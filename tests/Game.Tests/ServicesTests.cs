@@ -192,13 +192,15 @@ public class ServicesTests
 		Assert.NotEqual(births, shuffled);
 	}
 
-	// J88 rule: minutes and seconds, two digits each.
+	// J88 rule: minutes and seconds, two digits each, and from an hour on the hours before them.
 	[Theory]
 	[InlineData(0, "00:00")]
 	[InlineData(59, "00:59")]
 	[InlineData(125, "02:05")]
 	[InlineData(600, "10:00")]
 	[InlineData(3599, "59:59")]
+	[InlineData(3600, "01:00:00")]
+	[InlineData(3700, "01:01:40")]
 	public void TimeStringIsMinutesAndSeconds(int seconds, string text)
 	{
 		Assert.Equal(text, Utils.GetTimeStr(seconds));
