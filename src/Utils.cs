@@ -249,6 +249,7 @@ public static class Utils
 	{
 		using (WWW www = new WWW(GetStreamingAssetUrl(fileName)))
 		{
+			while (!www.isDone) { }
 			return string.IsNullOrEmpty(www.error);
 		}
 	}
