@@ -593,7 +593,7 @@ public static class Utils
     public static EnumPhotonRegion GetRegionByShortName(string shortName)
     {
         string o_asid = "CN,KR,KP,MN,JP,VN,LA,KH,MM,TH,MY,SG,ID,PH,BN,TL,LK,MV,PK,IN,BD,NP,BT,AF,IR,TR,CY,SY,LB,PS,JO,IQ,KW,SA,YE,OM,AE,QA,BH,GE,AM,AZ,TM,UZ,KG,TJ";
-        string o_american = "BS,BZ,US,BB,CA,CR,CU,SV,GD,GT,HN,HT,JM,LC,MX,NI,PA,DO,ES,DM,TT,AG,KN,PR,GY,SR,VE,CO,EC,PE,BO,CL,AR,UY,PY,BR";
+        string o_american = "BS,BZ,US,BB,CA,CR,CU,SV,GD,GT,HN,HT,JM,LC,MX,NI,PA,DO,DM,TT,AG,KN,PR,GY,SR,VE,CO,EC,PE,BO,CL,AR,UY,PY,BR";
         // Matching is exact and case-sensitive, with Asia checked before Us. Anything else,
         // including null or lowercase codes, gets Eu: "JP" gives Asia, "BR" gives Us, "DE" gives
         // Eu.
