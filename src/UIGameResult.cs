@@ -122,6 +122,8 @@ public class UIGameResult : MonoBehaviour
                     yield return null;
                 }
                 expText.text = PlayerData.Instance.Exp + "/" + expMax;
+                _oldexpMax = expMax;
+                _oldLevel = PlayerData.Instance.Level;
             }
 
         }
@@ -139,6 +141,7 @@ public class UIGameResult : MonoBehaviour
             expText.text = PlayerData.Instance.Exp + "/" + oldExpMax;
 
         }
+        _oldExp = PlayerData.Instance.Exp;
         yield return null;
     }
 
