@@ -146,6 +146,7 @@ public class UIStoreDialog: MonoBehaviour
         int timeStamp = int.Parse (Utils.GetTimeStamp (true));
         PlayerPrefs.SetInt ("showAdTimeStamp", timeStamp);                
         _waitADTime = ServerManager.s_videoADtime;
+        btnAd.enabled = false;
         AnalyticsWrapper.Instance.GetItem (true, ServerManager.s_videoADGoldStoreS, null, 0, 0, Umeng.GA.BonusSource.Source5);
         Singleton<UIMessageBox>.Instance.PlayGetGold (ServerManager.s_videoADGoldStoreS, Callback_PlayGetGold);
     }
