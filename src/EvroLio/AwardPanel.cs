@@ -24,14 +24,14 @@ namespace EvroLio
             if (lt.Count % 2 == 0)
             {
                 
-                if(GameObject.Find("OddPanel(Clone)")!=null)
+                if(transform.Find("OddPanel(Clone)")!=null)
                 {
-                    GameObject.Find("OddPanel(Clone)").gameObject.SetActive(false);
+                    transform.Find("OddPanel(Clone)").gameObject.SetActive(false);
                 }
-                if(GameObject.Find("EvenPanel(Clone)")!=null)
+                if(transform.Find("EvenPanel(Clone)")!=null)
                 {
-                    GameObject.Find("EvenPanel(Clone)").gameObject.SetActive(true);
-                    GameObject.Find("EvenPanel(Clone)").gameObject.GetComponent<EvenPanel>().ShowAward(lt);
+                    transform.Find("EvenPanel(Clone)").gameObject.SetActive(true);
+                    transform.Find("EvenPanel(Clone)").gameObject.GetComponent<EvenPanel>().ShowAward(lt);
                 }
                
                 else
@@ -45,14 +45,14 @@ namespace EvroLio
             else
             {
                 
-                if(GameObject.Find("EvenPanel(Clone)")!=null)
+                if(transform.Find("EvenPanel(Clone)")!=null)
                 {
-                    GameObject.Find("EvenPanel(Clone)").gameObject.SetActive(false);
+                    transform.Find("EvenPanel(Clone)").gameObject.SetActive(false);
                 }
-                if(GameObject.Find("OddPanel(Clone)")!=null)
+                if(transform.Find("OddPanel(Clone)")!=null)
                 {
-                    GameObject.Find("OddPanel(Clone)").gameObject.SetActive(true);
-                    GameObject.Find("OddPanel(Clone)").gameObject.GetComponent<OddPanel>().ShowAward(lt);
+                    transform.Find("OddPanel(Clone)").gameObject.SetActive(true);
+                    transform.Find("OddPanel(Clone)").gameObject.GetComponent<OddPanel>().ShowAward(lt);
                 }
                 
                 else
