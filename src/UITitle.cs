@@ -122,6 +122,7 @@ public class UITitle : MonoBehaviour
         headIcon.sprite = Resources.Load("UI/ugui/HeadIcon/" + Singleton<DataManager>.Instance.itemDataList.GetData(PlayerData.Instance.role_mine.headIcon).icon, typeof(Sprite)) as Sprite;
         headFrame.sprite = Resources.Load("UI/ugui/HeadFrame/" + Singleton<DataManager>.Instance.itemDataList.GetData(PlayerData.Instance.role_mine.headFrame).icon, typeof(Sprite)) as Sprite;
         draggableRotateTarget.target = go.transform;
+        uiLobby.CloseLobbyCallback -= CloseLobbyCallback;
         uiLobby.CloseLobbyCallback += CloseLobbyCallback;
 
 
