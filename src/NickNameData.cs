@@ -28,13 +28,12 @@ public class NickNameDataList : AssetData<NickNameData>
         int sex = UnityEngine.Random.Range(0, 0);
         List<NickNameData> finalList = GetNickDataListBySex(sex);
         List<NickNameData> randomList = new List<NickNameData>();
-        // Integer Random.Range excludes its upper bound, and here it starts at 1, so the prefix
-        // index runs from 1 to Count-1 and row 0 is never picked. The suffix and postfix bounds
-        // come from global config entries read as int, and those indices also select rows of the
-        // filtered list.
-        int prefixIndex = UnityEngine.Random.Range(1,finalList.Count);
-        int suffixIndex = UnityEngine.Random.Range(1,(int)Singleton<DataManager>.Instance.CurGlobalConfig.getConfig("player_name_suffixEn_count"));
-        int postfixIndex = UnityEngine.Random.Range(1,(int)Singleton<DataManager>.Instance.CurGlobalConfig.getConfig("player_name_postfixEn_count"));
+        // Integer Random.Range excludes its upper bound, so the prefix index runs from 0 to
+        // Count-1. The suffix and postfix bounds come from global config entries read as int, and
+        // those indices also select rows of the filtered list.
+        int prefixIndex = UnityEngine.Random.Range(0,finalList.Count);
+        int suffixIndex = UnityEngine.Random.Range(0,(int)Singleton<DataManager>.Instance.CurGlobalConfig.getConfig("player_name_suffixEn_count"));
+        int postfixIndex = UnityEngine.Random.Range(0,(int)Singleton<DataManager>.Instance.CurGlobalConfig.getConfig("player_name_postfixEn_count"));
         //前缀
         NickNameData prefix = finalList[prefixIndex];
         randomList.Add(prefix);
