@@ -54,7 +54,7 @@ public class Gradient : BaseMeshEffect
          }
       }
 
-      float isHigh = topY - bottomY;
+      float isHigh = Mathf.Max(topY - bottomY, float.Epsilon);
 
       for(int i = 0; i < count; ++i)
       {
