@@ -286,7 +286,7 @@ public class UIRoomNew : Photon.MonoBehaviour
             else
             {
                 _finishWaitTime += Time.deltaTime;
-                if(_finishWaitTime >= 10)
+                if(_finishWaitTime >= 10 && async != null)
                 {
                     async.allowSceneActivation = true;
                     async = null;
