@@ -173,7 +173,7 @@ public class UIRoomNew : Photon.MonoBehaviour
         if (itemsSlots[id].transform.Find("RoomItem(Clone)") != null)
             return;
 
-        GameObject item = PhotonNetwork.Instantiate("Prefabs/UI/Title/RoomItem", Vector3.zero, Quaternion.identity, 0);
+        GameObject item = Instantiate(Resources.Load("Prefabs/UI/Title/RoomItem")) as GameObject;
 
         if (item != null)
         {
