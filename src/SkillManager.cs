@@ -11,8 +11,6 @@ public class SkillManager : Singleton<SkillManager>
     public GameObject effectInfrared;
     public GameObject effectBazookaBlast;
 
-    private int burstsIndex;//连发计数器
-
     void Start () 
     {
 	
@@ -40,7 +38,6 @@ public class SkillManager : Singleton<SkillManager>
                 case 2:
                     if (skillInfo.effect_bullet != string.Empty)
                     {
-                        burstsIndex = 1;
                         Quaternion rotation = role.actor.myTransform.rotation;
 
                         Vector3 pos = new Vector3(role.actor.myTransform.position.x, role.actor.myTransform.position.y + 0.5f, role.actor.myTransform.position.z);
@@ -53,7 +50,7 @@ public class SkillManager : Singleton<SkillManager>
                         {
                             targetPos = pos + dir * role.roleData.sniperRange;
                         }
-                        StartCoroutine(CreateBurstsBullet(parent, role, rotation, targetPos, pos, skillInfo));
+                        StartCoroutine(CreateBurstsBullet(parent, role, rotation, targetPos, pos, skillInfo, 1));
                     }
                     break;
                 case 3:
@@ -134,8 +131,8 @@ public class SkillManager : Singleton<SkillManager>
         Destroy(go.gameObject);
     }
 
-    //生成一发子弹(GunBullet) -- 包含连发
-    private IEnumerator CreateBurstsBullet(GameObject parent, Role role, Quaternion rotation, Vector3 targetPos, Vector3 pos, SkillInfoData skillInfo)
+    //生成一发子弹(GunBullet) -- 包含连发，burstsIndex为这次连发的计数器
+    private IEnumerator CreateBurstsBullet(GameObject parent, Role role, Quaternion rotation, Vector3 targetPos, Vector3 pos, SkillInfoData skillInfo, int burstsIndex)
     {
         GunBullet bullet = Singleton<BulletCacheManager>.Instance.GetBullet(skillInfo.id);
         bullet.sender = role;
@@ -154,7 +151,7 @@ public class SkillManager : Singleton<SkillManager>
         burstsIndex++;
         if (burstsIndex <= skillInfo.count)
         {
-            StartCoroutine(CreateBurstsBullet(parent, role, rotation, targetPos, pos, skillInfo));
+            StartCoroutine(CreateBurstsBullet(parent, role, rotation, targetPos, pos, skillInfo, burstsIndex));
         }
     }
 

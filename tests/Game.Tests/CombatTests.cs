@@ -140,7 +140,7 @@ public class CombatTests
 
 	// J46 J47: the handgun aims at the nearest robot in range; release spends a bullet and starts the cooldown; the
 	// clip's fire event sends a pooled bullet that hits the robot and goes back to the pool for the next shot. The
-	// rifle fires its burst of three from its own pool.
+	// rifle fires its burst of three from its own pool, also while the robot, once it acts, fires its own gun.
 	[Fact]
 	public void GunsAimFireHitAndPoolBullets()
 	{
@@ -170,6 +170,10 @@ public class CombatTests
 		Frames(0.6f);
 		Assert.Equal(76 - 3 * 8, Hp(bot));
 		Assert.Equal("29/120", rifle.numText.text);
+		Assert.True(Harness.Until(() => bot.actor.curAction == EnumRoleAction.ATK_HANDGUN || bot.actor.curAction == EnumRoleAction.ATK_AK, 10), "robot fires");
+		Shoot(rifle, Vector2.zero, null, 0f);
+		Frames(0.6f);
+		Assert.Equal(76 - 6 * 8, Hp(bot));
 		NoErrors();
 	}
 
