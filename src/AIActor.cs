@@ -266,7 +266,7 @@ public class AIActor : Role
                 }
 
             }
-            _elapsedTime += Time.deltaTime;
+            _elapsedTime += 0.5f;
         }
     }
 

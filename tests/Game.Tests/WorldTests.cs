@@ -272,11 +272,12 @@ public class WorldTests
 	}
 
 	// J61, J62: the ring holds 60 s with a countdown, shrinks to ring 2 over 30 s (small map following), and
-	// hurts a player outside by hurtValue per hurtTime.
+	// hurts a player outside by hurtValue per hurtTime, and a robot outside as well.
 	[Fact]
 	public void PoisonRingShrinksAndHurts()
 	{
-		Match();
+		Match(1);
+		AIActor ai = Bot(0, Centre + new Vector3(0, 0, -100));
 		PoisonRingManager ring = Singleton<PoisonRingManager>.Instance;
 		Assert.Equal(300f, ring.CurScale);
 		Run(10f);
@@ -289,9 +290,11 @@ public class WorldTests
 		Assert.Equal(2, ring.bigRingInfoData.id);
 		Assert.Equal(0f, gm.smallMap.player.transform.localPosition.x);
 		p.transform.position = new Vector3(600, 15, 600);
+		ai.transform.position = new Vector3(600, 15, -200);
 		Run(3f);
 		Assert.True(gm.poisonEffect.activeSelf);
 		Assert.InRange(Hp(p), 100 - 4 * 3, 100 - 4 * 2);
+		Assert.InRange(Hp(ai), 100 - 4 * 3, 100 - 4 * 2);
 		NoErrors();
 	}
 
