@@ -606,7 +606,7 @@ public class AIActor : Role
             string id = roleData.weaponIconStateDict[6];
             float lossLess = float.Parse(Singleton<DataManager>.Instance.itemDataList.itemDict[id].var2);
 
-            if ((int)roleData.Durability - value * (1 - lossLess) < 0)
+            if ((int)roleData.Durability - value * lossLess < 0)
             {
                 hurtValue = value - roleData.Durability + (int)(roleData.Durability * (1 - lossLess));
                 roleData.Durability = 0;

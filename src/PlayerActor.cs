@@ -792,7 +792,7 @@ public class PlayerActor : Role
 		{
 			string text = roleData.weaponIconStateDict[6];
 			float num5 = float.Parse(Singleton<DataManager>.Instance.itemDataList.itemDict[text].var2);
-			if ((float)(int)roleData.Durability - (float)num2 * (1f - num5) < 0f)
+			if ((float)(int)roleData.Durability - (float)num2 * num5 < 0f)
 			{
 				damage = num2 - (int)roleData.Durability + (int)((float)(int)roleData.Durability * (1f - num5));
 				roleData.Durability = (EvroLio.RuntimeDataProtection.EncryptInt)0;
