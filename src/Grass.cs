@@ -82,6 +82,15 @@ public class Grass : MonoBehaviour
                         Debug.LogError("playerRole is null");
                     }
                 }
+                foreach (AIActor player in GameMain.Instance.aiActorDict.Values)
+                {
+                    if (player != null && player.GrassID == role.GrassID)
+                    {
+                        player.actor.SetShader(EnumDisplayType.Translucent);
+                        player.roleInfo.gameObject.SetActive(player.isShowRoleInfo);
+                        player.shadow.SetActive(true);
+                    }
+                }
             }
         }
     }

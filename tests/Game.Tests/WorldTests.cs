@@ -184,7 +184,8 @@ public class WorldTests
 	}
 
 	// J57, J64: in the scene's bush the player turns translucent; a robot in the other bush turns invisible, one in
-	// the player's bush translucent; leaving restores them. A robot does not shoot the hidden player but closes in.
+	// the player's bush translucent, also when the player comes in after it; leaving restores them. A robot does not
+	// shoot the hidden player but closes in.
 	[Fact]
 	public void GrassHidesAndReveals()
 	{
@@ -207,6 +208,8 @@ public class WorldTests
 		Assert.NotSame(gm.translucentShader, Body(p));
 
 		p.transform.position = bush[0].transform.position;
+		Run(0.1f);
+		Assert.Same(gm.translucentShader, Body(ai));
 		ai.transform.position = bush[0].transform.position + new Vector3(8, 0, 0);
 		Assert.True(Harness.Until(() => Vector3.Distance(ai.transform.position, p.transform.position) < 4f, 15), "closes in");
 		Assert.Equal(100, Hp(p));
