@@ -32,6 +32,7 @@ public class Infrared : Photon.MonoBehaviour
 
 	public void StopInfrared()
 	{
+		base.StopAllCoroutines();
 		this.isRunning = false;
 	}
 
