@@ -1267,13 +1267,10 @@ public class GameMain : Photon.MonoBehaviour
 	{
 		Singleton<SoundManager>.Instance.StopAudioPlayerRunSFX();
 		Singleton<SoundManager>.Instance.StopAuioBGM();
-		if(PlayerData.Instance.isAIModel)
-		{
-			if(isShowResult)
-				return;
-			else
-				isShowResult = true;	
-		}
+		if(isShowResult)
+			return;
+		else
+			isShowResult = true;	
 
 		int rank = 1;
 		if (!isWin)
