@@ -480,6 +480,7 @@ public class UISkillButton : MonoBehaviour
         if (IsInCancelSkillRanage())
         {
             GameMain.Instance.OnCancelSkill(skillID);
+            this.btnSkill.image.rectTransform.localScale = new Vector3(1, 1, 1);
             return;
         }
 
