@@ -157,6 +157,7 @@ public class AIActor : Role
         RollLogic(Time.deltaTime);
         if (!isLocAI)
         {
+            ShowRoleInfoLogic(Time.deltaTime);
             return;
         }
 
@@ -677,7 +678,7 @@ public class AIActor : Role
                 }
                 else if (count.Length == 2)
                 {
-                    itemCount = UnityEngine.Random.Range(int.Parse(count[0]), int.Parse(count[1]));
+                    itemCount = UnityEngine.Random.Range(int.Parse(count[0]), int.Parse(count[1]) + 1);
                 }
                 if (itemCount > 0)
                 {
