@@ -187,7 +187,9 @@ public class ChannelTests
 		{
 			SocketManager.Instance.CurrPort = ((IPEndPoint)listener.LocalEndpoint).Port;
 			SocketManager.Instance.Connect();
-			listener.AcceptSocket().Close();
+			Socket first = listener.AcceptSocket();
+			Assert.True(Harness.Until(() => SocketManager.Instance.IsConnceted));
+			first.Close();
 			var again = listener.AcceptSocketAsync();
 			Assert.True(Harness.Until(() => again.IsCompleted && SocketManager.Instance.IsConnceted));
 			again.Result.Close();
