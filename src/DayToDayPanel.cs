@@ -259,10 +259,10 @@ public class DayToDayPanel : MonoBehaviour, IEnhancedScrollerDelegate
                 currentValue = taskLocal[i].activeValue;
             }
         }
-        currentProgress.text = "<color=#292831FF>" + Localization.Get("IDS_NAME_TODAY_ACTIVITY") + "</color>" + "<color=#6EC487FF>" + (Mathf.RoundToInt(progressBarSlider.value * 100) + currentValue) + "</color>";
         progressBarSlider.value +=  currentValue / 100f;
 
         int currentProgressValue = Mathf.RoundToInt(progressBarSlider.value * 100);
+        currentProgress.text = "<color=#292831FF>" + Localization.Get("IDS_NAME_TODAY_ACTIVITY") + "</color>" + "<color=#6EC487FF>" + currentProgressValue + "</color>";
 
         // 当进度达到30时，解锁第一个成就按钮
         award1Button.SetActive(currentProgressValue >= 30); 
