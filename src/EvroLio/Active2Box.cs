@@ -20,8 +20,7 @@ namespace EvroLio
         public void OnPointerDown(PointerEventData eventData)
         {
 
-            LivenessData data = new LivenessData();
-            data = DataManager.Instance.livenessList.dataList[1];
+            LivenessData data = DataManager.Instance.livenessList.dataList[1];
             award1Image.overrideSprite = (Sprite)Resources.Load("UI/Task/youqitong", typeof(Sprite));
             award1Text.text = data.awardList[1].amount.ToString();
 

@@ -18,8 +18,7 @@ namespace EvroLio
         public Text award3Text;
         public void OnPointerDown(PointerEventData eventData)
         {
-            LivenessData data = new LivenessData();
-            data = DataManager.Instance.livenessList.dataList[2];
+            LivenessData data = DataManager.Instance.livenessList.dataList[2];
             award1Image.overrideSprite = (Sprite)Resources.Load("UI/Task/youqitong", typeof(Sprite));
             award1Text.text = data.awardList[1].amount.ToString();
 

@@ -16,8 +16,7 @@ namespace EvroLio
 
         public void OnPointerDown(PointerEventData eventData)
         {
-            LivenessData data = new LivenessData();
-            data = DataManager.Instance.livenessList.dataList[0];
+            LivenessData data = DataManager.Instance.livenessList.dataList[0];
             award1Image.overrideSprite = (Sprite)Resources.Load("UI/Task/youqitong", typeof(Sprite));
             award1Text.text = data.awardList[1].amount.ToString();
 

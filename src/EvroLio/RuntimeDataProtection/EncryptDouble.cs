@@ -7,15 +7,12 @@ using System;
 
 namespace EvroLio.RuntimeDataProtection
 {
-	// Token: 0x020009DC RID: 2524
 	public class EncryptDouble : EncryptValue
 	{
-		// Token: 0x06003F47 RID: 16199 RVA: 0x00005C75 File Offset: 0x00003E75
 		public EncryptDouble()
 		{
 		}
 
-		// Token: 0x06003F48 RID: 16200 RVA: 0x001FEEB0 File Offset: 0x001FD0B0
 		public EncryptDouble(double value)
 		{
 			this.Set(value);

@@ -7,15 +7,12 @@ using System;
 
 namespace EvroLio.RuntimeDataProtection
 {
-	// Token: 0x020009DD RID: 2525
 	public class EncryptLong : EncryptValue
 	{
-		// Token: 0x06003F4A RID: 16202 RVA: 0x00005C75 File Offset: 0x00003E75
 		public EncryptLong()
 		{
 		}
 
-		// Token: 0x06003F4B RID: 16203 RVA: 0x001FEEC0 File Offset: 0x001FD0C0
 		public EncryptLong(long value)
 		{
 			this.Set(value);
