@@ -66,8 +66,8 @@ public class UIWelcome : MonoBehaviour
 		U8SDKInterface.Instance.OnLoginSuc = Callback_LoginU8SDK;
 		if (U8SDKInterface.Instance.SavedLoginJson != null)
 		{
-            U8SDKCallback doNothing = FindObjectOfType<U8SDKCallback>();
-            doNothing.OnLoginSuc(U8SDKInterface.Instance.SavedLoginJson);
+            U8SDKCallback sdkCallback = FindObjectOfType<U8SDKCallback>();
+            sdkCallback.OnLoginSuc(U8SDKInterface.Instance.SavedLoginJson);
 			U8SDKInterface.Instance.SavedLoginJson = null;
 		}
 	}
