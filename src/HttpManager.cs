@@ -285,8 +285,8 @@ public class HttpManager : MonoBehaviour
                     // A text/plain reply carries a server error message, and any other content
                     // type is read as a framed protobuf reply. If the header is missing, the
                     // dictionary indexer throws and the reply ends as ErrorType.exception.
-                    var coparty = www.responseHeaders["CONTENT-TYPE"];
-                    if (coparty == "text/plain")
+                    var contentType = www.responseHeaders["CONTENT-TYPE"];
+                    if (contentType == "text/plain")
                     {
                         msg.errorMsg = www.text;
                         // The text checks run in this order and the first match decides; text that
