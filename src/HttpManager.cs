@@ -155,7 +155,7 @@ public class HttpManager : MonoBehaviour
     /// </summary>
     public byte[] DecodeProtoBuff(byte[] data,out short protocalType)
     {
-        if (data.Length >= 6)
+        if (data.Length >= Constants.HEAD_LEN)
         {
             byte[] lenBit = new byte[Constants.HEAD_DATA_LEN];
             System.Array.Copy(data, 0, lenBit, 0, Constants.HEAD_DATA_LEN);
