@@ -16,7 +16,7 @@ public class StreamBuffer
     //构造函数
     public StreamBuffer()
     {
-        mStream = mStream = new MemoryStream();
+        mStream = new MemoryStream();
         bWriter = new BinaryWriter(mStream);
     }
     /// <summary>
@@ -70,7 +70,7 @@ public class StreamBuffer
     public void WriteLong(long _value)
     {
         long _tmpValue = IPAddress.NetworkToHostOrder(_value);
-        bWriter.Write((long)_tmpValue);
+        bWriter.Write(_tmpValue);
     }
     /// <summary>
     /// 写布尔值
