@@ -134,9 +134,7 @@ public class SocketManager
         }
 
         // 重新连接
-        string currIP = _currIP;
-        int currPort = _currPort;
-        Connect(currIP, currPort, true);
+        Connect(_currIP, _currPort, true);
     }
 
     /// <summary>
