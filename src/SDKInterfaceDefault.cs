@@ -67,11 +67,11 @@ public class SDKInterfaceDefault : U8SDKInterface
 	{
 		// The hashtable is sent back unchanged as JSON, so the keys the game passed in become the
 		// login result.
-		string o = EvroLio.Utils.FCJson.jsonEncode(ht);
+		string loginJson = EvroLio.Utils.FCJson.jsonEncode(ht);
 		// Requires an active U8SDKCallback in the scene; FindObjectOfType returns null otherwise
 		// and the next line would throw.
 		U8SDKCallback callback = UnityEngine.Object.FindObjectOfType<U8SDKCallback>();
-		callback.OnLoginSuc(o);
+		callback.OnLoginSuc(loginJson);
 	}
 	
 	public override string GetCreatePlayerExtraData()
