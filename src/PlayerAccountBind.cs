@@ -20,10 +20,10 @@ public class PlayerAccountBind : MonoBehaviour
         if (msg.Succeeded)
         {
             Singleton<UIMessageBox>.Instance.StopLoadingMessage();
-            ProtoCode.S2CAccountBind s2CAccountLogin = SocketManager.ProtoBuf_Deserialize<ProtoCode.S2CAccountBind>(msg.msgData);
-            if (s2CAccountLogin.errorCode > 0)
+            ProtoCode.S2CAccountBind reply = SocketManager.ProtoBuf_Deserialize<ProtoCode.S2CAccountBind>(msg.msgData);
+            if (reply.errorCode > 0)
             {
-                Singleton<UIMessageBox>.Instance.ShowMessageContent(Utils.GetErrorIDS(s2CAccountLogin.errorCode), MB_TYPE.MB_SCALE_TEXT);
+                Singleton<UIMessageBox>.Instance.ShowMessageContent(Utils.GetErrorIDS(reply.errorCode), MB_TYPE.MB_SCALE_TEXT);
             }
             else
             {
@@ -53,11 +53,11 @@ public class PlayerAccountBind : MonoBehaviour
         if (UILogin.IsValidAccount(accountInput, accountError) && UILogin.IsValidPassword(passwordInput, passwordError) && IsValidConfirmPassword())
         {
             Singleton<UIMessageBox>.Instance.ShowLoadingMessage();
-            C2SAccountBind c2SAccountLogin = new C2SAccountBind();
-            c2SAccountLogin.guestAccount = PlayerData.Instance.userAccount;
-            c2SAccountLogin.account = accountInput.text;
-            c2SAccountLogin.pwd = passwordInput.text;
-            HttpManager.Instance.SendMessage(ProtocolCommand.protobuf_AccountBind, c2SAccountLogin, new ServerCallbackDelegate(CallBack_Protobuf_AccountBind), false);
+            C2SAccountBind request = new C2SAccountBind();
+            request.guestAccount = PlayerData.Instance.userAccount;
+            request.account = accountInput.text;
+            request.pwd = passwordInput.text;
+            HttpManager.Instance.SendMessage(ProtocolCommand.protobuf_AccountBind, request, CallBack_Protobuf_AccountBind, false);
         }
     }
 
