@@ -84,8 +84,7 @@ public class PlayerChangeName : MonoBehaviour
      if (Utils.ValidateNewplayerName(PlayerNewNickName))
      {
         Confirmpanel.SetActive(true);
-        string text = string.Format(Localization.Get("IDS_DES_CHANGE_NAME"), Gold, PlayerCurrentNickName, PlayerNewNickName);
-        Confirmpaneltext.text = text;
+        Confirmpaneltext.text = string.Format(Localization.Get("IDS_DES_CHANGE_NAME"), Gold, PlayerCurrentNickName, PlayerNewNickName);
         ChangeBackButton.GetComponent<Button>().interactable = false;
         }
     }
