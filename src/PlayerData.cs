@@ -61,11 +61,11 @@ public class PlayerData
 		List<string> list = new List<string>();
 		if (!string.IsNullOrEmpty(goodsStr))
 		{
-			string[] array = goodsStr.Split(new char[]
+			string[] goods = goodsStr.Split(new char[]
 			{
 				','
 			});
-			foreach (string item in array)
+			foreach (string item in goods)
 			{
 				list.Add(item);
 			}
