@@ -56,7 +56,7 @@ public class PlayerData
 	/// Splits a comma-separated string into entries in their original order; null or empty input
 	/// gives an empty list. Example: "a,b" gives two entries.
 	/// </summary>
-	public List<string> EncodeGoodsListData(string goodsStr)
+	public List<string> DecodeGoodsListData(string goodsStr)
 	{
 		List<string> list = new List<string>();
 		if (!string.IsNullOrEmpty(goodsStr))

@@ -435,7 +435,7 @@ public class UIWelcome : MonoBehaviour
 		Singleton <UIMessageBox>.Instance.ShowLoadingMessage();
 
 		string goodsItemsData = PlayerPrefs.GetString("goodsItems", "normal_man");
-		List<string> goodsItemList =PlayerData.Instance.EncodeGoodsListData(goodsItemsData);	
+		List<string> goodsItemList =PlayerData.Instance.DecodeGoodsListData(goodsItemsData);	
 		string curModeItemID = PlayerPrefs.GetString("curModeItemID", "normal_man");
 		C2SUploadData request = new C2SUploadData ();
 		request.roleId = PlayerData.Instance.role_mine.roleID;
