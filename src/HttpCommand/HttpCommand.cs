@@ -16,7 +16,7 @@ namespace HttpCommand
     /// </summary>
     public abstract class NetRequest
     {
-        public ushort dateSize;
+        public ushort dataSize;
 
         public abstract void Encode(BinaryWriter writer);
 
