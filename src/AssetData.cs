@@ -30,7 +30,7 @@ public class AssetData<T> : ScriptableObject
 		this.dataList.Clear();
 		foreach (object obj in list)
 		{
-			this.dataList.Add((T)((object)obj));
+			this.dataList.Add((T)obj);
 		}
 	}
 
@@ -42,9 +42,9 @@ public class AssetData<T> : ScriptableObject
 	{
 		this.dataList.Clear();
 		JsonHashtable jsonHashtable = FCJson.jsonDecode(jsonString) as JsonHashtable;
-		foreach (object obj in ((IEnumerable)jsonHashtable.ValueList))
+		foreach (object obj in jsonHashtable.ValueList)
 		{
-			this.dataList.Add((T)((object)this.ConvertData(obj)));
+			this.dataList.Add((T)this.ConvertData(obj));
 		}
 	}
 
@@ -71,56 +71,47 @@ public class AssetData<T> : ScriptableObject
 	{
 		Hashtable hashtable = go as Hashtable;
 		Type type = this.DataType();
-		object obj = Activator.CreateInstance(type);
-		foreach (object obj2 in ((IEnumerable)hashtable.Keys))
+		object row = Activator.CreateInstance(type);
+		foreach (object key in hashtable.Keys)
 		{
-			string text = (string)obj2;
-			FieldInfo fieldInfo = type.GetField(text);
+			string fieldName = (string)key;
+			FieldInfo fieldInfo = type.GetField(fieldName);
 			if (fieldInfo == null)
 			{
-				fieldInfo = FieldAliasAttribute.GetFieldInfoByAliasName(obj, text);
+				fieldInfo = FieldAliasAttribute.GetFieldInfoByAliasName(row, fieldName);
 			}
 			if (fieldInfo == null)
 			{
-				Debug.LogError(string.Concat(new object[]
-				{
-					type,
-					" has no field named ",
-					text,
-					" !(Did you use a correct FieldAlias?)"
-				}));
+				Debug.LogError(type + " has no field named " + fieldName + " !(Did you use a correct FieldAlias?)");
 			}
 			else
 			{
-				object obj3 = hashtable[obj2];
+				object value = hashtable[key];
 				// JSON arrays arrive as ArrayList and are copied into a typed array only for
 				// string, int and float fields; any other field type keeps its default.
-				if (obj3 is ArrayList)
+				if (value is ArrayList)
 				{
 					if (fieldInfo.FieldType == typeof(string[]))
 					{
-						string[] value = (string[])(obj3 as ArrayList).ToArray(typeof(string));
-						fieldInfo.SetValue(obj, value);
+						fieldInfo.SetValue(row, (value as ArrayList).ToArray(typeof(string)));
 					}
 					else if (fieldInfo.FieldType == typeof(int[]))
 					{
-						int[] value2 = (int[])(obj3 as ArrayList).ToArray(typeof(int));
-						fieldInfo.SetValue(obj, value2);
+						fieldInfo.SetValue(row, (value as ArrayList).ToArray(typeof(int)));
 					}
 					else if (fieldInfo.FieldType == typeof(float[]))
 					{
-						float[] value3 = (float[])(obj3 as ArrayList).ToArray(typeof(float));
-						fieldInfo.SetValue(obj, value3);
+						fieldInfo.SetValue(row, (value as ArrayList).ToArray(typeof(float)));
 					}
 				}
 				else
 				{
 					// Scalars are assigned as decoded, so the decoded type must be one SetValue
 					// accepts for the field.
-					fieldInfo.SetValue(obj, obj3);
+					fieldInfo.SetValue(row, value);
 				}
 			}
 		}
-		return obj;
+		return row;
 	}
 }
