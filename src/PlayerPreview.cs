@@ -30,16 +30,16 @@ public class PlayerPreview : MonoBehaviour {
 
 	public void InitWeaponData(){
 		if (l_hand != null) {
-			GameObject temp = ResourceLoader.Load("Prefabs/Items/Women/CJ_w_weapon_arrow_model") as GameObject;
-			temp.layer = 9;
-			GameObject temp2 = NGUITools.AddChild (l_hand, temp);
+			GameObject weaponPrefab = ResourceLoader.Load("Prefabs/Items/Women/CJ_w_weapon_arrow_model") as GameObject;
+			weaponPrefab.layer = (int)EnumUILayer.Player;
+			GameObject weapon = NGUITools.AddChild (l_hand, weaponPrefab);
 
-			foreach (Transform child in temp2.transform)
+			foreach (Transform child in weapon.transform)
 			{
 				child.transform.localScale = Vector3.one;
 				child.transform.localRotation = Quaternion.identity;
 				child.transform.localPosition = Vector3.zero;
-				child.gameObject.layer = 9;
+				child.gameObject.layer = (int)EnumUILayer.Player;
 			}
 		}
 	}
