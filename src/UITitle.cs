@@ -116,12 +116,11 @@ public class UITitle : MonoBehaviour
         // Looks up the role's model item and loads its prefab, then parents the instance under
         // modelPreview. ClearAllPreviewModel ran first, so only this one preview remains. The
         // instance then becomes the drag-rotate target.
-        GameObject pre = ResourceLoader.Load(Singleton<DataManager>.Instance.itemDataList.GetData(PlayerData.Instance.role_mine.modelID).modelItem) as GameObject;
-        GameObject go = UITools.AddChild(modelPreview, pre);
-        PlayerPreview pp = go.GetComponent<PlayerPreview>();
+        GameObject modelPrefab = ResourceLoader.Load(Singleton<DataManager>.Instance.itemDataList.GetData(PlayerData.Instance.role_mine.modelID).modelItem) as GameObject;
+        GameObject model = UITools.AddChild(modelPreview, modelPrefab);
         headIcon.sprite = Resources.Load("UI/ugui/HeadIcon/" + Singleton<DataManager>.Instance.itemDataList.GetData(PlayerData.Instance.role_mine.headIcon).icon, typeof(Sprite)) as Sprite;
         headFrame.sprite = Resources.Load("UI/ugui/HeadFrame/" + Singleton<DataManager>.Instance.itemDataList.GetData(PlayerData.Instance.role_mine.headFrame).icon, typeof(Sprite)) as Sprite;
-        draggableRotateTarget.target = go.transform;
+        draggableRotateTarget.target = model.transform;
         uiLobby.CloseLobbyCallback -= CloseLobbyCallback;
         uiLobby.CloseLobbyCallback += CloseLobbyCallback;
 
@@ -143,7 +142,7 @@ public class UITitle : MonoBehaviour
         // the button starts enabled. For example, with a 300-second cooldown and an ad last shown
         // 120 seconds ago, _waitADTime becomes 180, the label shows that time, and the button is
         // disabled.
-        int lastTimeStamp = PlayerPrefs.GetInt("showAdTimeStampTitle", curTimeStamp - ServerManager.s_videoADTitleTime);
+        int lastTimeStamp = PlayerPrefs.GetInt(PrefsKey.showAdTimeStampTitle, curTimeStamp - ServerManager.s_videoADTitleTime);
         if (curTimeStamp - lastTimeStamp >= ServerManager.s_videoADTitleTime)
         {
             adText.text = EldaTec.Localization.Get("IDS_DES_CLAIM_GOLD");
@@ -219,7 +218,7 @@ public class UITitle : MonoBehaviour
         //存储播放广告的时间
         int curTimeStamp = Int32.Parse(Utils.GetTimeStamp(true));
 
-        PlayerPrefs.SetInt("showAdTimeStampTitle", curTimeStamp);
+        PlayerPrefs.SetInt(PrefsKey.showAdTimeStampTitle, curTimeStamp);
 
         //广告按钮
         _waitADTime = ServerManager.s_videoADTitleTime;
@@ -232,7 +231,7 @@ public class UITitle : MonoBehaviour
     void AdFinishCallback()
     {
         C2SSeeUnityAdFinish msgData = new C2SSeeUnityAdFinish();
-        msgData.type = 2;
+        msgData.type = (int)EnumUnityADType.Title;
         SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_UnityADFinish, msgData);
     }
     /// <summary>
@@ -258,9 +257,7 @@ public class UITitle : MonoBehaviour
     void CallBack_Protobuf_GetCurrentRank(byte[] _msgData)
     {
         S2CGetCurrentRank msgData = SocketManager.ProtoBuf_Deserialize<S2CGetCurrentRank>(_msgData);
-        int type = msgData.type;
-        List<int> rankList = msgData.rank;
-        PlayerData.Instance.currentRankList = rankList;
+        PlayerData.Instance.currentRankList = msgData.rank;
     }
     void ClearAllPreviewModel()
     {
@@ -303,7 +300,7 @@ public class UITitle : MonoBehaviour
 
         Singleton<UIMessageBox>.Instance.ShowLoadingMessage();
         C2SSeeUnityAd msgData = new C2SSeeUnityAd();
-        msgData.type = 2;
+        msgData.type = (int)EnumUnityADType.Title;
         SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_UnityAD, msgData);
     }
     /// <summary>
@@ -382,7 +379,7 @@ public class UITitle : MonoBehaviour
         S2CChangeServerID msgData = SocketManager.ProtoBuf_Deserialize<S2CChangeServerID>(_msgData);
         PlayerData.Instance.photonAppId = msgData.photonStr;
         PlayerData.Instance.photonRegion = _curRegion;
-        PlayerPrefs.SetInt("photonRegion", (int)PlayerData.Instance.photonRegion);
+        PlayerPrefs.SetInt(PrefsKey.photonRegion, (int)PlayerData.Instance.photonRegion);
         PhotonNetwork.Disconnect();
     }
     /// <summary>
