@@ -35,7 +35,7 @@ public class UIStoreDialog: MonoBehaviour
         PlayerPreview preview = UITools.AddChild(modelPreview, model).GetComponent<PlayerPreview>();
         draggableRotateTarget.target = preview.transform;
         int timeStamp = int.Parse(Utils.GetTimeStamp(true));
-        int adTime = PlayerPrefs.GetInt("showAdTimeStamp",timeStamp - ServerManager.s_videoADtime);
+        int adTime = PlayerPrefs.GetInt(PrefsKey.showAdTimeStamp,timeStamp - ServerManager.s_videoADtime);
         _waitADTime = -1;
         if (timeStamp - adTime >= ServerManager.s_videoADtime)
         {
@@ -104,7 +104,7 @@ public class UIStoreDialog: MonoBehaviour
         Singleton<UIMessageBox>.Instance.HideMessageContent ();
         Singleton<UIMessageBox>.Instance.ShowLoadingMessage ();
         C2SSeeUnityAd _c2SSeeUnityAd = new C2SSeeUnityAd ();
-        _c2SSeeUnityAd.type = 0;
+        _c2SSeeUnityAd.type = (int)EnumUnityADType.Store;
         SocketManager.Instance.SendMessage (ProtocolCommand.protobuf_UnityAD, _c2SSeeUnityAd);
     }
 
@@ -144,7 +144,7 @@ public class UIStoreDialog: MonoBehaviour
     {
         Singleton<UIMessageBox>.Instance.StopLoadingMessage ();
         int timeStamp = int.Parse (Utils.GetTimeStamp (true));
-        PlayerPrefs.SetInt ("showAdTimeStamp", timeStamp);                
+        PlayerPrefs.SetInt (PrefsKey.showAdTimeStamp, timeStamp);                
         _waitADTime = ServerManager.s_videoADtime;
         btnAd.enabled = false;
         AnalyticsWrapper.Instance.GetItem (true, ServerManager.s_videoADGoldStoreS, null, 0, 0, Umeng.GA.BonusSource.Source5);
