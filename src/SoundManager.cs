@@ -19,7 +19,7 @@ public class SoundManager : Singleton<SoundManager>
 
   void Start()
     {
-        isCanPlay = PlayerPrefs.GetInt("sound_sfx", 1) == 1 ? true : false;
+        isCanPlay = PlayerPrefs.GetInt(PrefsKey.sound_sfx, 1) == 1 ? true : false;
     }
 
     /// <summary>
@@ -213,7 +213,7 @@ public class SoundManager : Singleton<SoundManager>
     /// </summary>
     public void OffAllSFX()
     {
-        PlayerPrefs.SetInt("sound_sfx", 0);
+        PlayerPrefs.SetInt(PrefsKey.sound_sfx, 0);
         isCanPlay = false;
         StopAudioSFX();
         StopAudioPlayerRunSFX();
@@ -224,7 +224,7 @@ public class SoundManager : Singleton<SoundManager>
     /// </summary>
     public void OnAllSFX()
     {
-        PlayerPrefs.SetInt("sound_sfx", 1);
+        PlayerPrefs.SetInt(PrefsKey.sound_sfx, 1);
         isCanPlay = true;
     }
 }
