@@ -12,8 +12,7 @@ public class UISplash : MonoBehaviour
             Application.systemLanguage == SystemLanguage.ChineseTraditional ||
             Application.systemLanguage == SystemLanguage.Chinese)
         {
-            Texture t = Resources.Load<Texture>("Logo/Splash_cn");
-            logo.mainTexture = t;
+            logo.mainTexture = Resources.Load<Texture>(Const.splash_logo_cn);
         }
         StartCoroutine(SplashOver());
 	}
@@ -21,7 +20,7 @@ public class UISplash : MonoBehaviour
     IEnumerator SplashOver()
     {
         yield return new WaitForSeconds(2);
-        SceneManager.LoadScene("PreBoot");
+        SceneManager.LoadScene(Const.ScenePreBoot);
     }
 
 	void Update () {
