@@ -54,12 +54,12 @@ public class Gradient : BaseMeshEffect
          }
       }
 
-      float isHigh = Mathf.Max(topY - bottomY, float.Epsilon);
+      float height = Mathf.Max(topY - bottomY, float.Epsilon);
 
       for(int i = 0; i < count; ++i)
       {
          UIVertex vertex = vertList[i];
-         Color32 vertexColor = CenterColor(bottomColor,topColor,(vertex.position.y - bottomY) / isHigh);
+         Color32 vertexColor = CenterColor(bottomColor,topColor,(vertex.position.y - bottomY) / height);
          vertex.color = vertexColor;
          vh.SetUIVertex(vertex, i);
       }
