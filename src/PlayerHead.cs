@@ -99,11 +99,11 @@ public class PlayerHead : MonoBehaviour
         }
 
         var PortraitJoinList = from item in Singleton<DataManager>.Instance.itemDataList.itemDict
-        join temp in Singleton<DataManager>.Instance.portraitDataList.portraitDict on item.Key equals temp.Key
-        join temp1 in HeadDictionary.DefaultIfEmpty() on item.Key equals temp1.Key into headGroup
-        from temp2 in headGroup.DefaultIfEmpty()
-        where temp.Value.type == 1 
-        orderby (string.IsNullOrEmpty(temp2.Key) ? 0 : 1) descending, temp.Value.order ascending
+        join portrait in Singleton<DataManager>.Instance.portraitDataList.portraitDict on item.Key equals portrait.Key
+        join owned in HeadDictionary.DefaultIfEmpty() on item.Key equals owned.Key into headGroup
+        from ownedHead in headGroup.DefaultIfEmpty()
+        where portrait.Value.type == 1 
+        orderby (string.IsNullOrEmpty(ownedHead.Key) ? 0 : 1) descending, portrait.Value.order ascending
         select item;
         SortHeadDictionary = PortraitJoinList.ToDictionary(s => s.Key, s => s.Value);
         foreach (string key in SortHeadDictionary.Keys)

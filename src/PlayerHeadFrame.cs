@@ -98,17 +98,17 @@ public class PlayerHeadFrame : MonoBehaviour
         {
             Destroy(HeadFrameToggleGroup.transform.GetChild(i).gameObject);
         }
-        var s1 = Singleton<DataManager>.Instance.itemDataList.itemDict;
-        var s2 = Singleton<DataManager>.Instance.portraitDataList.portraitDict;
-        var temp4 = from s in s1
-                    join t in s2 on s.Key equals t.Key
-                    join t1 in HeadFrameDictionary on s.Key equals t1.Key into temp
-                    from tt in temp.DefaultIfEmpty()
-                    where t.Value.type == 2
-                    orderby string.IsNullOrEmpty(tt.Key) ? 0 : 1 descending, t.Value.order
-                    select s;
+        var itemDict = Singleton<DataManager>.Instance.itemDataList.itemDict;
+        var portraitDict = Singleton<DataManager>.Instance.portraitDataList.portraitDict;
+        var sortedFrames = from item in itemDict
+                           join portrait in portraitDict on item.Key equals portrait.Key
+                           join owned in HeadFrameDictionary on item.Key equals owned.Key into ownedGroup
+                           from ownedFrame in ownedGroup.DefaultIfEmpty()
+                           where portrait.Value.type == 2
+                           orderby string.IsNullOrEmpty(ownedFrame.Key) ? 0 : 1 descending, portrait.Value.order
+                           select item;
         
-        SortHeadFrameDictionary = temp4.ToDictionary(c => c.Key, c => c.Value);
+        SortHeadFrameDictionary = sortedFrames.ToDictionary(c => c.Key, c => c.Value);
         foreach (var key in SortHeadFrameDictionary.Keys)
         {
             GameObject go = ResourceLoader.Load("Prefabs/UI/HeadFrame/HeadFrame")as GameObject;
