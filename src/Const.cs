@@ -32,8 +32,8 @@ public class Const
     /// <summary>
     /// A tile edge of 64 gives a half size of 32.
     /// </summary>
-    public const int MapTitleSize = 64;
-    public const int MapTitleHalfSize = MapTitleSize / 2;
+    public const int MapTileSize = 64;
+    public const int MapTileHalfSize = MapTileSize / 2;
 
     /// <summary>
     /// With 100 tiles per side at 64 each, the map spans 100 * 64 = 6400 per side. The half count
