@@ -77,17 +77,17 @@ public static class Utils
 		if( ran == 1)
 		{
 			
-			return new Vector3(vec.x, vec.y, vec.z+64);
+			return new Vector3(vec.x, vec.y, vec.z+Const.MapTileSize);
 		}
 		else if( ran == 2)
 		{
-			return new Vector3(vec.x, vec.y, vec.z-64);
+			return new Vector3(vec.x, vec.y, vec.z-Const.MapTileSize);
 		}
 		else if( ran == 3 )
 		{
-			return new Vector3(vec.x-64, vec.y, vec.z);
+			return new Vector3(vec.x-Const.MapTileSize, vec.y, vec.z);
 		}
-		return new Vector3(vec.x+64, vec.y, vec.z);
+		return new Vector3(vec.x+Const.MapTileSize, vec.y, vec.z);
 	}
 	
 	public static Vector2 CurrentLocation(Vector3 pos)
@@ -95,8 +95,8 @@ public static class Utils
 		// Axes are swapped: grid x comes from world z and grid y from world x, floored and offset
 		// by 50. For example, (130, 0, -10) gives floor(-0.16)+50 = 49 and floor(2.03)+50 = 52, so
 		// (49, 52).
-		int x = Convert.ToInt32(Math.Floor(pos.z/64)) + 50;
-		int z = Convert.ToInt32(Math.Floor(pos.x/64)) + 50;
+		int x = Convert.ToInt32(Math.Floor(pos.z/Const.MapTileSize)) + Const.MapTileHalfCount;
+		int z = Convert.ToInt32(Math.Floor(pos.x/Const.MapTileSize)) + Const.MapTileHalfCount;
 		return new Vector2(x, z);
 	}
 	
@@ -123,14 +123,14 @@ public static class Utils
         // only itself, (1, 0), (0, 1) and (1, 1), while an inner cell yields nine.
         List<Vector2> vecList = new List<Vector2>();
         vecList.Add(pos);
-        if (pos.x < 100 - 1) vecList.Add(new Vector2(pos.x + 1, pos.y));
+        if (pos.x < Const.MapTileCount - 1) vecList.Add(new Vector2(pos.x + 1, pos.y));
         if (pos.x > 0 ) vecList.Add(new Vector2(pos.x -1, pos.y));
         if (pos.y > 0 ) vecList.Add(new Vector2(pos.x, pos.y - 1));
-        if (pos.y < 100 - 1) vecList.Add(new Vector2(pos.x, pos.y + 1));
-        if ((pos.x < 100 - 1) && (pos.y > 0 )) vecList.Add(new Vector2(pos.x + 1, pos.y - 1));
+        if (pos.y < Const.MapTileCount - 1) vecList.Add(new Vector2(pos.x, pos.y + 1));
+        if ((pos.x < Const.MapTileCount - 1) && (pos.y > 0 )) vecList.Add(new Vector2(pos.x + 1, pos.y - 1));
         if ((pos.x > 0 ) && (pos.y > 0 )) vecList.Add(new Vector2(pos.x - 1, pos.y - 1));
-        if ((pos.x < 100 - 1) && (pos.y < 100 - 1)) vecList.Add(new Vector2(pos.x + 1, pos.y + 1));
-        if ((pos.x > 0 ) && (pos.y < 100 - 1)) vecList.Add(new Vector2(pos.x - 1, pos.y + 1));
+        if ((pos.x < Const.MapTileCount - 1) && (pos.y < Const.MapTileCount - 1)) vecList.Add(new Vector2(pos.x + 1, pos.y + 1));
+        if ((pos.x > 0 ) && (pos.y < Const.MapTileCount - 1)) vecList.Add(new Vector2(pos.x - 1, pos.y + 1));
         return vecList;
     }
 	
