@@ -227,9 +227,9 @@ public static class Utils
 	{
 		// Encoding.Default is platform-dependent, so non-ASCII input can hash differently across
 		// platforms. The 16-byte digest becomes 32 lowercase hex characters.
-		byte[] result = System.Text.Encoding.Default.GetBytes(str);
+		byte[] bytes = System.Text.Encoding.Default.GetBytes(str);
 		var md5 = new MD5CryptoServiceProvider();
-		var output = md5.ComputeHash(result);
+		var output = md5.ComputeHash(bytes);
 		md5.Clear();
 		var sb = new System.Text.StringBuilder();
 		foreach (var b in output)
@@ -422,13 +422,13 @@ public static class Utils
     {
         // Convert.ToInt64 rounds to the nearest whole number rather than truncating. bflag true
         // gives seconds, false gives milliseconds.
-        TimeSpan cha = DateTime.UtcNow - k_epoch_time;
-        string t = string.Empty;
+        TimeSpan sinceEpoch = DateTime.UtcNow - k_epoch_time;
+        string stamp = string.Empty;
         if (bflag)
-            t = Convert.ToInt64(cha.TotalSeconds).ToString();
+            stamp = Convert.ToInt64(sinceEpoch.TotalSeconds).ToString();
         else
-            t = Convert.ToInt64(cha.TotalMilliseconds).ToString();
-        return t;
+            stamp = Convert.ToInt64(sinceEpoch.TotalMilliseconds).ToString();
+        return stamp;
     }
 
     public static System.DateTime k_epoch_time = new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
@@ -550,26 +550,26 @@ public static class Utils
                 ArrayList results = countryInfo["results"] as ArrayList;
                 for (int i = 0; i < results.Count; i++)
                 {
-                    Hashtable temp = results[i] as Hashtable;
+                    Hashtable result = results[i] as Hashtable;
                     if (string.IsNullOrEmpty(tCountry) == false)
                     {
                         break;
                     }
-                    if (temp.ContainsKey("address_components"))
+                    if (result.ContainsKey("address_components"))
                     {
-                        ArrayList ress = temp["address_components"] as ArrayList;
-                        for (int j = 0; j < ress.Count; j++)
+                        ArrayList components = result["address_components"] as ArrayList;
+                        for (int j = 0; j < components.Count; j++)
                         {
-                            Hashtable tt = ress[j] as Hashtable;
-                            if (tt.ContainsKey("types"))
+                            Hashtable component = components[j] as Hashtable;
+                            if (component.ContainsKey("types"))
                             {
-                                ArrayList types = tt["types"] as ArrayList;
+                                ArrayList types = component["types"] as ArrayList;
                                 for (int k = 0; k < types.Count; k++)
                                 {
                                     string type = types[k] as string;
-                                    if (type == "country" && tt.ContainsKey("short_name"))
+                                    if (type == "country" && component.ContainsKey("short_name"))
                                     {
-                                        tCountry = tt["short_name"] as string;
+                                        tCountry = component["short_name"] as string;
                                         // This leaves only the types loop, so a later country
                                         // component in the same result would replace the value.
                                         break;
