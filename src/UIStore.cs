@@ -92,10 +92,10 @@ public class UIStore : MonoBehaviour
             }
             ++index;
         }
-        UIStoreItem item1 = EldaTec.UITools.AddChild(grid.gameObject, itemPrefab).GetComponent<UIStoreItem>();
-        item1.gameObject.SetActive(true);
-        item1.InitItem(this,-1,null);
-        itemList.Add(item1);
+        UIStoreItem comingSoonItem = EldaTec.UITools.AddChild(grid.gameObject, itemPrefab).GetComponent<UIStoreItem>();
+        comingSoonItem.gameObject.SetActive(true);
+        comingSoonItem.InitItem(this,-1,null);
+        itemList.Add(comingSoonItem);
     }
 
     public void UseItem(UIStoreItem item)
