@@ -100,20 +100,20 @@ public class PlayerHeadFrame : MonoBehaviour
         }
         var itemDict = Singleton<DataManager>.Instance.itemDataList.itemDict;
         var portraitDict = Singleton<DataManager>.Instance.portraitDataList.portraitDict;
-        var sortedFrames = from item in itemDict
-                           join portrait in portraitDict on item.Key equals portrait.Key
-                           join owned in HeadFrameDictionary on item.Key equals owned.Key into ownedGroup
+        var sortedFrames = from itemEntry in itemDict
+                           join portraitEntry in portraitDict on itemEntry.Key equals portraitEntry.Key
+                           join owned in HeadFrameDictionary on itemEntry.Key equals owned.Key into ownedGroup
                            from ownedFrame in ownedGroup.DefaultIfEmpty()
-                           where portrait.Value.type == 2
-                           orderby string.IsNullOrEmpty(ownedFrame.Key) ? 0 : 1 descending, portrait.Value.order
-                           select item;
+                           where portraitEntry.Value.type == 2
+                           orderby string.IsNullOrEmpty(ownedFrame.Key) ? 0 : 1 descending, portraitEntry.Value.order
+                           select itemEntry;
         
         SortHeadFrameDictionary = sortedFrames.ToDictionary(c => c.Key, c => c.Value);
         foreach (var key in SortHeadFrameDictionary.Keys)
         {
-            GameObject go = ResourceLoader.Load("Prefabs/UI/HeadFrame/HeadFrame")as GameObject;
+            GameObject itemPrefab = ResourceLoader.Load("Prefabs/UI/HeadFrame/HeadFrame")as GameObject;
 
-            GameObject item = Instantiate(go, HeadFrameToggleGroup.transform);
+            GameObject item = Instantiate(itemPrefab, HeadFrameToggleGroup.transform);
             item.GetComponent<PlayerHeadGray>().HeadID = key;
             GameObject headFrame = ResourceLoader.Load("Prefabs/UI/HeadFrame/" + key) as GameObject;
             GameObject headFrameobj = Instantiate(headFrame, item.GetComponent<PlayerHeadGray>().HeadFramePanel.transform) as GameObject;
