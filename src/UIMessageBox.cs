@@ -83,12 +83,12 @@ public class UIMessageBox : Singleton<UIMessageBox>
     /// </summary>
     public void PlayGetGold(int gold, OnClickCallback callback = null)
     {
-        GameObject go = EldaTec.UITools.AddChild(getGoldBGCanvas, ResourceLoader.Load(prefab_get_gold) as GameObject);
-        UIGetGold getGold = go.GetComponent<UIGetGold>();
+        GameObject popup = EldaTec.UITools.AddChild(getGoldBGCanvas, ResourceLoader.Load(prefab_get_gold) as GameObject);
+        UIGetGold getGold = popup.GetComponent<UIGetGold>();
         if (getGold == null)
         {
-            getGold = go.AddComponent<UIGetGold>();
-            getGold.goldLabel = go.AddComponent<Text>();
+            getGold = popup.AddComponent<UIGetGold>();
+            getGold.goldLabel = popup.AddComponent<Text>();
         }
         getGold.InitData(gold, callback);
         getGoldBGCanvas.SetActive(true);
