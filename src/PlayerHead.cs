@@ -113,12 +113,12 @@ public class PlayerHead : MonoBehaviour
             GameObject TempItem = GameObject.Instantiate(HeadIcon, HeadToggleGroup.transform) as GameObject;
             TempItem.GetComponent<PlayerHeadGray>().HeadID = key;
 
-            UnityEngine.Object FrameItemres = EvroLio.ResourceLoader.Load("Prefabs/UI/HeadFrame/" + SelectHeadFrameID);
+            UnityEngine.Object FrameItemres = EvroLio.ResourceLoader.Load(Const.prefab_headframe + SelectHeadFrameID);
             GameObject FrameHeadIcon = FrameItemres as GameObject;
             GameObject FrameTempItem = GameObject.Instantiate(FrameHeadIcon, TempItem.GetComponent<PlayerHeadGray>().HeadFramePanel.transform) as GameObject;
             TempItem.GetComponent<PlayerHeadGray>().HeadFrame = FrameTempItem.GetComponent<Image>();
 
-            UnityEngine.Object Headres = EvroLio.ResourceLoader.Load("Prefabs/UI/HeadIcon/" + key);
+            UnityEngine.Object Headres = EvroLio.ResourceLoader.Load(Const.prefab_headicon + key);
             GameObject HeadImage = Headres as GameObject;
             GameObject HTempItem = GameObject.Instantiate(HeadImage, TempItem.GetComponent<PlayerHeadGray>().HeadPanel.transform) as GameObject;
             TempItem.GetComponent<PlayerHeadGray>().Head = HTempItem.GetComponent<Image>();
@@ -147,12 +147,12 @@ public class PlayerHead : MonoBehaviour
             NewHeadBG.SetActive(true);
         }
         NewHeadBG.GetComponent<PlayerHeadGray>().Reset();
-        UnityEngine.Object res = EvroLio.ResourceLoader.Load("Prefabs/UI/HeadFrame/" + SelectHeadFrameID);
+        UnityEngine.Object res = EvroLio.ResourceLoader.Load(Const.prefab_headframe + SelectHeadFrameID);
         GameObject FrameHeadIcon = res as GameObject;
         GameObject TempItem = GameObject.Instantiate(FrameHeadIcon, NewHeadBG.GetComponent<PlayerHeadGray>().HeadFramePanel.transform) as GameObject;
         NewHeadBG.GetComponent<PlayerHeadGray>().HeadFrame = TempItem.GetComponent<Image>();
 
-        UnityEngine.Object Headres = EvroLio.ResourceLoader.Load("Prefabs/UI/HeadIcon/" + indexID);
+        UnityEngine.Object Headres = EvroLio.ResourceLoader.Load(Const.prefab_headicon + indexID);
         GameObject HeadImage = Headres as GameObject;
         GameObject HTempItem = GameObject.Instantiate(HeadImage, NewHeadBG.GetComponent<PlayerHeadGray>().HeadPanel.transform) as GameObject;
         NewHeadBG.GetComponent<PlayerHeadGray>().Head = HTempItem.GetComponent<Image>();

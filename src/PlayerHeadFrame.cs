@@ -115,11 +115,11 @@ public class PlayerHeadFrame : MonoBehaviour
 
             GameObject item = Instantiate(itemPrefab, HeadFrameToggleGroup.transform);
             item.GetComponent<PlayerHeadGray>().HeadID = key;
-            GameObject headFrame = ResourceLoader.Load("Prefabs/UI/HeadFrame/" + key) as GameObject;
+            GameObject headFrame = ResourceLoader.Load(Const.prefab_headframe + key) as GameObject;
             GameObject headFrameobj = Instantiate(headFrame, item.GetComponent<PlayerHeadGray>().HeadFramePanel.transform) as GameObject;
             item.GetComponent<PlayerHeadGray>().HeadFrame = headFrameobj.GetComponent<Image>();
 
-            GameObject portrait = ResourceLoader.Load("Prefabs/UI/HeadIcon/" + SelectHeadID) as GameObject;
+            GameObject portrait = ResourceLoader.Load(Const.prefab_headicon + SelectHeadID) as GameObject;
             GameObject portraitObj = Instantiate(portrait, item.GetComponent<PlayerHeadGray>().HeadPanel.transform) as GameObject;
             item.GetComponent<PlayerHeadGray>().Head = portraitObj.GetComponent<Image>();
 
@@ -147,11 +147,11 @@ public class PlayerHeadFrame : MonoBehaviour
             NewHeadBG.SetActive(true);
         }
         NewHeadBG.GetComponent<PlayerHeadGray>().Reset();
-        GameObject headFrame = ResourceLoader.Load("Prefabs/UI/HeadFrame/" + indexID) as GameObject;
+        GameObject headFrame = ResourceLoader.Load(Const.prefab_headframe + indexID) as GameObject;
         GameObject headFrameobj = Instantiate(headFrame, NewHeadBG.GetComponent<PlayerHeadGray>().HeadFramePanel.transform) as GameObject;
         NewHeadBG.GetComponent<PlayerHeadGray>().HeadFrame = headFrameobj.GetComponent<Image>();
 
-        GameObject portrait = ResourceLoader.Load("Prefabs/UI/HeadIcon/" + SelectHeadID) as GameObject;
+        GameObject portrait = ResourceLoader.Load(Const.prefab_headicon + SelectHeadID) as GameObject;
         GameObject portraitObj = Instantiate(portrait, NewHeadBG.GetComponent<PlayerHeadGray>().HeadPanel.transform) as GameObject;
         NewHeadBG.GetComponent<PlayerHeadGray>().Head = portraitObj.GetComponent<Image>();
         NewHeadBG.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
