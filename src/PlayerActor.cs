@@ -286,13 +286,13 @@ public class PlayerActor : Role
 			if (GameMain.Instance.aiActorDict.ContainsKey(aiId))
 			{
 				stream.SendNext(1);
-				AIActor aIActor = GameMain.Instance.aiActorDict[aiId];
+				AIActor aiActor = GameMain.Instance.aiActorDict[aiId];
 				stream.SendNext(aiId);
-				stream.SendNext((int)aIActor.actor.curAction);
-				stream.SendNext((int)aIActor.roleData.propDict[RolePropKey.Hp]);
-				stream.SendNext(aIActor.actor.myTransform.position);
-				stream.SendNext(aIActor.actor.myTransform.rotation);
-				stream.SendNext((int)aIActor.roleData.propDict[RolePropKey.Durability]);
+				stream.SendNext((int)aiActor.actor.curAction);
+				stream.SendNext((int)aiActor.roleData.propDict[RolePropKey.Hp]);
+				stream.SendNext(aiActor.actor.myTransform.position);
+				stream.SendNext(aiActor.actor.myTransform.rotation);
+				stream.SendNext((int)aiActor.roleData.propDict[RolePropKey.Durability]);
 			}
 			else
 			{
@@ -303,33 +303,33 @@ public class PlayerActor : Role
 
 	private void ReadAIData(PhotonStream stream)
 	{
-		int num = (int)stream.ReceiveNext();
-		for (int i = 0; i < num; i++)
+		int count = (int)stream.ReceiveNext();
+		for (int i = 0; i < count; i++)
 		{
-			int num2 = (int)stream.ReceiveNext();
-			if (num2 != 1)
+			int present = (int)stream.ReceiveNext();
+			if (present != 1)
 			{
 				continue;
 			}
-			int num3 = (int)stream.ReceiveNext();
-			EnumRoleAction enumRoleAction = (EnumRoleAction)(int)stream.ReceiveNext();
-			int num4 = (int)stream.ReceiveNext();
+			int aiId = (int)stream.ReceiveNext();
+			EnumRoleAction action = (EnumRoleAction)(int)stream.ReceiveNext();
+			int hp = (int)stream.ReceiveNext();
 			Vector3 position = (Vector3)stream.ReceiveNext();
 			Quaternion rotation = (Quaternion)stream.ReceiveNext();
-			int num5 = (int)stream.ReceiveNext();
-			if (!GameMain.Instance.aiActorDict.ContainsKey(num3))
+			int durability = (int)stream.ReceiveNext();
+			if (!GameMain.Instance.aiActorDict.ContainsKey(aiId))
 			{
 				continue;
 			}
-			AIActor aIActor = GameMain.Instance.aiActorDict[num3];
-			aIActor.actor.SetAction(enumRoleAction);
-			aIActor.actor.prvAction = enumRoleAction;
-			aIActor.curPos = position;
-			aIActor.curRotation = rotation;
-			if (num4 != (int)aIActor.roleData.propDict[RolePropKey.Hp])
+			AIActor aiActor = GameMain.Instance.aiActorDict[aiId];
+			aiActor.actor.SetAction(action);
+			aiActor.actor.prvAction = action;
+			aiActor.curPos = position;
+			aiActor.curRotation = rotation;
+			if (hp != (int)aiActor.roleData.propDict[RolePropKey.Hp])
 			{
-				aIActor.roleData.propDict[RolePropKey.Hp] = (EvroLio.RuntimeDataProtection.EncryptInt)num4;
-				aIActor.roleInfo.RefeshHp(aIActor.roleData.propDict[RolePropKey.Hp]);
+				aiActor.roleData.propDict[RolePropKey.Hp] = (EvroLio.RuntimeDataProtection.EncryptInt)hp;
+				aiActor.roleInfo.RefeshHp(aiActor.roleData.propDict[RolePropKey.Hp]);
 			}
 		}
 	}
@@ -352,24 +352,24 @@ public class PlayerActor : Role
 			WriteAIData(stream);
 			return;
 		}
-		EnumRoleAction enumRoleAction = (EnumRoleAction)(int)stream.ReceiveNext();
-		EvroLio.RuntimeDataProtection.EncryptInt encryptInt = (EvroLio.RuntimeDataProtection.EncryptInt)(int)stream.ReceiveNext();
-		if (encryptInt != roleData.propDict[RolePropKey.Hp])
+		EnumRoleAction action = (EnumRoleAction)(int)stream.ReceiveNext();
+		EvroLio.RuntimeDataProtection.EncryptInt hp = (EvroLio.RuntimeDataProtection.EncryptInt)(int)stream.ReceiveNext();
+		if (hp != roleData.propDict[RolePropKey.Hp])
 		{
-			roleData.propDict[RolePropKey.Hp] = encryptInt;
+			roleData.propDict[RolePropKey.Hp] = hp;
 			roleInfo.RefeshHp(roleData.propDict[RolePropKey.Hp]);
 		}
-		actor.SetAction(enumRoleAction);
-		actor.prvAction = enumRoleAction;
+		actor.SetAction(action);
+		actor.prvAction = action;
 		curPos = (Vector3)stream.ReceiveNext();
 		curRotation = (Quaternion)stream.ReceiveNext();
-		EvroLio.RuntimeDataProtection.EncryptInt encryptInt2 = (EvroLio.RuntimeDataProtection.EncryptInt)(int)stream.ReceiveNext();
-		if (encryptInt2 != roleData.propDict[RolePropKey.Durability])
+		EvroLio.RuntimeDataProtection.EncryptInt durability = (EvroLio.RuntimeDataProtection.EncryptInt)(int)stream.ReceiveNext();
+		if (durability != roleData.propDict[RolePropKey.Durability])
 		{
 			string key = roleData.weaponIconStateDict[6];
 			if (roleData.uiButtonDict.ContainsKey(key))
 			{
-				roleData.uiButtonDict[key].RefreshNum((int)encryptInt2);
+				roleData.uiButtonDict[key].RefreshNum((int)durability);
 			}
 		}
 		if (curPos == Vector3.zero)
@@ -885,12 +885,12 @@ public class PlayerActor : Role
 					{
 						continue;
 					}
-					AIActor aIActor = GameMain.Instance.aiActorDict[otherAiId];
-					if (roleData.id != aIActor.roleData.masterID && Vector3.Distance(aIActor.myTransform.position, aIActor.curPos) > 0.3f)
+					AIActor aiActor = GameMain.Instance.aiActorDict[otherAiId];
+					if (roleData.id != aiActor.roleData.masterID && Vector3.Distance(aiActor.myTransform.position, aiActor.curPos) > 0.3f)
 					{
-						aIActor.myTransform.position = Vector3.Lerp(aIActor.myTransform.position, aIActor.curPos, deltaTime * (int)aIActor.roleData.MoveSpeed);
+						aiActor.myTransform.position = Vector3.Lerp(aiActor.myTransform.position, aiActor.curPos, deltaTime * (int)aiActor.roleData.MoveSpeed);
 					}
-					aIActor.actor.myTransform.rotation = Quaternion.Lerp(aIActor.actor.myTransform.rotation, aIActor.curRotation, deltaTime * (int)aIActor.roleData.MoveSpeed * 2f);
+					aiActor.actor.myTransform.rotation = Quaternion.Lerp(aiActor.actor.myTransform.rotation, aiActor.curRotation, deltaTime * (int)aiActor.roleData.MoveSpeed * 2f);
 				}
 				CheckPoisonLogic();
 			}
