@@ -761,51 +761,50 @@ public class PlayerActor : Role
 
 	public void HurtLogic(RoleData data, int skillID, float distance = 0f, bool isAtkMySelf = false, int comboCount = 0)
 	{
-		SkillInfoData data2 = Singleton<DataManager>.Instance.skillInfoList.GetData(skillID);
-		int num = 0;
-		int num2 = 0;
-		if (data2.isCombo == 0)
+		SkillInfoData skillInfo = Singleton<DataManager>.Instance.skillInfoList.GetData(skillID);
+		int atk = 0;
+		int baseDamage = 0;
+		if (skillInfo.isCombo == 0)
 		{
-			num = int.Parse(data2.atk);
+			atk = int.Parse(skillInfo.atk);
 		}
 		else
 		{
-			string[] array = data2.atk.Split(',');
-			if (comboCount < array.Length)
+			string[] atkValues = skillInfo.atk.Split(',');
+			if (comboCount < atkValues.Length)
 			{
-				num = int.Parse(array[comboCount]);
+				atk = int.Parse(atkValues[comboCount]);
 			}
 			else
 			{
-				num = int.Parse(array[0]);
+				atk = int.Parse(atkValues[0]);
 			}
 		}
-		num2 = num;
-		if (data2.itemId == "grenade")
+		baseDamage = atk;
+		if (skillInfo.itemId == "grenade")
 		{
-			int num3 = num;
-			int num4 = (int)Singleton<DataManager>.Instance.CurGlobalConfig.getConfig("grenade_damage_min");
-			num2 = (int)((1f - distance / (float)data2.atkRangeVar) * (float)(num3 - num4)) + num4;
+			int minDamage = (int)Singleton<DataManager>.Instance.CurGlobalConfig.getConfig("grenade_damage_min");
+			baseDamage = (int)((1f - distance / skillInfo.atkRangeVar) * (atk - minDamage)) + minDamage;
 		}
-		int damage = num2;
+		int damage = baseDamage;
 		if ((int)roleData.Durability > 0 && roleData.weaponIconStateDict[6] != string.Empty)
 		{
-			string text = roleData.weaponIconStateDict[6];
-			float num5 = float.Parse(Singleton<DataManager>.Instance.itemDataList.itemDict[text].var2);
-			if ((float)(int)roleData.Durability - (float)num2 * num5 < 0f)
+			string armorId = roleData.weaponIconStateDict[6];
+			float absorbRate = float.Parse(Singleton<DataManager>.Instance.itemDataList.itemDict[armorId].var2);
+			if ((int)roleData.Durability - baseDamage * absorbRate < 0f)
 			{
-				damage = num2 - (int)roleData.Durability + (int)((float)(int)roleData.Durability * (1f - num5));
+				damage = baseDamage - (int)roleData.Durability + (int)((int)roleData.Durability * (1f - absorbRate));
 				roleData.Durability = (EvroLio.RuntimeDataProtection.EncryptInt)0;
-				GameMain.Instance.RefreshDurability(roleData.id, text, 0);
+				GameMain.Instance.RefreshDurability(roleData.id, armorId, 0);
 				if (GameMain.Instance.localPlayerActor == this)
 				{
-					GameMain.Instance.ClearWeaponData(text, 6);
+					GameMain.Instance.ClearWeaponData(armorId, 6);
 				}
 			}
 			else
 			{
-				damage = (int)((float)num2 * (1f - num5));
-				GameMain.Instance.RefreshDurability(roleData.id, text, (int)roleData.Durability - (int)((float)num2 * num5));
+				damage = (int)(baseDamage * (1f - absorbRate));
+				GameMain.Instance.RefreshDurability(roleData.id, armorId, (int)roleData.Durability - (int)(baseDamage * absorbRate));
 			}
 		}
 		if (!roleData.isDead)
