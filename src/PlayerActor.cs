@@ -502,19 +502,19 @@ public class PlayerActor : Role
 		}
 		GameMain.Instance.GameResult(false, killName);
 		GameMain.Instance.RefreshAliveNum(1);
-		string empty = string.Empty;
+		string skillName = string.Empty;
 		if (killerID != 0)
 		{
 			SkillInfoData data = Singleton<DataManager>.Instance.skillInfoList.GetData(skillID);
-			empty = data.name;
-			GameMain.Instance.ShowKillInfo(string.Format(Localization.Get("IDS_DES_KILL_REMINDER"), killName, roleData.nickName, Localization.Get(empty)));
+			skillName = data.name;
+			GameMain.Instance.ShowKillInfo(string.Format(Localization.Get("IDS_DES_KILL_REMINDER"), killName, roleData.nickName, Localization.Get(skillName)));
 			Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX(data.bulletHitSfx);
 		}
 		else
 		{
 			GameMain.Instance.ShowKillInfo(string.Format(Localization.Get("IDS_DES_DIE_WAY"), roleData.nickName));
 		}
-		base.photonView.RPC("RefreshRoomPlayersRPC", PhotonTargets.Others, killerID, killName, roleData.nickName, empty);
+		base.photonView.RPC("RefreshRoomPlayersRPC", PhotonTargets.Others, killerID, killName, roleData.nickName, skillName);
 		PhotonNetwork.LeaveRoom();
 		UnityEngine.Object.Destroy(base.gameObject);
 	}
@@ -564,9 +564,7 @@ public class PlayerActor : Role
 		if (_elapsedTime >= (float)Singleton<PoisonRingManager>.Instance.bigRingInfoData.hurtTime)
 		{
 			_elapsedTime -= (float)Singleton<PoisonRingManager>.Instance.bigRingInfoData.hurtTime;
-			Dictionary<RolePropKey, EvroLio.RuntimeDataProtection.EncryptInt> propDict = roleData.propDict;
-			RolePropKey key = RolePropKey.Hp;
-			propDict[key] = (EvroLio.RuntimeDataProtection.EncryptInt)((int)propDict[key] - Singleton<PoisonRingManager>.Instance.bigRingInfoData.hurtValue);
+			roleData.propDict[RolePropKey.Hp] -= Singleton<PoisonRingManager>.Instance.bigRingInfoData.hurtValue;
 			if ((int)GameMain.Instance.localPlayerActor.roleData.propDict[RolePropKey.Hp] < 0)
 			{
 				GameMain.Instance.localPlayerActor.roleInfo.RefeshHp((EvroLio.RuntimeDataProtection.EncryptInt)0);
@@ -719,19 +717,19 @@ public class PlayerActor : Role
 
 	private void OnTriggerEnter(Collider other)
 	{
-		Bullet component = other.transform.GetComponent<Bullet>();
-		if (component == null || component.isStop)
+		Bullet bullet = other.transform.GetComponent<Bullet>();
+		if (bullet == null || bullet.isStop)
 		{
 			return;
 		}
-		Role role = component.sender;
+		Role role = bullet.sender;
 		if (role == null || role == this)
 		{
 			return;
 		}
 		if (role.roleData.skillID == 3005)
 		{
-			Singleton<SkillManager>.Instance.DoBazookaBullet(component, component.transform.position);
+			Singleton<SkillManager>.Instance.DoBazookaBullet(bullet, bullet.transform.position);
 			return;
 		}
 		Singleton<SkillManager>.Instance.PlayEffectHit(myTransform.position);
@@ -743,20 +741,15 @@ public class PlayerActor : Role
 		}
 		if (role.roleData.isAI && role.roleData.masterID == GameMain.Instance.localPlayerActor.roleData.id)
 		{
-			RoleData roleData = role.roleData;
-			int id = component.skillID;
-			bool isAtkMySelf = role.roleData.masterID == this.roleData.id;
-			HurtLogic(roleData, id, 0f, isAtkMySelf, component.comboCount);
+			bool isAtkMySelf = role.roleData.masterID == roleData.id;
+			HurtLogic(role.roleData, bullet.skillID, 0f, isAtkMySelf, bullet.comboCount);
 		}
 		else if (role.roleData.id == GameMain.Instance.localPlayerActor.roleData.id)
 		{
-			GameMain.Instance.UMSetCurHitData(Singleton<DataManager>.Instance.skillInfoList.GetData(component.skillID).itemId);
-			RoleData roleData2 = role.roleData;
-			int num = component.skillID;
-			int comboCount = component.comboCount;
-			HurtLogic(roleData2, num, 0f, false, comboCount);
+			GameMain.Instance.UMSetCurHitData(Singleton<DataManager>.Instance.skillInfoList.GetData(bullet.skillID).itemId);
+			HurtLogic(role.roleData, bullet.skillID, 0f, false, bullet.comboCount);
 		}
-		component.gameObject.SetActive(false);
+		bullet.gameObject.SetActive(false);
 	}
 
 	public void HurtLogic(RoleData data, int skillID, float distance = 0f, bool isAtkMySelf = false, int comboCount = 0)
