@@ -599,7 +599,7 @@ public class PlayerActor : Role
 		{
 			return;
 		}
-		bool flag = false;
+		bool anyHit = false;
 		SkillInfoData data = Singleton<DataManager>.Instance.skillInfoList.GetData(skillID);
 		foreach (PlayerActor item in GameMain.Instance.serverPlayerActorDict.Values)
 		{
@@ -607,47 +607,47 @@ public class PlayerActor : Role
 			{
 				continue;
 			}
-			float num = Vector3.Distance(pos, item.myTransform.position);
-			if (!(num > 3f))
+			float distance = Vector3.Distance(pos, item.myTransform.position);
+			if (!(distance > 3f))
 			{
 				item.isShowRoleInfo = true;
 				item.showRoleInfoTime = 0f;
 				item.roleInfo.gameObject.SetActive(true);
-				item.HurtLogic(roleData, skillID, num);
-				flag = true;
+				item.HurtLogic(roleData, skillID, distance);
+				anyHit = true;
 			}
 		}
-		List<int> list = new List<int>();
+		List<int> killedIds = new List<int>();
 		foreach (AIActor value in GameMain.Instance.aiActorDict.Values)
 		{
 			if (!(value != null))
 			{
 				continue;
 			}
-			float num2 = Vector3.Distance(pos, value.myTransform.position);
-			if (!(num2 > 3f))
+			float distance = Vector3.Distance(pos, value.myTransform.position);
+			if (!(distance > 3f))
 			{
 				value.isShowRoleInfo = true;
 				value.showRoleInfoTime = 0f;
 				value.roleInfo.gameObject.SetActive(true);
-				if (value.HurtLogic(roleData, skillID, num2))
+				if (value.HurtLogic(roleData, skillID, distance))
 				{
-					list.Add(value.roleData.id);
+					killedIds.Add(value.roleData.id);
 				}
 			}
 		}
-		if (list.Count > 0)
+		if (killedIds.Count > 0)
 		{
-			flag = true;
-			foreach (int item2 in list)
+			anyHit = true;
+			foreach (int killedId in killedIds)
 			{
-				GameMain.Instance.aiActorDict.Remove(item2);
+				GameMain.Instance.aiActorDict.Remove(killedId);
 			}
 			GameMain.Instance.RefreshKillNumber();
 			GameMain.Instance.RefreshAliveNum(0);
 			GameMain.Instance.CheckGameOver();
 		}
-		if (flag)
+		if (anyHit)
 		{
 			GameMain.Instance.UMSetCurHitData(data.itemId);
 		}
@@ -659,7 +659,7 @@ public class PlayerActor : Role
 		{
 			return;
 		}
-		bool flag = false;
+		bool anyHit = false;
 		SkillInfoData data = Singleton<DataManager>.Instance.skillInfoList.GetData(skillID);
 		int atkRangeVar = data.atkRangeVar;
 		foreach (PlayerActor item in GameMain.Instance.serverPlayerActorDict.Values)
@@ -668,48 +668,48 @@ public class PlayerActor : Role
 			{
 				continue;
 			}
-			float num = Vector3.Distance(roleData.scopePosition, item.myTransform.position);
-			if (!(num > (float)atkRangeVar))
+			float distance = Vector3.Distance(roleData.scopePosition, item.myTransform.position);
+			if (!(distance > atkRangeVar))
 			{
 				item.isShowRoleInfo = true;
 				item.showRoleInfoTime = 0f;
 				item.roleInfo.gameObject.SetActive(true);
-				item.HurtLogic(roleData, skillID, num);
-				flag = true;
+				item.HurtLogic(roleData, skillID, distance);
+				anyHit = true;
 			}
 		}
-		List<int> list = new List<int>();
+		List<int> killedIds = new List<int>();
 		foreach (AIActor value in GameMain.Instance.aiActorDict.Values)
 		{
 			if (!(value != null))
 			{
 				continue;
 			}
-			float num2 = Vector3.Distance(roleData.scopePosition, value.myTransform.position);
-			if (!(num2 > (float)atkRangeVar))
+			float distance = Vector3.Distance(roleData.scopePosition, value.myTransform.position);
+			if (!(distance > atkRangeVar))
 			{
 				value.isShowRoleInfo = true;
 				value.showRoleInfoTime = 0f;
 				value.roleInfo.gameObject.SetActive(true);
-				if (value.HurtLogic(roleData, skillID, num2))
+				if (value.HurtLogic(roleData, skillID, distance))
 				{
-					list.Add(value.roleData.id);
+					killedIds.Add(value.roleData.id);
 				}
 			}
 		}
-		if (list.Count > 0)
+		if (killedIds.Count > 0)
 		{
-			flag = true;
-			PlayerData.Instance.grenadeKillNum += list.Count;
-			foreach (int item2 in list)
+			anyHit = true;
+			PlayerData.Instance.grenadeKillNum += killedIds.Count;
+			foreach (int killedId in killedIds)
 			{
-				GameMain.Instance.aiActorDict.Remove(item2);
+				GameMain.Instance.aiActorDict.Remove(killedId);
 			}
 			GameMain.Instance.RefreshKillNumber();
 			GameMain.Instance.RefreshAliveNum(0);
 			GameMain.Instance.CheckGameOver();
 		}
-		if (flag)
+		if (anyHit)
 		{
 			GameMain.Instance.UMSetCurHitData(data.itemId);
 		}
