@@ -103,10 +103,10 @@ public class PlayerActor : Role
 		if (!PlayerData.Instance.isAIModel)
 		{
 			roleData.id = base.photonView.viewID;
-			string[] array = base.photonView.owner.NickName.Split(',');
-			if (array != null && array.Length == 2)
+			string[] nameParts = base.photonView.owner.NickName.Split(',');
+			if (nameParts != null && nameParts.Length == 2)
 			{
-				roleData.nickName = array[0];
+				roleData.nickName = nameParts[0];
 			}
 			else
 			{
@@ -143,24 +143,24 @@ public class PlayerActor : Role
 	{
 		if (actor != null)
 		{
-			Vector3 vector = actor.myTransform.forward;
+			Vector3 fireDir = actor.myTransform.forward;
 			if (opModel == EnumAttackDir.Joystick)
 			{
-				vector = joyDir;
+				fireDir = joyDir;
 			}
 			else if (opModel == EnumAttackDir.Enemy)
 			{
-				vector = bulletDir;
+				fireDir = bulletDir;
 			}
 			opModel = EnumAttackDir.Forward;
-			ReadyOpenFireLoc(vector, roleData.skillID);
+			ReadyOpenFireLoc(fireDir, roleData.skillID);
 			if (roleData.skillID != 6000)
 			{
 				Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX(Singleton<DataManager>.Instance.skillInfoList.GetData(roleData.skillID).bulletSfx);
 			}
 			if (!PlayerData.Instance.isAIModel)
 			{
-				base.photonView.RPC("ReadyOpenFireRPC", PhotonTargets.Others, vector, roleData.skillID, roleData.scopePosition, (float)roleData.sniperRange);
+				base.photonView.RPC("ReadyOpenFireRPC", PhotonTargets.Others, fireDir, roleData.skillID, roleData.scopePosition, (float)roleData.sniperRange);
 			}
 		}
 	}
