@@ -30,10 +30,10 @@ public class GunBullet : Bullet
 		this.length = Vector3.Distance(this.startPos, this.endPos);
 		if (this.skillID == 3004)
 		{
-			Transform transform = base.transform.Find("arrow_down");
-			if (transform != null)
+			Transform arrowDown = base.transform.Find("arrow_down");
+			if (arrowDown != null)
 			{
-				transform.gameObject.SetActive(false);
+				arrowDown.gameObject.SetActive(false);
 			}
 		}
 	}
@@ -73,13 +73,13 @@ public class GunBullet : Bullet
 			}
 			// Distance is elapsed time times the current speed. Example: length 10 and speed 20
 			// give t = 1 after 0.5 s.
-			float num = (Time.time - this.startTime) * this.speed;
+			float travelled = (Time.time - this.startTime) * this.speed;
 			// Guards the division below; a zero-length shot then gets a huge t and lands at once.
 			if (this.length == 0f)
 			{
 				this.length = 0.0001f;
 			}
-			float t = num / this.length;
+			float t = travelled / this.length;
 			// Lerp clamps t to 1, so the position becomes exactly endPos and the equality check
 			// below can succeed.
 			base.transform.position = Vector3.Lerp(this.startPos, this.endPos, t);
@@ -89,10 +89,10 @@ public class GunBullet : Bullet
 				{
 					this.isStop = true;
 					this.effect.SetActive(false);
-					Transform transform = base.transform.Find("arrow_down");
-					if (transform != null)
+					Transform arrowDown = base.transform.Find("arrow_down");
+					if (arrowDown != null)
 					{
-						transform.gameObject.SetActive(true);
+						arrowDown.gameObject.SetActive(true);
 						base.StartCoroutine(this.HideBullet());
 					}
 				}

@@ -26,14 +26,14 @@ public class ParabolaBullet : MonoBehaviour
 		// Pitch eases from 60 degrees upward at launch to 0 at the target; at halfway it is 30.
 		float x = Mathf.Min(1f, Vector3.Distance(base.transform.position, this.targetPos) / this.distanceToTarget) * 60f;
 		base.transform.rotation = base.transform.rotation * Quaternion.Euler(Mathf.Clamp(-x, -60f, 60f), 0f, 0f);
-		float num = Vector3.Distance(base.transform.position, this.targetPos);
-		if (num < 0.5f)
+		float remaining = Vector3.Distance(base.transform.position, this.targetPos);
+		if (remaining < 0.5f)
 		{
 			Singleton<SkillManager>.Instance.PlayEffectGrenade(this.role, this.skillID);
 			UnityEngine.Object.Destroy(base.gameObject);
 		}
 		// Capping the step at the remaining distance keeps the projectile from passing the target.
-		base.transform.Translate(Vector3.forward * Mathf.Min(this.speed * Time.deltaTime, num));
+		base.transform.Translate(Vector3.forward * Mathf.Min(this.speed * Time.deltaTime, remaining));
 	}
 
 	public float speed = 15f;
