@@ -67,12 +67,12 @@ public class BulletCacheManager : Singleton<BulletCacheManager>
 		// The prefab path is the skill table's effect_bullet for this ID, and the prefab needs a
 		// GunBullet component or the next line throws. The load runs again every time the pool
 		// grows.
-		GameObject gameObject = ResourceLoader.Load(Singleton<DataManager>.Instance.skillInfoList.GetData(skillID).effect_bullet) as GameObject;
-		GunBullet component = NGUITools.AddChild(base.gameObject, gameObject).GetComponent<GunBullet>();
+		GameObject prefab = ResourceLoader.Load(Singleton<DataManager>.Instance.skillInfoList.GetData(skillID).effect_bullet) as GameObject;
+		GunBullet bullet = NGUITools.AddChild(base.gameObject, prefab).GetComponent<GunBullet>();
 		// Handed back inactive; if the caller never activates it, the next call returns this same
 		// bullet again.
-		component.gameObject.SetActive(false);
-		this.handGunBulletCache.Add(component);
+		bullet.gameObject.SetActive(false);
+		this.handGunBulletCache.Add(bullet);
 		// The last element is the bullet just added.
 		return this.handGunBulletCache[this.handGunBulletCache.Count - 1];
 	}
@@ -86,10 +86,10 @@ public class BulletCacheManager : Singleton<BulletCacheManager>
 				return result;
 			}
 		}
-		GameObject gameObject = ResourceLoader.Load(Singleton<DataManager>.Instance.skillInfoList.GetData(skillID).effect_bullet) as GameObject;
-		GunBullet component = NGUITools.AddChild(base.gameObject, gameObject).GetComponent<GunBullet>();
-		component.gameObject.SetActive(false);
-		this.akGunBulletCache.Add(component);
+		GameObject prefab = ResourceLoader.Load(Singleton<DataManager>.Instance.skillInfoList.GetData(skillID).effect_bullet) as GameObject;
+		GunBullet bullet = NGUITools.AddChild(base.gameObject, prefab).GetComponent<GunBullet>();
+		bullet.gameObject.SetActive(false);
+		this.akGunBulletCache.Add(bullet);
 		return this.akGunBulletCache[this.akGunBulletCache.Count - 1];
 	}
 
@@ -102,10 +102,10 @@ public class BulletCacheManager : Singleton<BulletCacheManager>
 				return result;
 			}
 		}
-		GameObject gameObject = ResourceLoader.Load(Singleton<DataManager>.Instance.skillInfoList.GetData(skillID).effect_bullet) as GameObject;
-		GunBullet component = NGUITools.AddChild(base.gameObject, gameObject).GetComponent<GunBullet>();
-		component.gameObject.SetActive(false);
-		this.uziBulletCache.Add(component);
+		GameObject prefab = ResourceLoader.Load(Singleton<DataManager>.Instance.skillInfoList.GetData(skillID).effect_bullet) as GameObject;
+		GunBullet bullet = NGUITools.AddChild(base.gameObject, prefab).GetComponent<GunBullet>();
+		bullet.gameObject.SetActive(false);
+		this.uziBulletCache.Add(bullet);
 		return this.uziBulletCache[this.uziBulletCache.Count - 1];
 	}
 
@@ -118,10 +118,10 @@ public class BulletCacheManager : Singleton<BulletCacheManager>
 				return result;
 			}
 		}
-		GameObject gameObject = ResourceLoader.Load(Singleton<DataManager>.Instance.skillInfoList.GetData(skillID).effect_bullet) as GameObject;
-		GunBullet component = NGUITools.AddChild(base.gameObject, gameObject).GetComponent<GunBullet>();
-		component.gameObject.SetActive(false);
-		this.sniperBulletCache.Add(component);
+		GameObject prefab = ResourceLoader.Load(Singleton<DataManager>.Instance.skillInfoList.GetData(skillID).effect_bullet) as GameObject;
+		GunBullet bullet = NGUITools.AddChild(base.gameObject, prefab).GetComponent<GunBullet>();
+		bullet.gameObject.SetActive(false);
+		this.sniperBulletCache.Add(bullet);
 		return this.sniperBulletCache[this.sniperBulletCache.Count - 1];
 	}
 
@@ -134,10 +134,10 @@ public class BulletCacheManager : Singleton<BulletCacheManager>
 				return result;
 			}
 		}
-		GameObject gameObject = ResourceLoader.Load(Singleton<DataManager>.Instance.skillInfoList.GetData(skillID).effect_bullet) as GameObject;
-		GunBullet component = NGUITools.AddChild(base.gameObject, gameObject).GetComponent<GunBullet>();
-		component.gameObject.SetActive(false);
-		this.arrowBulletCache.Add(component);
+		GameObject prefab = ResourceLoader.Load(Singleton<DataManager>.Instance.skillInfoList.GetData(skillID).effect_bullet) as GameObject;
+		GunBullet bullet = NGUITools.AddChild(base.gameObject, prefab).GetComponent<GunBullet>();
+		bullet.gameObject.SetActive(false);
+		this.arrowBulletCache.Add(bullet);
 		return this.arrowBulletCache[this.arrowBulletCache.Count - 1];
 	}
 
@@ -150,10 +150,10 @@ public class BulletCacheManager : Singleton<BulletCacheManager>
 				return result;
 			}
 		}
-		GameObject gameObject = ResourceLoader.Load(Singleton<DataManager>.Instance.skillInfoList.GetData(skillID).effect_bullet) as GameObject;
-		GunBullet component = NGUITools.AddChild(base.gameObject, gameObject).GetComponent<GunBullet>();
-		component.gameObject.SetActive(false);
-		this.bazookaBulletCache.Add(component);
+		GameObject prefab = ResourceLoader.Load(Singleton<DataManager>.Instance.skillInfoList.GetData(skillID).effect_bullet) as GameObject;
+		GunBullet bullet = NGUITools.AddChild(base.gameObject, prefab).GetComponent<GunBullet>();
+		bullet.gameObject.SetActive(false);
+		this.bazookaBulletCache.Add(bullet);
 		return this.bazookaBulletCache[this.bazookaBulletCache.Count - 1];
 	}
 
@@ -166,10 +166,10 @@ public class BulletCacheManager : Singleton<BulletCacheManager>
 				return result;
 			}
 		}
-		GameObject gameObject = ResourceLoader.Load(Singleton<DataManager>.Instance.skillInfoList.GetData(skillID).effect_bullet) as GameObject;
-		GunBullet component = NGUITools.AddChild(base.gameObject, gameObject).GetComponent<GunBullet>();
-		component.gameObject.SetActive(false);
-		this.iceBulletCache.Add(component);
+		GameObject prefab = ResourceLoader.Load(Singleton<DataManager>.Instance.skillInfoList.GetData(skillID).effect_bullet) as GameObject;
+		GunBullet bullet = NGUITools.AddChild(base.gameObject, prefab).GetComponent<GunBullet>();
+		bullet.gameObject.SetActive(false);
+		this.iceBulletCache.Add(bullet);
 		return this.iceBulletCache[this.iceBulletCache.Count - 1];
 	}
 
