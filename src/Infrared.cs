@@ -16,9 +16,9 @@ public class Infrared : Photon.MonoBehaviour
 	public void PlayInfrared(int skillID)
 	{
 		this.skillInfo = Singleton<DataManager>.Instance.skillInfoList.GetData(skillID);
-		foreach (GameObject gameObject in this.redObj)
+		foreach (GameObject beam in this.redObj)
 		{
-			gameObject.transform.localScale = new Vector3(gameObject.transform.localScale.x, 0f, gameObject.transform.localScale.z);
+			beam.transform.localScale = new Vector3(beam.transform.localScale.x, 0f, beam.transform.localScale.z);
 		}
 		base.StartCoroutine(this.DelayRunning());
 	}
@@ -40,12 +40,12 @@ public class Infrared : Photon.MonoBehaviour
 	{
 		if (this.isRunning)
 		{
-			foreach (GameObject gameObject in this.redObj)
+			foreach (GameObject beam in this.redObj)
 			{
 				// Y scale grows 12 units per second; with atkDistance 26 the limit of 24 is
 				// reached after 2 s.
-				gameObject.transform.localScale += new Vector3(0f, Time.deltaTime * 3f * 2f * 2f, 0f);
-				if (gameObject.transform.localScale.y >= (float)(this.skillInfo.atkDistance - 2))
+				beam.transform.localScale += new Vector3(0f, Time.deltaTime * 3f * 2f * 2f, 0f);
+				if (beam.transform.localScale.y >= this.skillInfo.atkDistance - 2)
 				{
 					this.isRunning = false;
 				}
