@@ -1,5 +1,4 @@
 using UnityEngine;
-using Framework.SkillFrame;
 
 /// <summary>
 /// 死亡掉落箱子 mapcell

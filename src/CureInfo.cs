@@ -1,4 +1,3 @@
-using Framework.SkillFrame;
 using EvroLio.RuntimeDataProtection;
 using System;
 using UnityEngine;

@@ -3,8 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using Framework.SkillFrame;
-
 /// <summary>
 /// mapcell  服务端根据json生成的物品
 /// </summary>

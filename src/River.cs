@@ -1,6 +1,5 @@
 using EvroLio.RuntimeDataProtection;
 using UnityEngine;
-using Framework.SkillFrame;
 
 public class River : MonoBehaviour
 {
