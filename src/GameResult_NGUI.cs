@@ -210,9 +210,9 @@ public class GameResult_NGUI : MonoBehaviour {
         AnalyticsWrapper.Instance.GetItem(true, gold, null, 0, 0,Umeng.GA.BonusSource.Source4);
         SendUMData();
 
-        C2SGetCurrentRank data1 = new C2SGetCurrentRank();
-        data1.type = 5;
-        SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_GetCurrentRank, data1);		// send message to server
+        C2SGetCurrentRank sendData = new C2SGetCurrentRank();
+        sendData.type = 5;
+        SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_GetCurrentRank, sendData);		// send message to server
     }
 
     private void CallBack_Protobuf_UnityAD(byte[] _msgData)
