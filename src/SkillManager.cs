@@ -94,13 +94,13 @@ public class SkillManager : Singleton<SkillManager>
     public void DoBazookaBullet(Bullet bullet, Vector3 pos)
     {
         
-        GameObject obj = NGUITools.AddChild(GameMain.Instance.bulletRoot.gameObject, effectBazookaBlast.gameObject);
-        obj.SetActive(true);
-        obj.transform.position = pos;
+        GameObject blastEffect = NGUITools.AddChild(GameMain.Instance.bulletRoot.gameObject, effectBazookaBlast.gameObject);
+        blastEffect.SetActive(true);
+        blastEffect.transform.position = pos;
 
         SkillInfoData skillInfo = Singleton<DataManager>.Instance.skillInfoList.GetData(bullet.skillID);
         Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX(skillInfo.bulletHitSfx);
-        StartCoroutine(RemoveEffect(obj, 3.0f));
+        StartCoroutine(RemoveEffect(blastEffect, 3.0f));
 
         bullet.sender.BazookaHurtLogic(skillInfo.id, pos);
         bullet.gameObject.SetActive(false);
@@ -108,9 +108,9 @@ public class SkillManager : Singleton<SkillManager>
 
     public void PlayEffectGrenade(Role role, int skillID)
     {
-        GameObject obj = NGUITools.AddChild(GameMain.Instance.bulletRoot.gameObject, effectGrenade.gameObject);
-        obj.SetActive(true);
-        obj.transform.position = role.roleData.scopePosition;
+        GameObject grenadeEffect = NGUITools.AddChild(GameMain.Instance.bulletRoot.gameObject, effectGrenade.gameObject);
+        grenadeEffect.SetActive(true);
+        grenadeEffect.transform.position = role.roleData.scopePosition;
 
         if (GameMain.Instance.localPlayerActor != null && GameMain.Instance.localPlayerActor.roleData.id == role.roleData.id)
         {
@@ -118,7 +118,7 @@ public class SkillManager : Singleton<SkillManager>
             Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX(skillInfo.bulletSfx);
         }
 
-        StartCoroutine(RemoveEffect(obj, 2.0f));
+        StartCoroutine(RemoveEffect(grenadeEffect, 2.0f));
         if (!role.roleData.isDead)
         {
             role.GrenadeHurtLogic(skillID);
