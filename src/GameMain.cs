@@ -206,7 +206,6 @@ public class GameMain : Photon.MonoBehaviour
 
 	private void InitAIPlayerInRoom()
 	{
-		int index = 0;
 		PlayerData.Instance.aiNameList.Clear();
 		while (PlayerData.Instance.aiNameList.Count < PlayerData.Instance.robotNum)
 		{
@@ -215,7 +214,6 @@ public class GameMain : Photon.MonoBehaviour
 			if (!PlayerData.Instance.aiNameList.Contains(robotNickName))
 			{
 				PlayerData.Instance.aiNameList.Add(robotNickName);
-				index++;
 			}
 
 		}
@@ -536,10 +534,9 @@ public class GameMain : Photon.MonoBehaviour
 	 void GenerateCrossAIActorDataRPC(int id,int masterID, Vector3 pos, string name, int robotTypeId,string _weaponDataJson, int _robotLootType)
 	{
 		string weaponDataJson;
-		string _weaponDataJsonStr = _weaponDataJson;
-		GameObject o = ResourceLoader.Load("Prefabs/Role/AIRole") as GameObject;
-		o.transform.position = pos;
-		GameObject aiObj = NGUITools.AddChild(playerRoot.gameObject, o);
+		GameObject prefab = ResourceLoader.Load("Prefabs/Role/AIRole") as GameObject;
+		prefab.transform.position = pos;
+		GameObject aiObj = NGUITools.AddChild(playerRoot.gameObject, prefab);
 		AIActor ai = aiObj.GetComponent<AIActor>();
 		ai.robotLootType = _robotLootType;
 		ai.InitAIData(id, name, pos, masterID, out weaponDataJson, false);
@@ -552,7 +549,7 @@ public class GameMain : Photon.MonoBehaviour
 			ai.robotTypeData = _robotTypeData;
 		}
 
-		Hashtable hs = FCJson.jsonDecode(_weaponDataJsonStr) as Hashtable;
+		Hashtable hs = FCJson.jsonDecode(_weaponDataJson) as Hashtable;
 		Hashtable packBtnHs = hs["weapon"] as Hashtable;
 		for(int key = 0; key < packBtnHs.Count; key ++)
 		{
@@ -628,9 +625,9 @@ public class GameMain : Photon.MonoBehaviour
 		}
 		else
 		{
-			GameObject o= ResourceLoader.Load(roleModel) as GameObject;
+			GameObject prefab= ResourceLoader.Load(roleModel) as GameObject;
 			
-			role = UITools.AddChild(playerRoot.gameObject,o);
+			role = UITools.AddChild(playerRoot.gameObject,prefab);
 
 		}
 		role.name = PlayerData.Instance.nickName;
@@ -945,7 +942,7 @@ public class GameMain : Photon.MonoBehaviour
 
 			if (robotNumIndex < PlayerData.Instance.robotNum && _robotTypeData != null)
 			{
-				GameObject o= ResourceLoader.Load(_robotTypeData.GetModelByWeight()) as GameObject;
+				GameObject prefab= ResourceLoader.Load(_robotTypeData.GetModelByWeight()) as GameObject;
 				Vector3 _pos;
 				if(_robotTypeData.type == EnumRobotType.Insidious)
 				{
@@ -955,11 +952,11 @@ public class GameMain : Photon.MonoBehaviour
 				{
 					_pos = realPosSlots[robotNumIndex].transform.position;
 				}
-				o.transform.position = _pos;
+				prefab.transform.position = _pos;
 
 				string weaponDataJson;
 
-				GameObject aiObj = UITools.AddChild(playerRoot.gameObject,o);
+				GameObject aiObj = UITools.AddChild(playerRoot.gameObject,prefab);
 				AIActor ai = aiObj.GetComponent<AIActor>();
 
 				ai.robotTypeData = _robotTypeData;
@@ -987,7 +984,7 @@ public class GameMain : Photon.MonoBehaviour
 
 			if(_robotTypeData != null)
 			{
-				GameObject o= ResourceLoader.Load(_robotTypeData.GetModelByWeight()) as GameObject;
+				GameObject prefab= ResourceLoader.Load(_robotTypeData.GetModelByWeight()) as GameObject;
 				Vector3 _pos;
 				if(_robotTypeData.type == EnumRobotType.Insidious)
 				{
@@ -997,11 +994,11 @@ public class GameMain : Photon.MonoBehaviour
 				{
 					_pos = realPosSlots[aiListIndex].transform.position;
 				}
-				o.transform.position = _pos;
+				prefab.transform.position = _pos;
 
 				string weaponDataJson;
 
-				GameObject aiObj = UITools.AddChild(playerRoot.gameObject,o);
+				GameObject aiObj = UITools.AddChild(playerRoot.gameObject,prefab);
 				AIActor ai = aiObj.GetComponent<AIActor>();
 
 				ai.robotTypeData = _robotTypeData;
