@@ -931,9 +931,9 @@ public class GameMain : Photon.MonoBehaviour
 	void InitCrossAIActorData()
 	{
 		
-		int iNum = (int)Math.Ceiling(PlayerData.Instance.robotNum/(double)PlayerData.Instance.roomPlayerCount);
+		int robotsPerPlayer = (int)Math.Ceiling(PlayerData.Instance.robotNum/(double)PlayerData.Instance.roomPlayerCount);
 		
-		for( int robotNumIndex = PlayerData.Instance.roomPos * iNum; robotNumIndex < (PlayerData.Instance.roomPos + 1) * iNum; robotNumIndex ++  )
+		for( int robotNumIndex = PlayerData.Instance.roomPos * robotsPerPlayer; robotNumIndex < (PlayerData.Instance.roomPos + 1) * robotsPerPlayer; robotNumIndex ++  )
 		{
 			RobotCreateData _robotCreateData = Singleton<DataManager>.Instance.robotCreateList.GetRobotCreateDataByWinNumAndSumNum(PlayerData.Instance.winNum,PlayerData.Instance.gameSumNum);
 
@@ -1383,7 +1383,7 @@ public class GameMain : Photon.MonoBehaviour
 		}
 		else
 		{
-			bool isFind = true;
+			bool allSlotsTaken = true;
 			//取得可以放置物品的槽位
 			int[] positions = System.Array.ConvertAll<string, int>(itemData.pos.Split(new char[] { ',' }), delegate(string s) { return int.Parse(s); });
 
@@ -1422,7 +1422,7 @@ public class GameMain : Photon.MonoBehaviour
 					uiSkillButton.RefreshNum(num);
 					localPlayerActor.roleData.uiButtonDict.Add(itemData.id, uiSkillButton);
 					localPlayerActor.SetActorWeaponModel(itemData.id);
-					isFind = false;
+					allSlotsTaken = false;
 					//修改当前武器位(方法调用目前只用捡起技能的情境,装备方法被单独修改替换了，避免副武器被替换的情况)
 					localPlayerActor.roleData.weaponIconStateDict[index] = itemData.id;
 					RemoveItemToMap(mapCell.id);
@@ -1431,7 +1431,7 @@ public class GameMain : Photon.MonoBehaviour
 			}
 
 			//两个孔都有枪，进行替换逻辑
-			if (isFind)
+			if (allSlotsTaken)
 			{
 				
 				foreach (int index in positions)
