@@ -208,8 +208,8 @@ public class UISkillButton : MonoBehaviour
         ResetSkillInfo();
         RefreshNum((int)replaceMapCell.num);
         SetReplaceIcon(false);
-        ItemData itemData2=replaceMapCell.itemData;
-        if (itemData2.type == EnumItemType.Skill)
+        ItemData newItemData=replaceMapCell.itemData;
+        if (newItemData.type == EnumItemType.Skill)
         {
             Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX("Audio/sfx/getGun"); //捡枪速度拔枪声
         } else
@@ -220,9 +220,9 @@ public class UISkillButton : MonoBehaviour
 
 
         //先隐藏老武器
-        string[] posList = itemData2.pos.Split(',');
-        int[] pos = Array.ConvertAll<string, int>(posList, s => int.Parse(s));
-        foreach (int p in pos)
+        string[] posList = newItemData.pos.Split(',');
+        int[] slots = Array.ConvertAll<string, int>(posList, s => int.Parse(s));
+        foreach (int p in slots)
         {
             string iconName = GameMain.Instance.localPlayerActor.roleData.weaponIconStateDict[p];
             if (GameMain.Instance.localPlayerActor.roleData.uiButtonDict.ContainsKey(iconName))
