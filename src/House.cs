@@ -14,11 +14,11 @@ public class House : MonoBehaviour
     public List<int> brotherIDList = new List<int>();
     private void OnTriggerEnter(Collider other)
     {
-        Role actor = other.GetComponent<Role>();
-        if (actor != null)
+        Role role = other.GetComponent<Role>();
+        if (role != null)
         {
             //只是本人房子收集
-            if (actor == GameMain.Instance.localPlayerActor)
+            if (role == GameMain.Instance.localPlayerActor)
             {
                 GameMain.Instance.localPlayerActor.houseIDList.Add(id);
                 if (roof != null)
@@ -31,11 +31,11 @@ public class House : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        Role actor = other.GetComponent<Role>();
-        if (actor != null)
+        Role role = other.GetComponent<Role>();
+        if (role != null)
         {
             //只是本人房子收集
-            if (actor == GameMain.Instance.localPlayerActor)
+            if (role == GameMain.Instance.localPlayerActor)
             {
                 if (GameMain.Instance.localPlayerActor.houseIDList.Contains(id))
                 {
@@ -51,18 +51,18 @@ public class House : MonoBehaviour
                 }
                 else
                 {
-                    bool isinHouse = true;
+                    bool showRoof = true;
                     foreach (int houseId in brotherIDList)
                     {
                         if (GameMain.Instance.localPlayerActor.houseIDList.Contains(houseId))
                         {
-                            isinHouse = false;
+                            showRoof = false;
                             break;
                         }
                     }
                     if (roof != null)
                     {
-                        roof.SetActive(isinHouse);
+                        roof.SetActive(showRoof);
                     }
                 }
             }
