@@ -27,7 +27,7 @@ public class Wall : MonoBehaviour
             {
                 if (bullet.skillID == 3005)  //火箭弹
                 {
-                    Singleton<SkillManager>.Instance.DoBazookaBullet(bullet, ((GunBullet)bullet).transform.position);
+                    Singleton<SkillManager>.Instance.DoBazookaBullet(bullet, bullet.transform.position);
                 }
                 else if (bullet.skillID == 3004)
                 {
