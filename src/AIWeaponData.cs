@@ -15,7 +15,7 @@ public class AIWeaponData
 		{
 			int skillID = Singleton<DataManager>.Instance.itemDataList.GetData(this.itemID).var1;
 			this.skillInfo = Singleton<DataManager>.Instance.skillInfoList.GetData(skillID);
-			this._needCDTime = (float)this.skillInfo.coolDown;
+			this._needCDTime = this.skillInfo.coolDown;
 			this._atkRange = this.skillInfo.atkRange;
 		}
 	}

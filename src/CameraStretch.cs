@@ -49,7 +49,7 @@ public class CameraStretch : MonoBehaviour
 		else if (this.isResetStreth)
 		{
 			// Shrinks at 3*speed per second, 15 by default, then snaps to the saved value.
-			this.mainCamera.fieldOfView -= Time.deltaTime * 3f * (float)this.speed;
+			this.mainCamera.fieldOfView -= Time.deltaTime * 3f * this.speed;
 			if (this.mainCamera.fieldOfView <= this.fieldOfView)
 			{
 				this.mainCamera.fieldOfView = this.fieldOfView;
