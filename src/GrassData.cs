@@ -15,15 +15,7 @@ public class GrassData
 
 	public void ShowLog()
 	{
-		Debug.Log(string.Concat(new object[]
-		{
-			"id:",
-			this.id,
-			", curCellID:",
-			this.curCellID,
-			",prvCellID:",
-			this.prvCellID
-		}));
+		Debug.Log("id:" + this.id + ", curCellID:" + this.curCellID + ",prvCellID:" + this.prvCellID);
 	}
 
 	public int id;
