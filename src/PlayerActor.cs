@@ -256,7 +256,7 @@ public class PlayerActor : Role
 	public void ReadyOpenFireRPC(Vector3 vec, int skillID, Vector3 _scopePosition, float _sniperRange)
 	{
 		roleData.scopePosition = _scopePosition;
-		roleData.sniperRange = (EvroLio.RuntimeDataProtection.EncryptFloat)_sniperRange;
+		roleData.sniperRange = _sniperRange;
 		ReadyOpenFireLoc(vec, skillID);
 	}
 
@@ -328,7 +328,7 @@ public class PlayerActor : Role
 			aiActor.curRotation = rotation;
 			if (hp != (int)aiActor.roleData.propDict[RolePropKey.Hp])
 			{
-				aiActor.roleData.propDict[RolePropKey.Hp] = (EvroLio.RuntimeDataProtection.EncryptInt)hp;
+				aiActor.roleData.propDict[RolePropKey.Hp] = hp;
 				aiActor.roleInfo.RefeshHp(aiActor.roleData.propDict[RolePropKey.Hp]);
 			}
 		}
@@ -353,7 +353,7 @@ public class PlayerActor : Role
 			return;
 		}
 		EnumRoleAction action = (EnumRoleAction)(int)stream.ReceiveNext();
-		EvroLio.RuntimeDataProtection.EncryptInt hp = (EvroLio.RuntimeDataProtection.EncryptInt)(int)stream.ReceiveNext();
+		EvroLio.RuntimeDataProtection.EncryptInt hp = (int)stream.ReceiveNext();
 		if (hp != roleData.propDict[RolePropKey.Hp])
 		{
 			roleData.propDict[RolePropKey.Hp] = hp;
@@ -363,7 +363,7 @@ public class PlayerActor : Role
 		actor.prvAction = action;
 		curPos = (Vector3)stream.ReceiveNext();
 		curRotation = (Quaternion)stream.ReceiveNext();
-		EvroLio.RuntimeDataProtection.EncryptInt durability = (EvroLio.RuntimeDataProtection.EncryptInt)(int)stream.ReceiveNext();
+		EvroLio.RuntimeDataProtection.EncryptInt durability = (int)stream.ReceiveNext();
 		if (durability != roleData.propDict[RolePropKey.Durability])
 		{
 			string key = roleData.weaponIconStateDict[6];
@@ -491,7 +491,7 @@ public class PlayerActor : Role
 		{
 			GameMain.Instance.DropBoxMasterClient(myTransform.position, roleData.itemNumDict, (int)roleData.Durability);
 		}
-		roleInfo.RefeshHp((EvroLio.RuntimeDataProtection.EncryptInt)0);
+		roleInfo.RefeshHp(0);
 		if (hitSTR != string.Empty)
 		{
 			roleData.hitLogList.Add(hitSTR);
@@ -567,7 +567,7 @@ public class PlayerActor : Role
 			roleData.propDict[RolePropKey.Hp] -= Singleton<PoisonRingManager>.Instance.bigRingInfoData.hurtValue;
 			if ((int)GameMain.Instance.localPlayerActor.roleData.propDict[RolePropKey.Hp] < 0)
 			{
-				GameMain.Instance.localPlayerActor.roleInfo.RefeshHp((EvroLio.RuntimeDataProtection.EncryptInt)0);
+				GameMain.Instance.localPlayerActor.roleInfo.RefeshHp(0);
 			}
 			else
 			{
@@ -603,7 +603,7 @@ public class PlayerActor : Role
 		SkillInfoData data = Singleton<DataManager>.Instance.skillInfoList.GetData(skillID);
 		foreach (PlayerActor item in GameMain.Instance.serverPlayerActorDict.Values)
 		{
-			if (!(item != null))
+			if (item == null)
 			{
 				continue;
 			}
@@ -620,7 +620,7 @@ public class PlayerActor : Role
 		List<int> killedIds = new List<int>();
 		foreach (AIActor value in GameMain.Instance.aiActorDict.Values)
 		{
-			if (!(value != null))
+			if (value == null)
 			{
 				continue;
 			}
@@ -664,7 +664,7 @@ public class PlayerActor : Role
 		int atkRangeVar = data.atkRangeVar;
 		foreach (PlayerActor item in GameMain.Instance.serverPlayerActorDict.Values)
 		{
-			if (!(item != null))
+			if (item == null)
 			{
 				continue;
 			}
@@ -681,7 +681,7 @@ public class PlayerActor : Role
 		List<int> killedIds = new List<int>();
 		foreach (AIActor value in GameMain.Instance.aiActorDict.Values)
 		{
-			if (!(value != null))
+			if (value == null)
 			{
 				continue;
 			}
@@ -787,7 +787,7 @@ public class PlayerActor : Role
 			if ((int)roleData.Durability - baseDamage * absorbRate < 0f)
 			{
 				damage = baseDamage - (int)roleData.Durability + (int)((int)roleData.Durability * (1f - absorbRate));
-				roleData.Durability = (EvroLio.RuntimeDataProtection.EncryptInt)0;
+				roleData.Durability = 0;
 				GameMain.Instance.RefreshDurability(roleData.id, armorId, 0);
 				if (GameMain.Instance.localPlayerActor == this)
 				{
