@@ -569,7 +569,7 @@ public class AIActor : Role
     /// </summary>
     public bool HurtLogic(RoleData data, int skillID, float distance = 0, bool isAtkMySelf = false, int comboCount = 0)
     {
-        bool isBootom = false;
+        bool isKilled = false;
         SkillInfoData skillInfo = Singleton<DataManager>.Instance.skillInfoList.GetData(skillID);
 
         int atk = 0;
@@ -631,7 +631,7 @@ public class AIActor : Role
                 }
 
                 ExitGame(data.id, skillID, string.Empty, data.nickName);
-                isBootom = true;
+                isKilled = true;
             }
             else
             {
@@ -643,7 +643,7 @@ public class AIActor : Role
                 RefreshHp(hurtValue);
             }
         }
-        return isBootom;
+        return isKilled;
     }
 
     /// <summary>
