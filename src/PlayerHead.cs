@@ -108,35 +108,32 @@ public class PlayerHead : MonoBehaviour
         SortHeadDictionary = PortraitJoinList.ToDictionary(s => s.Key, s => s.Value);
         foreach (string key in SortHeadDictionary.Keys)
         {
-            UnityEngine.Object ToItemres = EvroLio.ResourceLoader.Load("Prefabs/UI/HeadIcon/HeadIcon");
-            GameObject HeadIcon = ToItemres as GameObject;
-            GameObject TempItem = GameObject.Instantiate(HeadIcon, HeadToggleGroup.transform) as GameObject;
-            TempItem.GetComponent<PlayerHeadGray>().HeadID = key;
+            GameObject headItemPrefab = EvroLio.ResourceLoader.Load("Prefabs/UI/HeadIcon/HeadIcon") as GameObject;
+            GameObject headItem = GameObject.Instantiate(headItemPrefab, HeadToggleGroup.transform);
+            headItem.GetComponent<PlayerHeadGray>().HeadID = key;
 
-            UnityEngine.Object FrameItemres = EvroLio.ResourceLoader.Load(Const.prefab_headframe + SelectHeadFrameID);
-            GameObject FrameHeadIcon = FrameItemres as GameObject;
-            GameObject FrameTempItem = GameObject.Instantiate(FrameHeadIcon, TempItem.GetComponent<PlayerHeadGray>().HeadFramePanel.transform) as GameObject;
-            TempItem.GetComponent<PlayerHeadGray>().HeadFrame = FrameTempItem.GetComponent<Image>();
+            GameObject framePrefab = EvroLio.ResourceLoader.Load(Const.prefab_headframe + SelectHeadFrameID) as GameObject;
+            GameObject frame = GameObject.Instantiate(framePrefab, headItem.GetComponent<PlayerHeadGray>().HeadFramePanel.transform);
+            headItem.GetComponent<PlayerHeadGray>().HeadFrame = frame.GetComponent<Image>();
 
-            UnityEngine.Object Headres = EvroLio.ResourceLoader.Load(Const.prefab_headicon + key);
-            GameObject HeadImage = Headres as GameObject;
-            GameObject HTempItem = GameObject.Instantiate(HeadImage, TempItem.GetComponent<PlayerHeadGray>().HeadPanel.transform) as GameObject;
-            TempItem.GetComponent<PlayerHeadGray>().Head = HTempItem.GetComponent<Image>();
+            GameObject headPrefab = EvroLio.ResourceLoader.Load(Const.prefab_headicon + key) as GameObject;
+            GameObject head = GameObject.Instantiate(headPrefab, headItem.GetComponent<PlayerHeadGray>().HeadPanel.transform);
+            headItem.GetComponent<PlayerHeadGray>().Head = head.GetComponent<Image>();
 
-            TempItem.GetComponent<Toggle>().group = HeadToggleGroup.GetComponent<ToggleGroup>();
+            headItem.GetComponent<Toggle>().group = HeadToggleGroup.GetComponent<ToggleGroup>();
 
             if (!HeadDictionary.ContainsKey(key))
             {
-                TempItem.GetComponent<PlayerHeadGray>().SetGrayColor();
+                headItem.GetComponent<PlayerHeadGray>().SetGrayColor();
             }
             else
             {
                 if (HeadDictionary[key] == 1)
                 {
-                    TempItem.GetComponent<Toggle>().isOn = true;
+                    headItem.GetComponent<Toggle>().isOn = true;
                 }
             }
-            TempItem.GetComponent<Toggle>().onValueChanged.AddListener((bool isOn) => ChooseHeadIcon(key));
+            headItem.GetComponent<Toggle>().onValueChanged.AddListener((bool isOn) => ChooseHeadIcon(key));
         }
     }
     public void ChooseHeadIcon(string id)
@@ -147,15 +144,13 @@ public class PlayerHead : MonoBehaviour
             NewHeadBG.SetActive(true);
         }
         NewHeadBG.GetComponent<PlayerHeadGray>().Reset();
-        UnityEngine.Object res = EvroLio.ResourceLoader.Load(Const.prefab_headframe + SelectHeadFrameID);
-        GameObject FrameHeadIcon = res as GameObject;
-        GameObject TempItem = GameObject.Instantiate(FrameHeadIcon, NewHeadBG.GetComponent<PlayerHeadGray>().HeadFramePanel.transform) as GameObject;
-        NewHeadBG.GetComponent<PlayerHeadGray>().HeadFrame = TempItem.GetComponent<Image>();
+        GameObject framePrefab = EvroLio.ResourceLoader.Load(Const.prefab_headframe + SelectHeadFrameID) as GameObject;
+        GameObject frame = GameObject.Instantiate(framePrefab, NewHeadBG.GetComponent<PlayerHeadGray>().HeadFramePanel.transform);
+        NewHeadBG.GetComponent<PlayerHeadGray>().HeadFrame = frame.GetComponent<Image>();
 
-        UnityEngine.Object Headres = EvroLio.ResourceLoader.Load(Const.prefab_headicon + indexID);
-        GameObject HeadImage = Headres as GameObject;
-        GameObject HTempItem = GameObject.Instantiate(HeadImage, NewHeadBG.GetComponent<PlayerHeadGray>().HeadPanel.transform) as GameObject;
-        NewHeadBG.GetComponent<PlayerHeadGray>().Head = HTempItem.GetComponent<Image>();
+        GameObject headPrefab = EvroLio.ResourceLoader.Load(Const.prefab_headicon + indexID) as GameObject;
+        GameObject head = GameObject.Instantiate(headPrefab, NewHeadBG.GetComponent<PlayerHeadGray>().HeadPanel.transform);
+        NewHeadBG.GetComponent<PlayerHeadGray>().Head = head.GetComponent<Image>();
 
         NewHeadBG.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
         HeadNametext.GetComponent<Text>().text = Localization.Get(Singleton<DataManager>.Instance.itemDataList.GetData(indexID).name);
