@@ -116,11 +116,11 @@ public class PlayerHeadFrame : MonoBehaviour
             GameObject item = Instantiate(itemPrefab, HeadFrameToggleGroup.transform);
             item.GetComponent<PlayerHeadGray>().HeadID = key;
             GameObject headFrame = ResourceLoader.Load(Const.prefab_headframe + key) as GameObject;
-            GameObject headFrameobj = Instantiate(headFrame, item.GetComponent<PlayerHeadGray>().HeadFramePanel.transform) as GameObject;
+            GameObject headFrameobj = Instantiate(headFrame, item.GetComponent<PlayerHeadGray>().HeadFramePanel.transform);
             item.GetComponent<PlayerHeadGray>().HeadFrame = headFrameobj.GetComponent<Image>();
 
             GameObject portrait = ResourceLoader.Load(Const.prefab_headicon + SelectHeadID) as GameObject;
-            GameObject portraitObj = Instantiate(portrait, item.GetComponent<PlayerHeadGray>().HeadPanel.transform) as GameObject;
+            GameObject portraitObj = Instantiate(portrait, item.GetComponent<PlayerHeadGray>().HeadPanel.transform);
             item.GetComponent<PlayerHeadGray>().Head = portraitObj.GetComponent<Image>();
 
             item.GetComponent<Toggle>().group = HeadFrameToggleGroup.GetComponent<ToggleGroup>();
@@ -148,11 +148,11 @@ public class PlayerHeadFrame : MonoBehaviour
         }
         NewHeadBG.GetComponent<PlayerHeadGray>().Reset();
         GameObject headFrame = ResourceLoader.Load(Const.prefab_headframe + indexID) as GameObject;
-        GameObject headFrameobj = Instantiate(headFrame, NewHeadBG.GetComponent<PlayerHeadGray>().HeadFramePanel.transform) as GameObject;
+        GameObject headFrameobj = Instantiate(headFrame, NewHeadBG.GetComponent<PlayerHeadGray>().HeadFramePanel.transform);
         NewHeadBG.GetComponent<PlayerHeadGray>().HeadFrame = headFrameobj.GetComponent<Image>();
 
         GameObject portrait = ResourceLoader.Load(Const.prefab_headicon + SelectHeadID) as GameObject;
-        GameObject portraitObj = Instantiate(portrait, NewHeadBG.GetComponent<PlayerHeadGray>().HeadPanel.transform) as GameObject;
+        GameObject portraitObj = Instantiate(portrait, NewHeadBG.GetComponent<PlayerHeadGray>().HeadPanel.transform);
         NewHeadBG.GetComponent<PlayerHeadGray>().Head = portraitObj.GetComponent<Image>();
         NewHeadBG.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
         HeadframeNametext.GetComponent<Text>().text = Localization.Get(Singleton<DataManager>.Instance.itemDataList.GetData(indexID).name);
