@@ -5,7 +5,6 @@ using System.Collections.Generic;
 public class TaskList : AssetData<TaskData>
 {
     private List<TaskData> localLt = new List<TaskData>();
-    private Dictionary<int, TaskData> dic1 = new Dictionary<int, TaskData>();
 
     /// <summary>
     /// 获取当前类型
