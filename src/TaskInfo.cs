@@ -47,7 +47,7 @@ public class TaskInfo : EnhancedScrollerCellView
 
     public void ShowTaskInfoData(TaskData taskData, List<ProtoCode.TaskInfo> taskInfos, int type)
     {
-        bool isFinish = true;
+        bool notReported = true;
         changeTasks = taskInfos;
         title.text = Localization.Get(taskData.questName);
         taskDescription.text = Localization.Get(taskData.questDes);
@@ -199,10 +199,10 @@ public class TaskInfo : EnhancedScrollerCellView
                 receiveButton.SetActive(taskInfo.state == 1);
                 goToButton.SetActive(taskInfo.state == 0);
                 realyFinish.SetActive(taskInfo.state == 2);
-                isFinish = false;
+                notReported = false;
             }
         }
-        if (isFinish)
+        if (notReported)
         {
             ProgressNumber.text = "<color=#46B949>" + 0 + "</color>" + "/" + taskData.count;
             receiveButton.SetActive(false);
