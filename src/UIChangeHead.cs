@@ -121,18 +121,18 @@ public class UIChangeHead : MonoBehaviour {
 		var itemDict = Singleton<DataManager>.Instance.itemDataList.itemDict;
 		var portraitDict = Singleton<DataManager>.Instance.portraitDataList.portraitDict;
 
-		var joinIt = from s in itemDict
-			join t in portraitDict on s.Key equals t.Key
-			select new{s,t};
+		var joinIt = from item in itemDict
+			join portrait in portraitDict on item.Key equals portrait.Key
+			select new{item,portrait};
 
-		var groupJoinIt = from a in joinIt
-			join t1 in headInfoDict.DefaultIfEmpty() on a.s.Key equals t1.Key into temp
-			select new{a,temp};
+		var groupJoinIt = from pair in joinIt
+			join owned in headInfoDict.DefaultIfEmpty() on pair.item.Key equals owned.Key into ownedGroup
+			select new{pair,ownedGroup};
 	
-		var leftJoinIt = from a in groupJoinIt.SelectMany(x =>x.temp.DefaultIfEmpty(),(x,tt)=>new{x,tt})
-			where a.x.a.t.Value.type == 1
-			orderby (string.IsNullOrEmpty(a.tt.Key) ? 0 : 1) descending,a.x.a.t.Value.order
-			select a.x.a.s;
+		var leftJoinIt = from row in groupJoinIt.SelectMany(x =>x.ownedGroup.DefaultIfEmpty(),(x,ownedHead)=>new{x.pair,ownedHead})
+			where row.pair.portrait.Value.type == 1
+			orderby (string.IsNullOrEmpty(row.ownedHead.Key) ? 0 : 1) descending,row.pair.portrait.Value.order
+			select row.pair.item;
 
 		sortHeadInfoDict = leftJoinIt.ToDictionary(s => s.Key,s => s.Value);
 
