@@ -116,26 +116,25 @@ public class UIChangeHeadFrame : MonoBehaviour
         var itemInfos = Singleton<DataManager>.Instance.itemDataList.itemDict;
         var portraits = Singleton<DataManager>.Instance.portraitDataList.portraitDict;
 
-        var query = from s in itemInfos
-                    join t in portraits
-                    on s.Key equals t.Key
-                    select new { s, t };
+        var framePortraits = from item in itemInfos
+                             join portrait in portraits
+                             on item.Key equals portrait.Key
+                             select new { item, portrait };
 
-        var query1 = from t1 in query  // 将 t1 加入组
-                     join h in headInfoDict  // 右侧序列
-                     on t1.s.Key equals h.Key  // 两个序列的连接条件
-                                               // 这里需要使用 GroupJoin
-                     into temp  // 使用 into 加入组
-                     from tt in temp.DefaultIfEmpty()  // 使用 from 得到加入的内容
-                     select new { t1, tt };
+        var withOwned = from pair in framePortraits  // 将 pair 加入组
+                        join owned in headInfoDict  // 右侧序列
+                        on pair.item.Key equals owned.Key  // 两个序列的连接条件
+                                                           // 这里需要使用 GroupJoin
+                        into ownedGroup  // 使用 into 加入组
+                        from ownedFrame in ownedGroup.DefaultIfEmpty()  // 使用 from 得到加入的内容
+                        select new { pair, ownedFrame };
 
-        var query2 = from c in (from a in query1
-                                where a.t1.t.Value.type == 2
-                                orderby (string.IsNullOrEmpty(a.tt.Key) ? 0 : 1) descending, a.t1.t.Value.order
-                                select a.t1.s)
-                     select c;
+        var sortedFrames = from row in withOwned
+                           where row.pair.portrait.Value.type == 2
+                           orderby (string.IsNullOrEmpty(row.ownedFrame.Key) ? 0 : 1) descending, row.pair.portrait.Value.order
+                           select row.pair.item;
 
-        sortHeadInfoDict = query2.ToDictionary(c => c.Key, c => c.Value);
+        sortHeadInfoDict = sortedFrames.ToDictionary(c => c.Key, c => c.Value);
 
         int index = 0;
         HeadFrameItem headItem = null;
