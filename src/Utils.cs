@@ -416,13 +416,13 @@ public static class Utils
         return true;
     }
 
-    public static string GetTimeStamp(bool bflag = true)
+    public static string GetTimeStamp(bool inSeconds = true)
     {
-        // Convert.ToInt64 rounds to the nearest whole number rather than truncating. bflag true
+        // Convert.ToInt64 rounds to the nearest whole number rather than truncating. inSeconds true
         // gives seconds, false gives milliseconds.
         TimeSpan sinceEpoch = DateTime.UtcNow - k_epoch_time;
         string stamp = string.Empty;
-        if (bflag)
+        if (inSeconds)
             stamp = Convert.ToInt64(sinceEpoch.TotalSeconds).ToString();
         else
             stamp = Convert.ToInt64(sinceEpoch.TotalMilliseconds).ToString();
