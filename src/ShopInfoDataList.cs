@@ -16,15 +16,13 @@ public class ShopInfoDataList : AssetData<ShopInfoData>
     protected override object ConvertData(object go)
     {
         Hashtable data = go as Hashtable;
-        ShopInfoData temp =
-        new ShopInfoData()
+        return new ShopInfoData()
         {
             id =  (int)data["id"],
             itemID = data["item_id"] as string,
             type = (int)data["type"],
             price = (int)data["price"],
         };
-        return temp;
     }
 }
 
