@@ -339,8 +339,7 @@ public class UITitle : MonoBehaviour
         S2CEnterLobby msgData = SocketManager.ProtoBuf_Deserialize<S2CEnterLobby>(_msgData);
 
         // The lobby panel gets the server's matchWillTime before it becomes visible.
-        int time = msgData.matchWillTime;
-        uiLobby.InitInfoData(time);
+        uiLobby.InitInfoData(msgData.matchWillTime);
         uiLobby.gameObject.SetActive(true);
     }
     //关闭匹配界面
