@@ -55,7 +55,6 @@ public class AssetData<T> : ScriptableObject
 			Type type = this.DataType();
 			object obj = this.dataList[i];
 			FieldInfo field = type.GetField(key);
-			field.GetValue(obj);
 			if (field.GetValue(obj).ToString() == vaule)
 			{
 				return i;
