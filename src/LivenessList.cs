@@ -23,8 +23,7 @@ public class LivenessList : AssetData<LivenessData>
         LivenessData data = new LivenessData();
         data.id = (int)item["id"];
         data.activeValue = (int)item["activeValue"];
-        string tempAward = item["award"] as string;
-        data.awardList = SplitAwardData(tempAward);
+        data.awardList = SplitAwardData(item["award"] as string);
         return data;
     }
 
