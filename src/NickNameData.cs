@@ -44,9 +44,8 @@ public class NickNameDataList : AssetData<NickNameData>
         NickNameData postfix = finalList[postfixIndex];
         randomList.Add(postfix);
 
-        string randomName = string.Empty;
         // Example: rows giving prefixEn "Red", suffixEn "Fox" and postfixEn "7" produce "RedFox7".
-        randomName = string.Format("{0}{1}{2}", randomList[0].prefixEn, randomList[1].suffixEn, randomList[2].postfixEn);
+        string randomName = string.Format("{0}{1}{2}", randomList[0].prefixEn, randomList[1].suffixEn, randomList[2].postfixEn);
         return randomName;
     }
 
