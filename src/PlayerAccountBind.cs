@@ -29,13 +29,13 @@ public class PlayerAccountBind : MonoBehaviour
             {
                 //正常情况
                 Singleton<UIMessageBox>.Instance.ShowMessageContent(EldaTec.Localization.Get("IDS_DES_BOUND_SUCCESS"), MB_TYPE.MB_SCALE_TEXT);
-                string lastLoginInfo = PlayerPrefs.GetString("LastLoginInfo");
+                string lastLoginInfo = PlayerPrefs.GetString(PrefsKey.LastLoginInfo);
                 Hashtable parameters = EvroLio.Utils.FCJson.jsonDecode(lastLoginInfo) as Hashtable;
                 parameters["username"] = accountInput.text.ToString();
                 parameters["password"] = passwordInput.text;
                 parameters["loginMethod"] = U8SDKInterface.LoginMethod.Account_EvroLio_UI.ToString();
                 string value = EvroLio.Utils.FCJson.jsonEncode(parameters);
-                PlayerPrefs.SetString("LastLoginInfo", value);
+                PlayerPrefs.SetString(PrefsKey.LastLoginInfo, value);
                 Singleton<UIManager>.Instance.OpenUI(EnumUIType.Setting);
                 this.gameObject.SetActive(false);
             }

@@ -59,7 +59,7 @@ public class ServerSelection : MonoBehaviour
         S2CChangeServerID msgData = SocketManager.ProtoBuf_Deserialize<S2CChangeServerID>(_msgData);
         PlayerData.Instance.photonAppId = msgData.photonStr;
         PlayerData.Instance.photonRegion = curRegion;
-        PlayerPrefs.SetInt("photonRegion", (int)PlayerData.Instance.photonRegion);
+        PlayerPrefs.SetInt(PrefsKey.photonRegion, (int)PlayerData.Instance.photonRegion);
         PhotonNetwork.Disconnect();
     }
     public void GetValue()

@@ -53,7 +53,7 @@ public class UIWelcome : MonoBehaviour
 			return;
 		}
 
-		_lastLoginString = PlayerPrefs.GetString("LastLoginInfo");
+		_lastLoginString = PlayerPrefs.GetString(PrefsKey.LastLoginInfo);
 		_lastLoginInfo = FCJson.jsonDecode(_lastLoginString) as Hashtable;
 		if (!string.IsNullOrEmpty(_lastLoginString))
 		{
@@ -85,7 +85,7 @@ public class UIWelcome : MonoBehaviour
 		Singleton <MessageCenter>.Instance.addObsever (ProtocolCommand.protobuf_EnterGame, CallBack_Protobuf_EnterGame);
 		Singleton <MessageCenter>.Instance.addObsever (ProtocolCommand.protobuf_GetRoles, CallBack_Protobuf_GetRoles);
 		Singleton <MessageCenter>.Instance.addObsever (ProtocolCommand.protobuf_UploadData, CallBack_Protobuf_UploadData);
-		string lastLoginString = PlayerPrefs.GetString("LastLoginInfo");
+		string lastLoginString = PlayerPrefs.GetString(PrefsKey.LastLoginInfo);
 		_hadLogin = !string.IsNullOrEmpty(lastLoginString);
 
 		if (_hadLogin)
@@ -379,7 +379,7 @@ public class UIWelcome : MonoBehaviour
 
 			PlayerData.Instance.uid = result.accountId;
 			U8SDKInterface.Instance.loginState = U8SDKInterface.LoginState.loggedIn;
-			PlayerPrefs.SetString("LastLoginInfo", U8SDKInterface.Instance.loginSucJsonStr);
+			PlayerPrefs.SetString(PrefsKey.LastLoginInfo, U8SDKInterface.Instance.loginSucJsonStr);
 			Umeng.GA.ProfileSignIn(PlayerData.Instance.uid.ToString(), U8SDKInterface.Instance.channelName);
 			
 			SocketManager.Instance.Connect();
@@ -414,7 +414,7 @@ public class UIWelcome : MonoBehaviour
 
 		if (U8SDKInterface.Instance.SupportLogin_Account_EvroLio_UI)
 		{
-			PlayerPrefs.SetString("LastLoginInfo", U8SDKInterface.Instance.loginSucJsonStr);
+			PlayerPrefs.SetString(PrefsKey.LastLoginInfo, U8SDKInterface.Instance.loginSucJsonStr);
 			modifyPasswordButton.gameObject.SetActive(true);
 			if (U8SDKInterface.Instance.SupportFeature("Login-Hide-ChangePassword"))
 			{
@@ -434,9 +434,9 @@ public class UIWelcome : MonoBehaviour
 	{
 		Singleton <UIMessageBox>.Instance.ShowLoadingMessage();
 
-		string goodsItemsData = PlayerPrefs.GetString("goodsItems", "normal_man");
+		string goodsItemsData = PlayerPrefs.GetString(PrefsKey.goodsStr, "normal_man");
 		List<string> goodsItemList =PlayerData.Instance.DecodeGoodsListData(goodsItemsData);	
-		string curModeItemID = PlayerPrefs.GetString("curModeItemID", "normal_man");
+		string curModeItemID = PlayerPrefs.GetString(PrefsKey.curModeItemID, "normal_man");
 		C2SUploadData request = new C2SUploadData ();
 		request.roleId = PlayerData.Instance.role_mine.roleID;
 		request.gold = gold;
@@ -501,12 +501,12 @@ public class UIWelcome : MonoBehaviour
 			PlayerData.Instance.diamonds = 0;
 
 			// old Data
-			if(PlayerData.Instance.gold == 0 && PlayerPrefs.HasKey("gold"))
+			if(PlayerData.Instance.gold == 0 && PlayerPrefs.HasKey(PrefsKey.player_gold))
 			{
 				Debug.Log("Uploading local gold to server ...");
-				int gold = PlayerPrefs.GetInt("gold", 0);
+				int gold = PlayerPrefs.GetInt(PrefsKey.player_gold, 0);
 				UploadData(gold);
-				PlayerPrefs.DeleteKey("gold"); 
+				PlayerPrefs.DeleteKey(PrefsKey.player_gold); 
 			}
 
 			EnterGame();
@@ -543,7 +543,7 @@ public class UIWelcome : MonoBehaviour
 		_lastLoginInfo["isRegister"] = 0;
 
 		_lastLoginString = Json.Serialize(_lastLoginInfo);
-		PlayerPrefs.SetString("LastLoginInfo", _lastLoginString);
+		PlayerPrefs.SetString(PrefsKey.LastLoginInfo, _lastLoginString);
 	}
 
 	void Callback_OnForceUpdate(ID_BUTTON button)
