@@ -149,7 +149,7 @@ public class PhotonManager : Photon.PunBehaviour {
         {
             GameMain.Instance.ClearData(true);
             GameMain.Instance.ResetGame();
-            PhotonNetwork.LoadLevel("Title");
+            PhotonNetwork.LoadLevel(Const.SceneTitle);
         }
     }
     // 加入随机房间匹配房间条件失败时，调用

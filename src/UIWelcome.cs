@@ -405,7 +405,7 @@ public class UIWelcome : MonoBehaviour
 	void ClickButtonCallback(ID_BUTTON buttonID)
 	{
 		if (buttonID == ID_BUTTON.ID_OK)
-			SceneManager.LoadScene("PreBoot");
+			SceneManager.LoadScene(Const.ScenePreBoot);
 	}
 
 	public void OnLoginGameServer()
@@ -482,7 +482,7 @@ public class UIWelcome : MonoBehaviour
 			}
 		}
 		PhotonManager.instance.Connect ();
-		SceneManager.LoadScene("Title");
+		SceneManager.LoadScene(Const.SceneTitle);
 	}
 
 	void CallBack_Protobuf_GetRoles(byte[] _msgData)
