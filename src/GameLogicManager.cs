@@ -1,7 +1,7 @@
 /*
  * Game-flow state that outlives scenes, and the socket jobs no screen owns. It carries the result
  * screens' flags to the title screen (isRestGame: join the lobby again; isShowGoogleAD: an
- * interstitial is due) and the red-dot set (dic). It shows the server's ErrorCode pushes, applies
+ * interstitial is due) and the red-dot set (redDots). It shows the server's ErrorCode pushes, applies
  * its UpProps pushes to PlayerData and raises PlayerData's refresh callbacks, finishes a socket
  * reconnect on the main thread (SocketManager.DoReconnectEvent) and sends the C2SPING heartbeat
  * every Const.HeartPingTime seconds while the socket is connected.
@@ -16,7 +16,7 @@ public class GameLogicManager : Singleton<GameLogicManager>
 
 	public bool isShowGoogleAD;
 
-	public Dictionary<int, int> dic = new Dictionary<int, int>();
+	public Dictionary<int, int> redDots = new Dictionary<int, int>();
 
 	// Seconds since the last heartbeat.
 	float _pingTime;

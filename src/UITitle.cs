@@ -132,8 +132,8 @@ public class UITitle : MonoBehaviour
             Singleton<GameLogicManager>.Instance.isRestGame = false;
             JoinLobby();
         }
-        // The red dot is shown only while GameLogicManager.dic has entries.
-        Singleton<UIManager>.Instance.redDot.SetActive(Singleton<GameLogicManager>.Instance.dic.Count != 0);
+        // The red dot is shown only while GameLogicManager.redDots has entries.
+        Singleton<UIManager>.Instance.redDot.SetActive(Singleton<GameLogicManager>.Instance.redDots.Count != 0);
 
         //视频广告计时
         _waitADTime = -1;
