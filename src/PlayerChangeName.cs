@@ -26,7 +26,7 @@ public class PlayerChangeName : MonoBehaviour
      Gold = Singleton<DataManager>.Instance.CurGlobalConfig.getConfig("fix_name_need_gold").ToString();
      PlayerName.GetComponent<Text>().text = PlayerCurrentNickName;
      GoldText.text = Gold;
-     Singleton<MessageCenter>.Instance.addObsever(ProtocolCommand.protobuf_ChangeNickName, new Callback_NetMessage_Handle(CallBack_Protobuf_ChangePlayerName));
+     Singleton<MessageCenter>.Instance.addObsever(ProtocolCommand.protobuf_ChangeNickName, CallBack_Protobuf_ChangePlayerName);
   }
 
   public void SetPlayerName(string NewName)
@@ -49,7 +49,7 @@ public class PlayerChangeName : MonoBehaviour
   {
      if (Singleton<MessageCenter>.Instance != null)
      {
-        Singleton<MessageCenter>.Instance.removeObserver(ProtocolCommand.protobuf_ChangeNickName, new Callback_NetMessage_Handle(CallBack_Protobuf_ChangePlayerName));
+        Singleton<MessageCenter>.Instance.removeObserver(ProtocolCommand.protobuf_ChangeNickName, CallBack_Protobuf_ChangePlayerName);
      }
   }
 
