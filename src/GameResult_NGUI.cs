@@ -170,7 +170,7 @@ public class GameResult_NGUI : MonoBehaviour {
         this.killName = killName;
         _waitADTime = -1;
         int timeStamp = int.Parse(Utils.GetTimeStamp(true));
-        int lastShowTimeStamp = PlayerPrefs.GetInt("showAdTimeStampGameReslut", timeStamp - ServerManager.s_videoADtimeGameResult);
+        int lastShowTimeStamp = PlayerPrefs.GetInt(PrefsKey.showAdTimeStampGameReslut, timeStamp - ServerManager.s_videoADtimeGameResult);
         if (timeStamp - lastShowTimeStamp >= ServerManager.s_videoADtimeGameResult)
         {
             adTimeLabel.text = Localization.Get("IDS_DES_CLAIM_GOLD");
@@ -245,7 +245,7 @@ public class GameResult_NGUI : MonoBehaviour {
     void ShowAdReward(int rewardGold = 0)
     {
         int currentTime = int.Parse(Utils.GetTimeStamp(true));
-        PlayerPrefs.SetInt("showAdTimeStampGameReslut", currentTime);
+        PlayerPrefs.SetInt(PrefsKey.showAdTimeStampGameReslut, currentTime);
 
         _waitADTime = ServerManager.s_videoADtimeGameResult;
         adTimeLabel.text = Utils.GetTimeStr(_waitADTime);
@@ -257,7 +257,7 @@ public class GameResult_NGUI : MonoBehaviour {
     void AdFinishCallback()
     {
         C2SSeeUnityAdFinish data = new C2SSeeUnityAdFinish();
-        data.type = 1;
+        data.type = (int)EnumUnityADType.GameResult;
         SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_UnityADFinish, data);
     }
 
@@ -368,7 +368,7 @@ public class GameResult_NGUI : MonoBehaviour {
     {
         Singleton<UIMessageBox>.Instance.ShowLoadingMessage();
         C2SSeeUnityAd data = new C2SSeeUnityAd();
-        data.type = 1;
+        data.type = (int)EnumUnityADType.GameResult;
         SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_UnityAD, data);
     }
 

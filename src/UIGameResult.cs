@@ -270,7 +270,7 @@ public class UIGameResult : MonoBehaviour
         //领取金币按钮
         _waitADTime = -1;
         int curTimeStamp = int.Parse(Utils.GetTimeStamp(true));
-        int lastShowAdTimeStamp = PlayerPrefs.GetInt("showAdTimeStampGameReslut", curTimeStamp - ServerManager.s_videoADtimeGameResult);
+        int lastShowAdTimeStamp = PlayerPrefs.GetInt(PrefsKey.showAdTimeStampGameReslut, curTimeStamp - ServerManager.s_videoADtimeGameResult);
         if (curTimeStamp - lastShowAdTimeStamp >= ServerManager.s_videoADtimeGameResult) {
             //允许显示
             goldText.text = EldaTec.Localization.Get("IDS_DES_CLAIM_GOLD");
@@ -388,7 +388,7 @@ public class UIGameResult : MonoBehaviour
     void ShowAdReward() {
         //广告播放时间
         int curTimeStamp = int.Parse(Utils.GetTimeStamp(true));
-        PlayerPrefs.SetInt("showAdTimeStampGameReslut", curTimeStamp);
+        PlayerPrefs.SetInt(PrefsKey.showAdTimeStampGameReslut, curTimeStamp);
 
         _waitADTime = ServerManager.s_videoADtimeGameResult;
 
@@ -401,7 +401,7 @@ public class UIGameResult : MonoBehaviour
     void AdFinishCallback() {
         //只有发送时间到服务器才会发奖励
         C2SSeeUnityAdFinish _msgSend = new C2SSeeUnityAdFinish();
-        _msgSend.type = 1;
+        _msgSend.type = (int)EnumUnityADType.GameResult;
         SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_UnityADFinish, _msgSend);
     }
 
@@ -415,7 +415,7 @@ public class UIGameResult : MonoBehaviour
     public void OnADOnClick() {
         Singleton<UIMessageBox>.Instance.ShowLoadingMessage();
         C2SSeeUnityAd _msgSend = new C2SSeeUnityAd();
-        _msgSend.type = 1;
+        _msgSend.type = (int)EnumUnityADType.GameResult;
         SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_UnityAD, _msgSend);
     }
 
