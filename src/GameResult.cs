@@ -40,21 +40,21 @@ public class GameResult : MonoBehaviour
 	{
 		GameMain.Instance.ResetGame();
 		PhotonNetwork.LeaveRoom();
-		PhotonNetwork.LoadLevel("Title");
+		PhotonNetwork.LoadLevel(Const.SceneTitle);
 	}
 
 	private void OnGameOverOnClick(GameObject go)
 	{
 		GameMain.Instance.ResetGame();
 		PhotonNetwork.LeaveRoom();
-		PhotonNetwork.LoadLevel("Title");
+		PhotonNetwork.LoadLevel(Const.SceneTitle);
 	}
 
 	private void OnCloseOnClick(GameObject go)
 	{
 		GameMain.Instance.ResetGame();
 		PhotonNetwork.LeaveRoom();
-		PhotonNetwork.LoadLevel("Title");
+		PhotonNetwork.LoadLevel(Const.SceneTitle);
 	}
 
 	public Text killNum;

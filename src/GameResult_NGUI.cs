@@ -399,11 +399,11 @@ public class GameResult_NGUI : MonoBehaviour {
         if (!PlayerData.Instance.isAIModel)
         {
             PhotonNetwork.LeaveRoom();
-            PhotonNetwork.LoadLevel("Title");
+            PhotonNetwork.LoadLevel(Const.SceneTitle);
         }
         else
         {
-            UnityEngine.SceneManagement.SceneManager.LoadScene("Title");
+            UnityEngine.SceneManagement.SceneManager.LoadScene(Const.SceneTitle);
         }        
     }
 

@@ -449,10 +449,10 @@ public class UIGameResult : MonoBehaviour
         GameMain.Instance.ClearData();
         if (!PlayerData.Instance.isAIModel) {
             PhotonNetwork.LeaveRoom();
-            PhotonNetwork.LoadLevel("Title");
+            PhotonNetwork.LoadLevel(Const.SceneTitle);
         }
         else {
-            UnityEngine.SceneManagement.SceneManager.LoadScene("Title");
+            UnityEngine.SceneManagement.SceneManager.LoadScene(Const.SceneTitle);
         }
     }
 

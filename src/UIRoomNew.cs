@@ -49,7 +49,7 @@ public class UIRoomNew : Photon.MonoBehaviour
         loadingInfo.SetActive(true);
         loadingBar.fillAmount = 0;
         loadingText.text = "0%";
-        async = SceneManager.LoadSceneAsync("Map");
+        async = SceneManager.LoadSceneAsync(Const.SceneMap);
         async.allowSceneActivation = false;
 
         yield return async;
