@@ -444,7 +444,7 @@ public class GameMain : Photon.MonoBehaviour
 
 	void PutItemToMapRPCLoc(int id, string itemId, Vector3 pos, int num, bool isDropItem, string itemJson = "")
 	{
-		GameObject item = ResourceLoader.Load("Prefabs/Icon/Goods") as GameObject;
+		GameObject item = ResourceLoader.Load(Const.prefab_goods) as GameObject;
 		GameObject goods = NGUITools.AddChild(goodsRoot.gameObject, item);
 		pos = new Vector3(pos.x, 15.23f, pos.z);
 		goods.transform.position = pos;
@@ -534,7 +534,7 @@ public class GameMain : Photon.MonoBehaviour
 	 void GenerateCrossAIActorDataRPC(int id,int masterID, Vector3 pos, string name, int robotTypeId,string _weaponDataJson, int _robotLootType)
 	{
 		string weaponDataJson;
-		GameObject prefab = ResourceLoader.Load("Prefabs/Role/AIRole") as GameObject;
+		GameObject prefab = ResourceLoader.Load(Const.prefab_ai_actor) as GameObject;
 		prefab.transform.position = pos;
 		GameObject aiObj = NGUITools.AddChild(playerRoot.gameObject, prefab);
 		AIActor ai = aiObj.GetComponent<AIActor>();
@@ -647,7 +647,7 @@ public class GameMain : Photon.MonoBehaviour
 		string[] skills = { "fist", "roll" };
 		int[] skillsPos = { 0, 4 };
 
-		GameObject buttonObj = ResourceLoader.Load("Prefabs/UISkillButton") as GameObject;
+		GameObject buttonObj = ResourceLoader.Load(Const.prefab_skill_button) as GameObject;
 		int i = 0;
 		foreach (string skillId in skills)
 		{
@@ -796,7 +796,7 @@ public class GameMain : Photon.MonoBehaviour
 	void PutItemToMapLoc(ItemPosInfo itemPosInfo, int id, string itemId)
 	{
 
-		GameObject item = ResourceLoader.Load("Prefabs/Icon/Goods") as GameObject;
+		GameObject item = ResourceLoader.Load(Const.prefab_goods) as GameObject;
 		GameObject goods = NGUITools.AddChild(goodsRoot.gameObject, item);
 		ItemData itemData = Singleton<DataManager>.Instance.itemDataList.itemDict[itemId];
 
@@ -831,7 +831,7 @@ public class GameMain : Photon.MonoBehaviour
 	void PutItemToMapLoc(MapCellData cellData)
 	{
 
-		GameObject item = ResourceLoader.Load("Prefabs/Icon/Goods") as GameObject;
+		GameObject item = ResourceLoader.Load(Const.prefab_goods) as GameObject;
 		GameObject goods = NGUITools.AddChild(goodsRoot.gameObject, item);
 		ItemData itemData = Singleton<DataManager>.Instance.itemDataList.itemDict[cellData.itemID];
 		int num = 1;
@@ -1404,11 +1404,11 @@ public class GameMain : Photon.MonoBehaviour
 					GameObject buttonObj = null;
 					if (itemData.type == EnumItemType.Armor)
 					{
-						buttonObj = ResourceLoader.Load("Prefabs/UISkillButtonArmor") as GameObject;
+						buttonObj = ResourceLoader.Load(Const.prefab_skill_button_armor) as GameObject;
 					}
 					else
 					{
-						buttonObj = ResourceLoader.Load("Prefabs/UISkillButton") as GameObject;
+						buttonObj = ResourceLoader.Load(Const.prefab_skill_button) as GameObject;
 					}
 					UISkillButton uiSkillButton = NGUITools.AddChild(this.uiSkillInfo.skillLayer.gameObject, buttonObj).GetComponent<UISkillButton>();
 					uiSkillButton.InitSkillInfo(itemData.id, uiSkillInfo.iconList[index].transform.localPosition, Singleton<DataManager>.Instance.itemDataList.itemDict[itemData.id].stack, index, itemData.type == EnumItemType.Skill ? true : false);

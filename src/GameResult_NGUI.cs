@@ -351,7 +351,7 @@ public class GameResult_NGUI : MonoBehaviour {
 
         if (count > 0)
         {
-            string path = "Prefabs/Map/GameResultRankInfo" + ((count == 4) ? 3 : count);
+            string path = Const.prefab_rank_info + ((count == 4) ? 3 : count);
             GameObject config = ResourceLoader.Load(path) as GameObject;
             GameObject go = NGUITools.AddChild(rankInfo.gameObject,config);
             GameResultRankInfo item = go.GetComponent<GameResultRankInfo>();

@@ -188,6 +188,6 @@ public class RobotTypeData
                 return modelArr[i];
             }
         }
-        return "Prefabs/Role/AIRole";
+        return Const.prefab_ai_actor;
     }
 }

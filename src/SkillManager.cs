@@ -56,7 +56,7 @@ public class SkillManager : Singleton<SkillManager>
                 case 3:
                     if (skillID == 1002)
                     {
-                        GameObject bullet = EvroLio.ResourceLoader.Load("Prefabs/Bullet/BaseballBullet") as GameObject;
+                        GameObject bullet = EvroLio.ResourceLoader.Load(Const.prefab_baseball_bullet) as GameObject;
                         string itemID = Singleton<DataManager>.Instance.skillInfoList.GetData(skillID).itemId; 
                         if (role.actor.weaponDict.ContainsKey(itemID))
                         {
@@ -68,7 +68,7 @@ public class SkillManager : Singleton<SkillManager>
                     }
                     else
                     {
-                        GameObject bullet = EvroLio.ResourceLoader.Load("Prefabs/Bullet/Fist") as GameObject;
+                        GameObject bullet = EvroLio.ResourceLoader.Load(Const.prefab_fist) as GameObject;
 
                         Fist fist = NGUITools.AddChild(role.actor.r_hand.gameObject, bullet).GetComponent<Fist>();
                         fist.sender = role;
@@ -78,7 +78,7 @@ public class SkillManager : Singleton<SkillManager>
 
                     break;
                 case 5:
-                    GameObject bullet2 = EvroLio.ResourceLoader.Load("Prefabs/Bullet/ParabolaBullet") as GameObject;
+                    GameObject bullet2 = EvroLio.ResourceLoader.Load(Const.prefab_parabola_bullet) as GameObject;
                     bullet2.SetActive(false);
                     ParabolaBullet p = NGUITools.AddChild(GameMain.Instance.bulletRoot, bullet2).GetComponent<ParabolaBullet>();
                     p.transform.position = role.actor.r_hand.transform.position;

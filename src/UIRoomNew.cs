@@ -173,7 +173,7 @@ public class UIRoomNew : Photon.MonoBehaviour
         if (itemsSlots[id].transform.Find("RoomItem(Clone)") != null)
             return;
 
-        GameObject item = Instantiate(Resources.Load("Prefabs/UI/Title/RoomItem")) as GameObject;
+        GameObject item = Instantiate(Resources.Load(Const.prefab_room_item)) as GameObject;
 
         if (item != null)
         {
