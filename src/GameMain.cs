@@ -1355,11 +1355,11 @@ public class GameMain : Photon.MonoBehaviour
 				//播放捡起物品、装备的音效
 				if (itemData.type == EnumItemType.Skill)
 				{
-					Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX("Audio/sfx/getGun");
+					Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX(Const.audio_get_gun);
 				}
 				else
 				{
-					Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX("Audio/sfx/getItem");
+					Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX(Const.audio_get_item);
 				}
 
 				localPlayerActor.roleData.itemNumDict[itemData.id] += num;
@@ -1394,11 +1394,11 @@ public class GameMain : Photon.MonoBehaviour
 					//播放捡起物品、装备的音效
 					if (itemData.type == EnumItemType.Skill)
 					{
-						Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX("Audio/sfx/getGun");
+						Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX(Const.audio_get_gun);
 					}
 					else
 					{
-						Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX("Audio/sfx/getItem");
+						Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX(Const.audio_get_item);
 					}
 
 					GameObject buttonObj = null;

@@ -162,7 +162,7 @@ public class GameResult_NGUI : MonoBehaviour {
         this.isWin = isWin;
         if (this.isWin)
         {
-            Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX("Audio/bg/win");
+            Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX(Const.audio_bg_win);
         }
         this.rank = rank;
         this.killNum = killNum;

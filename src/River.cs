@@ -16,7 +16,7 @@ public class River : MonoBehaviour
                 GameMain.Instance.localPlayerActor.roleData.MoveSpeedPercent = (float)Singleton<DataManager>.Instance.CurGlobalConfig.getConfig("moveSpeed_water");
                 Singleton<SoundManager>.Instance.StopAudioPlayerRunSFX();
                 role.actor.SetInRiver(true);
-                Singleton<SoundManager>.Instance.GenerateAndPlayAuidoBGM("Audio/bg/river");
+                Singleton<SoundManager>.Instance.GenerateAndPlayAuidoBGM(Const.audio_bg_river);
             }
 
             if (role.wave != null)

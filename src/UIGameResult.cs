@@ -260,7 +260,7 @@ public class UIGameResult : MonoBehaviour
         int gameTime = int.Parse(Utils.GetTimeStamp(true)) - int.Parse(PlayerData.Instance.enterGameTime);
 
         if (_isWin) {
-            Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX("Audio/bg/win");
+            Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX(Const.audio_bg_win);
         }
         //参数
         _rank = rank;

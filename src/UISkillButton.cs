@@ -163,7 +163,7 @@ public class UISkillButton : MonoBehaviour
             {
                 return;
             }
-            Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX("Audio/sfx/eat_hp_potion");
+            Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX(Const.audio_eat_hp_potion);
             GameMain.Instance.UMSetCurUseWeaponData(this.itemId); //暂存使用道具记录
             GameMain.Instance.ShowCureInfo(itemId, float.Parse(Singleton<DataManager>.Instance.itemDataList.itemDict[itemId].var2));
         }
@@ -183,7 +183,7 @@ public class UISkillButton : MonoBehaviour
             {
                 return;
             }
-            Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX("Audio/sfx/eat_hp_potion");
+            Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX(Const.audio_eat_hp_potion);
             GameMain.Instance.UMSetCurUseWeaponData(this.itemId); //暂存使用道具记录
             GameMain.Instance.ShowCureInfo(itemId, float.Parse(Singleton<DataManager>.Instance.itemDataList.itemDict[itemId].var2));
         }
@@ -211,10 +211,10 @@ public class UISkillButton : MonoBehaviour
         ItemData newItemData=replaceMapCell.itemData;
         if (newItemData.type == EnumItemType.Skill)
         {
-            Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX("Audio/sfx/getGun"); //捡枪速度拔枪声
+            Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX(Const.audio_get_gun); //捡枪速度拔枪声
         } else
         {
-            Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX("Audio/sfx/getItem"); //捡枪速度拔枪声
+            Singleton<SoundManager>.Instance.GenerateAndPlayAuidoSFX(Const.audio_get_item); //捡枪速度拔枪声
         }
         
 
