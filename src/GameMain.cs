@@ -233,7 +233,7 @@ public class GameMain : Photon.MonoBehaviour
 			maxPlayerNum = aiActorDict.Count + 1;
 			Dictionary<string,object> eventParams = new Dictionary<string, object>();
 			eventParams.Add("isAI",true);
-			AnalyticsWrapper.Instance.LogEvent("ai_model",eventParams);
+			AnalyticsWrapper.Instance.LogEvent(Const.um_ai_model,eventParams);
 		}
 		else
 		{
@@ -243,13 +243,13 @@ public class GameMain : Photon.MonoBehaviour
 			{
 				Dictionary<string,object> eventParams = new Dictionary<string, object>();
 				eventParams.Add("isAI",false);
-				AnalyticsWrapper.Instance.LogEvent("ai_model",eventParams);
+				AnalyticsWrapper.Instance.LogEvent(Const.um_ai_model,eventParams);
 			}
 			if (!PlayerData.Instance.isAIModel && PhotonNetwork.isMasterClient)
 			{
 				Dictionary<string,object> eventParams = new Dictionary<string, object>();
 				eventParams.Add("num",PhotonNetwork.room.PlayerCount);
-				AnalyticsWrapper.Instance.LogEvent("room_player_num",eventParams);
+				AnalyticsWrapper.Instance.LogEvent(Const.um_room_num,eventParams);
 			}
 			maxPlayerNum = PhotonNetwork.room.PlayerCount + aiActorDict.Count;
 			playerNumText.text = "/" + maxPlayerNum;

@@ -269,7 +269,7 @@ public class GameResult_NGUI : MonoBehaviour {
             int count = weaponPair.Value;
             var umDict = new Dictionary<string, object>();
             umDict.Add("count", count);
-            AnalyticsWrapper.Instance.LogEvent(name + "_use", umDict);
+            AnalyticsWrapper.Instance.LogEvent(name + Const.um_weapon_use, umDict);
         }
         foreach (var hitPair in GameMain.Instance.umHitDict)
         {
@@ -277,7 +277,7 @@ public class GameResult_NGUI : MonoBehaviour {
             int count = hitPair.Value;
             var umDict = new Dictionary<string, object>();
             umDict.Add("count", count);
-            AnalyticsWrapper.Instance.LogEvent(name + "_hit", umDict);
+            AnalyticsWrapper.Instance.LogEvent(name + Const.um_weapon_hit, umDict);
         }
         if (isWin)
         {
@@ -295,20 +295,20 @@ public class GameResult_NGUI : MonoBehaviour {
             var umDict = new Dictionary<string, object>();
             umDict.Add("weapon1", aName1);
             umDict.Add("weapon2", aName2);
-            AnalyticsWrapper.Instance.LogEvent("win use weapon", umDict);
+            AnalyticsWrapper.Instance.LogEvent(Const.um_win_use_weapon, umDict);
         }
         else
         {
             var umDict = new Dictionary<string,object>();
             umDict.Add("way",GameMain.Instance.umDeadWay);
-            AnalyticsWrapper.Instance.LogEvent("dead_way", umDict);
+            AnalyticsWrapper.Instance.LogEvent(Const.um_dead_way, umDict);
         }
         PlayerData.Instance.gameOverTime = Utils.GetTimeStamp(true);
         var timeDict = new Dictionary<string, object>();
         timeDict.Add("s_time",PlayerData.Instance.startGameTime);
         timeDict.Add("e_time", PlayerData.Instance.enterGameTime);
         timeDict.Add("o_time", PlayerData.Instance.gameOverTime);
-        AnalyticsWrapper.Instance.LogEvent("game_time", timeDict);
+        AnalyticsWrapper.Instance.LogEvent(Const.um_time, timeDict);
     }
     //刷新界面
     public void RefreshUI(bool isWin, int rank, int killNum, int gold, int maxPlayerNum, string killName = "")

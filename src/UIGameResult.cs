@@ -331,7 +331,7 @@ public class UIGameResult : MonoBehaviour
             int count = kvp.Value;
             Dictionary<string, object> param = new Dictionary<string, object>();
             param.Add("count", count);
-            AnalyticsWrapper.Instance.LogEvent(id + "_use", param);
+            AnalyticsWrapper.Instance.LogEvent(id + Const.um_weapon_use, param);
         }
 
         //武器攻击命中次数
@@ -340,7 +340,7 @@ public class UIGameResult : MonoBehaviour
             int count = kvp.Value;
             Dictionary<string, object> param = new Dictionary<string, object>();
             param.Add("count", count);
-            AnalyticsWrapper.Instance.LogEvent(id + "_hit", param);
+            AnalyticsWrapper.Instance.LogEvent(id + Const.um_weapon_hit, param);
         }
 
         //获胜武器搭配
@@ -358,14 +358,14 @@ public class UIGameResult : MonoBehaviour
             Dictionary<string, object> param = new Dictionary<string, object>();
             param.Add("weapon1", weapon1);
             param.Add("weapon2", weapon2);
-            AnalyticsWrapper.Instance.LogEvent("win use weapon", param);
+            AnalyticsWrapper.Instance.LogEvent(Const.um_win_use_weapon, param);
 
         }
         //淘汰例外
         else {
             Dictionary<string, object> param = new Dictionary<string, object>();
             param.Add("way", GameMain.Instance.umDeadWay);
-            AnalyticsWrapper.Instance.LogEvent("dead_way", param);
+            AnalyticsWrapper.Instance.LogEvent(Const.um_dead_way, param);
 
 
         }
@@ -376,7 +376,7 @@ public class UIGameResult : MonoBehaviour
         btime.Add("s_time", PlayerData.Instance.startGameTime);
         btime.Add("e_time", PlayerData.Instance.enterGameTime);
         btime.Add("o_time", PlayerData.Instance.gameOverTime);
-        AnalyticsWrapper.Instance.LogEvent("game_time", btime);
+        AnalyticsWrapper.Instance.LogEvent(Const.um_time, btime);
     }
 
     void Callback_PlayGetGold(ID_BUTTON button) { //观看广告结束后给奖励
