@@ -1024,9 +1024,9 @@ public class AIActor : Role
         actor.OpenMuzzleEffect(roleData.skillID);
 
         int index = 0;
-        if (actor.curAction >= EnumRoleAction.SINGLE_HAND_ACTION_ATK1 && actor.curAction <= EnumRoleAction.SINGLE_HAND_ACTION_ATK3)
+        if (actor.curAction >= EnumRoleAction.ATK_BASEBALLBAT_0 && actor.curAction <= EnumRoleAction.ATK_BASEBALLBAT_2)
         {
-            index = (int)actor.curAction - (int)EnumRoleAction.SINGLE_HAND_ACTION_ATK1;
+            index = (int)actor.curAction - (int)EnumRoleAction.ATK_BASEBALLBAT_0;
         }
 
         if (Singleton<SkillManager>.Instance.ShootBullet(actor.muzzle, bulletDir, this, index))

@@ -29,14 +29,5 @@ public enum EnumRoleAction
 	ATK_BASEBALLBAT_2,
 	ATK_ARROW,
 	ATK_BAZOOKA,
-	ATK_ICE_GUN,
-	// Range bounds named by callers: aliases, the values above are animator states.
-	SINGLE_HAND_ACTION_ATK1 = ATK_BASEBALLBAT_0,
-	SINGLE_HAND_ACTION_ATK3 = ATK_BASEBALLBAT_2,
-	AID = CURE,
-	ARMOR = CURE_END,
-	HIDE = CURE,
-	ELIMINATE = CURE_END,
-	SENSITIVE = CAST,
-	REALIZEMOVE = CAST_END
+	ATK_ICE_GUN
 }

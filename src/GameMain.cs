@@ -1559,7 +1559,7 @@ public class GameMain : Photon.MonoBehaviour
 				Singleton<SoundManager>.Instance.StopAudioSFX();
 			}
 		}
-		if( localPlayerActor.actor.curAction >= EnumRoleAction.AID && localPlayerActor.actor.curAction <= EnumRoleAction.ARMOR)
+		if( localPlayerActor.actor.curAction >= EnumRoleAction.CURE && localPlayerActor.actor.curAction <= EnumRoleAction.CURE_END)
 		{
 			localPlayerActor.actor.SetAction(EnumRoleAction.IDLE);
 			this.HideCureInfo();

@@ -168,7 +168,7 @@ public class PlayerActor : Role
 	private void OnOpenFire()
 	{
 		actor.OpenMuzzleEffect(roleData.skillID);
-		Singleton<SkillManager>.Instance.ShootBullet(actor.muzzle, bulletDir, this, (int)actor.curAction - (int)EnumRoleAction.SINGLE_HAND_ACTION_ATK1);
+		Singleton<SkillManager>.Instance.ShootBullet(actor.muzzle, bulletDir, this, (int)actor.curAction - (int)EnumRoleAction.ATK_BASEBALLBAT_0);
 	}
 
 	private void OnOpenFireOver()
@@ -224,7 +224,7 @@ public class PlayerActor : Role
 		{
 			return;
 		}
-		if (actor.curAction == EnumRoleAction.IDLE || (actor.curAction >= EnumRoleAction.HIDE && actor.curAction <= EnumRoleAction.ELIMINATE))
+		if (actor.curAction == EnumRoleAction.IDLE || (actor.curAction >= EnumRoleAction.CURE && actor.curAction <= EnumRoleAction.CURE_END))
 		{
 			actor.SetAction(EnumRoleAction.RUN);
 		}
@@ -238,7 +238,7 @@ public class PlayerActor : Role
 	private void OnJoystickMoveStart(Joystick joystick)
 	{
 		GameMain.Instance.InterruptionSupply();
-		if (joystick.joystickType == EnumJoystickType.Move && (PlayerData.Instance.isAIModel || base.photonView.isMine) && actor.curAction != EnumRoleAction.ROLL && actor.curAction != EnumRoleAction.ATK_SNIPER_START && (actor.curAction < EnumRoleAction.SENSITIVE || actor.curAction > EnumRoleAction.REALIZEMOVE))
+		if (joystick.joystickType == EnumJoystickType.Move && (PlayerData.Instance.isAIModel || base.photonView.isMine) && actor.curAction != EnumRoleAction.ROLL && actor.curAction != EnumRoleAction.ATK_SNIPER_START && (actor.curAction < EnumRoleAction.CAST || actor.curAction > EnumRoleAction.CAST_END))
 		{
 			actor.SetAction(EnumRoleAction.RUN);
 		}
