@@ -156,7 +156,7 @@ public class Actor : MonoBehaviour
         {
             ItemData itemData = Singleton<DataManager>.Instance.itemDataList.itemDict[itemId];
 
-            if (_sex == RoleSex.MALE)
+            if (_sex == RoleSex.Man)
             {
                 if (itemData.model != string.Empty)
                 {

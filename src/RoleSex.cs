@@ -4,6 +4,5 @@
 public enum RoleSex
 {
 	Man,
-	Women,
-	MALE = Man
+	Women
 }
