@@ -15,8 +15,6 @@ public class MapCell : Photon.MonoBehaviour
     //物品洒落时候的发光牌
     public GameObject effect;
 
-    private static Converter<string, int> fx;
-
     // Use this for initialization
     void Start()
     {
