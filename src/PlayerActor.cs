@@ -229,9 +229,9 @@ public class PlayerActor : Role
 			actor.SetAction(EnumRoleAction.RUN);
 		}
 		Vector2 joystickAxis = joystick.joystickAxis;
-		Vector2 vector = new Vector2(joystickAxis.x, joystickAxis.y);
-		vector.Normalize();
-		Vector3 dir = new Vector3(vector.x, 0f, vector.y);
+		Vector2 moveAxis = new Vector2(joystickAxis.x, joystickAxis.y);
+		moveAxis.Normalize();
+		Vector3 dir = new Vector3(moveAxis.x, 0f, moveAxis.y);
 		Move(dir);
 	}
 
@@ -452,26 +452,26 @@ public class PlayerActor : Role
 
 	private void AllotAIActorLoc(int oriMasterID, int newMasterID, bool isMaster = false)
 	{
-		foreach (AIActor value in GameMain.Instance.aiActorDict.Values)
+		foreach (AIActor aiActor in GameMain.Instance.aiActorDict.Values)
 		{
-			if (value.roleData.masterID != oriMasterID)
+			if (aiActor.roleData.masterID != oriMasterID)
 			{
 				continue;
 			}
-			value.roleData.masterID = newMasterID;
+			aiActor.roleData.masterID = newMasterID;
 			if (!isMaster)
 			{
 				continue;
 			}
-			if (!aiIdList.Contains(value.roleData.id))
+			if (!aiIdList.Contains(aiActor.roleData.id))
 			{
-				value.isLocAI = true;
-				value.ResetMaster();
-				aiIdList.Add(value.roleData.id);
+				aiActor.isLocAI = true;
+				aiActor.ResetMaster();
+				aiIdList.Add(aiActor.roleData.id);
 			}
-			if (otherAiIdList.Contains(value.roleData.id))
+			if (otherAiIdList.Contains(aiActor.roleData.id))
 			{
-				otherAiIdList.Remove(value.roleData.id);
+				otherAiIdList.Remove(aiActor.roleData.id);
 			}
 		}
 	}
@@ -577,11 +577,11 @@ public class PlayerActor : Role
 			{
 				if (!PlayerData.Instance.isAIModel)
 				{
-					foreach (PhotonPlayer item in PhotonNetwork.playerList)
+					foreach (PhotonPlayer player in PhotonNetwork.playerList)
 					{
-						if (item.NickName != roleData.nickName)
+						if (player.NickName != roleData.nickName)
 						{
-							base.photonView.RPC("GetAllotAIActorRPC", item, roleData.id);
+							base.photonView.RPC("GetAllotAIActorRPC", player, roleData.id);
 							break;
 						}
 					}
@@ -601,38 +601,38 @@ public class PlayerActor : Role
 		}
 		bool anyHit = false;
 		SkillInfoData data = Singleton<DataManager>.Instance.skillInfoList.GetData(skillID);
-		foreach (PlayerActor item in GameMain.Instance.serverPlayerActorDict.Values)
+		foreach (PlayerActor player in GameMain.Instance.serverPlayerActorDict.Values)
 		{
-			if (item == null)
+			if (player == null)
 			{
 				continue;
 			}
-			float distance = Vector3.Distance(pos, item.myTransform.position);
+			float distance = Vector3.Distance(pos, player.myTransform.position);
 			if (!(distance > 3f))
 			{
-				item.isShowRoleInfo = true;
-				item.showRoleInfoTime = 0f;
-				item.roleInfo.gameObject.SetActive(true);
-				item.HurtLogic(roleData, skillID, distance);
+				player.isShowRoleInfo = true;
+				player.showRoleInfoTime = 0f;
+				player.roleInfo.gameObject.SetActive(true);
+				player.HurtLogic(roleData, skillID, distance);
 				anyHit = true;
 			}
 		}
 		List<int> killedIds = new List<int>();
-		foreach (AIActor value in GameMain.Instance.aiActorDict.Values)
+		foreach (AIActor aiActor in GameMain.Instance.aiActorDict.Values)
 		{
-			if (value == null)
+			if (aiActor == null)
 			{
 				continue;
 			}
-			float distance = Vector3.Distance(pos, value.myTransform.position);
+			float distance = Vector3.Distance(pos, aiActor.myTransform.position);
 			if (!(distance > 3f))
 			{
-				value.isShowRoleInfo = true;
-				value.showRoleInfoTime = 0f;
-				value.roleInfo.gameObject.SetActive(true);
-				if (value.HurtLogic(roleData, skillID, distance))
+				aiActor.isShowRoleInfo = true;
+				aiActor.showRoleInfoTime = 0f;
+				aiActor.roleInfo.gameObject.SetActive(true);
+				if (aiActor.HurtLogic(roleData, skillID, distance))
 				{
-					killedIds.Add(value.roleData.id);
+					killedIds.Add(aiActor.roleData.id);
 				}
 			}
 		}
@@ -662,38 +662,38 @@ public class PlayerActor : Role
 		bool anyHit = false;
 		SkillInfoData data = Singleton<DataManager>.Instance.skillInfoList.GetData(skillID);
 		int atkRangeVar = data.atkRangeVar;
-		foreach (PlayerActor item in GameMain.Instance.serverPlayerActorDict.Values)
+		foreach (PlayerActor player in GameMain.Instance.serverPlayerActorDict.Values)
 		{
-			if (item == null)
+			if (player == null)
 			{
 				continue;
 			}
-			float distance = Vector3.Distance(roleData.scopePosition, item.myTransform.position);
+			float distance = Vector3.Distance(roleData.scopePosition, player.myTransform.position);
 			if (!(distance > atkRangeVar))
 			{
-				item.isShowRoleInfo = true;
-				item.showRoleInfoTime = 0f;
-				item.roleInfo.gameObject.SetActive(true);
-				item.HurtLogic(roleData, skillID, distance);
+				player.isShowRoleInfo = true;
+				player.showRoleInfoTime = 0f;
+				player.roleInfo.gameObject.SetActive(true);
+				player.HurtLogic(roleData, skillID, distance);
 				anyHit = true;
 			}
 		}
 		List<int> killedIds = new List<int>();
-		foreach (AIActor value in GameMain.Instance.aiActorDict.Values)
+		foreach (AIActor aiActor in GameMain.Instance.aiActorDict.Values)
 		{
-			if (value == null)
+			if (aiActor == null)
 			{
 				continue;
 			}
-			float distance = Vector3.Distance(roleData.scopePosition, value.myTransform.position);
+			float distance = Vector3.Distance(roleData.scopePosition, aiActor.myTransform.position);
 			if (!(distance > atkRangeVar))
 			{
-				value.isShowRoleInfo = true;
-				value.showRoleInfoTime = 0f;
-				value.roleInfo.gameObject.SetActive(true);
-				if (value.HurtLogic(roleData, skillID, distance))
+				aiActor.isShowRoleInfo = true;
+				aiActor.showRoleInfoTime = 0f;
+				aiActor.roleInfo.gameObject.SetActive(true);
+				if (aiActor.HurtLogic(roleData, skillID, distance))
 				{
-					killedIds.Add(value.roleData.id);
+					killedIds.Add(aiActor.roleData.id);
 				}
 			}
 		}
@@ -812,11 +812,11 @@ public class PlayerActor : Role
 				{
 					if (!PlayerData.Instance.isAIModel)
 					{
-						foreach (PhotonPlayer item in PhotonNetwork.playerList)
+						foreach (PhotonPlayer player in PhotonNetwork.playerList)
 						{
-							if (item.NickName != roleData.nickName)
+							if (player.NickName != roleData.nickName)
 							{
-								base.photonView.RPC("GetAllotAIActorRPC", item, roleData.id);
+								base.photonView.RPC("GetAllotAIActorRPC", player, roleData.id);
 								break;
 							}
 						}
@@ -827,11 +827,11 @@ public class PlayerActor : Role
 				{
 					AllotAIActorLoc(roleData.id, data.isAI ? data.masterID : data.id, true);
 					base.photonView.RPC("AllotAIActorRPC", PhotonTargets.Others, roleData.id, data.isAI ? data.masterID : data.id);
-					foreach (PhotonPlayer item2 in PhotonNetwork.playerList)
+					foreach (PhotonPlayer player in PhotonNetwork.playerList)
 					{
-						if (item2.NickName == roleData.nickName)
+						if (player.NickName == roleData.nickName)
 						{
-							base.photonView.RPC("ExitGameRPC", item2, data.id, skillID, string.Empty, data.nickName);
+							base.photonView.RPC("ExitGameRPC", player, data.id, skillID, string.Empty, data.nickName);
 							break;
 						}
 					}
