@@ -536,8 +536,8 @@ public class PlayerActor : Role
 			_poisonTime -= 0.1f;
 			if (Singleton<PoisonRingManager>.Instance != null)
 			{
-				float sqrMagnitude = (myTransform.position - Singleton<PoisonRingManager>.Instance.bPosSpr.transform.position).sqrMagnitude;
-				if (Singleton<PoisonRingManager>.Instance.maxRing != 0 && sqrMagnitude >= Singleton<PoisonRingManager>.Instance.CurScale * Singleton<PoisonRingManager>.Instance.CurScale)
+				float distanceSqr = (myTransform.position - Singleton<PoisonRingManager>.Instance.bPosSpr.transform.position).sqrMagnitude;
+				if (Singleton<PoisonRingManager>.Instance.maxRing != 0 && distanceSqr >= Singleton<PoisonRingManager>.Instance.CurScale * Singleton<PoisonRingManager>.Instance.CurScale)
 				{
 					GameMain.Instance.ShowPoisonEffect();
 					isInSafeRegion = false;
@@ -561,9 +561,9 @@ public class PlayerActor : Role
 		{
 			return;
 		}
-		if (_elapsedTime >= (float)Singleton<PoisonRingManager>.Instance.bigRingInfoData.hurtTime)
+		if (_elapsedTime >= Singleton<PoisonRingManager>.Instance.bigRingInfoData.hurtTime)
 		{
-			_elapsedTime -= (float)Singleton<PoisonRingManager>.Instance.bigRingInfoData.hurtTime;
+			_elapsedTime -= Singleton<PoisonRingManager>.Instance.bigRingInfoData.hurtTime;
 			roleData.propDict[RolePropKey.Hp] -= Singleton<PoisonRingManager>.Instance.bigRingInfoData.hurtValue;
 			if ((int)GameMain.Instance.localPlayerActor.roleData.propDict[RolePropKey.Hp] < 0)
 			{
@@ -586,8 +586,7 @@ public class PlayerActor : Role
 						}
 					}
 				}
-				string text = Localization.Get("IDS_NAME_POISON");
-				ExitGame(0, 0, string.Empty, text);
+				ExitGame(0, 0, string.Empty, Localization.Get("IDS_NAME_POISON"));
 			}
 		}
 		_elapsedTime += 0.1f;
@@ -935,7 +934,7 @@ public class PlayerActor : Role
 
 	private void RollMove()
 	{
-		ac.SimpleMove((float)rollRange / 0.66f * bulletDir.normalized);
+		ac.SimpleMove(rollRange / 0.66f * bulletDir.normalized);
 	}
 
 	private void OnDestroy()
