@@ -597,7 +597,7 @@ public class AIActor : Role
             //手雷的伤害=1-（角色距离爆炸中心的距离/手雷攻击范围）*（手雷攻击力上限-手雷攻击力下限）+手雷攻击力下限 
             int grenade_atk_max = atk;
             int grenade_atk_min = (int)Singleton<DataManager>.Instance.CurGlobalConfig.getConfig("grenade_damage_min");
-            value = (int)((1 - (float)distance / skillInfo.atkRangeVar) * (grenade_atk_max - grenade_atk_min)) + grenade_atk_min;
+            value = (int)((1 - distance / skillInfo.atkRangeVar) * (grenade_atk_max - grenade_atk_min)) + grenade_atk_min;
         }
 
         int hurtValue = value;
