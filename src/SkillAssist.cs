@@ -91,20 +91,20 @@ public class SkillAssist : MonoBehaviour
             if (item != null)
             {
                 if (item.GrassID != -1 && GameMain.Instance.localPlayerActor.GrassID != item.GrassID) continue;
-                float temp = Vector3.Distance(GameMain.Instance.localPlayerActor.transform.position, item.transform.position);
-                if (temp <= data.atkDistance)
+                float distance = Vector3.Distance(GameMain.Instance.localPlayerActor.transform.position, item.transform.position);
+                if (distance <= data.atkDistance)
                 {
                     if(minDistance == -1)
                     {
-                        minDistance = temp;
+                        minDistance = distance;
                         firstAttackTargetPos = item.transform.position;
                         isSetRightDir = true;
                     }
                     else
                     {
-                        if(temp < minDistance)
+                        if(distance < minDistance)
                         {
-                            minDistance = temp;
+                            minDistance = distance;
                             firstAttackTargetPos = item.transform.position;
                             isSetRightDir = true;
                         }
@@ -118,20 +118,20 @@ public class SkillAssist : MonoBehaviour
             if (item.GrassID != -1 && GameMain.Instance.localPlayerActor.GrassID != item.GrassID) continue;
             if (item.transform != null)
             {
-                float temp = Vector3.Distance(GameMain.Instance.localPlayerActor.transform.position, item.transform.position);
-                if (temp <= data.atkDistance)
+                float distance = Vector3.Distance(GameMain.Instance.localPlayerActor.transform.position, item.transform.position);
+                if (distance <= data.atkDistance)
                 {
                     if (minDistance == -1)
                     {
-                        minDistance = temp;
+                        minDistance = distance;
                         firstAttackTargetPos = item.transform.position;
                         isSetRightDir = true;
                     }
                     else
                     {
-                        if (temp < minDistance)
+                        if (distance < minDistance)
                         {
-                            minDistance = temp;
+                            minDistance = distance;
                             firstAttackTargetPos = item.transform.position;
                             isSetRightDir = true;
                         }
