@@ -78,12 +78,12 @@ public class SkillManager : Singleton<SkillManager>
 
                     break;
                 case 5:
-                    GameObject bullet2 = EvroLio.ResourceLoader.Load(Const.prefab_parabola_bullet) as GameObject;
-                    bullet2.SetActive(false);
-                    ParabolaBullet p = NGUITools.AddChild(GameMain.Instance.bulletRoot, bullet2).GetComponent<ParabolaBullet>();
-                    p.transform.position = role.actor.r_hand.transform.position;
-                    p.InitData(role, skillID);
-                    p.gameObject.SetActive(true);
+                    GameObject parabolaPrefab = EvroLio.ResourceLoader.Load(Const.prefab_parabola_bullet) as GameObject;
+                    parabolaPrefab.SetActive(false);
+                    ParabolaBullet parabolaBullet = NGUITools.AddChild(GameMain.Instance.bulletRoot, parabolaPrefab).GetComponent<ParabolaBullet>();
+                    parabolaBullet.transform.position = role.actor.r_hand.transform.position;
+                    parabolaBullet.InitData(role, skillID);
+                    parabolaBullet.gameObject.SetActive(true);
                     break;
             }
             return true;
