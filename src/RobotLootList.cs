@@ -33,18 +33,18 @@ public class RobotLootList : AssetData<RobotLootData>
     protected override object ConvertData(object go)
     {
         Hashtable data = go as Hashtable;
-        RobotLootData temp = new RobotLootData();
-        temp.id =  (int)data["id"];
-        temp.lootType = (int)data["lootType"];
-        temp.time = (int)data["time"];
+        RobotLootData lootData = new RobotLootData();
+        lootData.id =  (int)data["id"];
+        lootData.lootType = (int)data["lootType"];
+        lootData.time = (int)data["time"];
         // Fills slots from the keys weapon1 to weapon6 and count1 to count6; a missing key leaves
         // null in that slot.
-        for (int i = 0; i < temp.weapon.Length; i++)
+        for (int i = 0; i < lootData.weapon.Length; i++)
         {
-            temp.weapon[i] = data["weapon" + (i + 1)] as string;
-            temp.count[i] = data["count" + (i + 1)] as string;
+            lootData.weapon[i] = data["weapon" + (i + 1)] as string;
+            lootData.count[i] = data["count" + (i + 1)] as string;
         }
-        return temp;
+        return lootData;
     }
 }
 

@@ -15,13 +15,13 @@ public class RobotNameList : AssetData<RobotName>
     protected override object ConvertData(object go)
     {
         Hashtable data = go as Hashtable;
-        RobotName temp =
+        RobotName robotName =
         new RobotName()
         {
             id =  (int)data["id"],
 			 name = data["name"] as string,
         };
-        return temp;
+        return robotName;
     }
 }
 

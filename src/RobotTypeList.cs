@@ -103,7 +103,7 @@ public class RobotTypeList : AssetData<RobotTypeData>
     protected override object ConvertData(object go)
     {
         Hashtable data = go as Hashtable;
-        RobotTypeData temp =
+        RobotTypeData robotType =
         new RobotTypeData()
         {
         	id =  (int)data["id"],
@@ -120,7 +120,7 @@ public class RobotTypeList : AssetData<RobotTypeData>
 			model = data["model"] as string,
 			modelWeight = data["modelWeight"] as string,
         };
-        return temp;
+        return robotType;
     }
 }
 

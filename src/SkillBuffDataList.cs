@@ -19,8 +19,8 @@ public class SkillBuffDataList : AssetData<SkillBuffData>
         dataDict.Clear();
         for (int i = 0; i < dataList.Count; i++)
         {
-            SkillBuffData sutb = dataList[i];
-            dataDict.Add(sutb.id, sutb);
+            SkillBuffData buffData = dataList[i];
+            dataDict.Add(buffData.id, buffData);
         }
     }
 
@@ -45,7 +45,7 @@ public class SkillBuffDataList : AssetData<SkillBuffData>
     protected override object ConvertData(object go)
     {
         Hashtable data = go as Hashtable;
-        SkillBuffData temp =
+        SkillBuffData buffData =
         new SkillBuffData()
         {
 	id =  (int)data["buffID"],
@@ -56,7 +56,7 @@ public class SkillBuffDataList : AssetData<SkillBuffData>
 		superPos = (int)data["buffSuperposition"],
 		effectPath = data["effectPath"] as string
 	};
-        return temp;
+        return buffData;
     }
 }
 

@@ -20,8 +20,8 @@ public class SkillInfoList : AssetData<SkillInfoData>
         dataDict.Clear();
         for (int i = 0; i < dataList.Count; i++)
         {
-            SkillInfoData sutb = dataList[i];
-            dataDict.Add(sutb.id, sutb);
+            SkillInfoData skillInfo = dataList[i];
+            dataDict.Add(skillInfo.id, skillInfo);
         }
     }
     /// <summary>
@@ -45,7 +45,7 @@ public class SkillInfoList : AssetData<SkillInfoData>
     protected override object ConvertData(object go)
     {
         Hashtable data = go as Hashtable;
-        SkillInfoData temp =
+        SkillInfoData skillInfo =
         new SkillInfoData()
         {
         	id = (int)data["id"],
@@ -74,7 +74,7 @@ public class SkillInfoList : AssetData<SkillInfoData>
 			buffID = data["buffID"] as string,
 			buffTakeEffect = data["buffTakeEffect"] as string
 		};
-        return temp;
+        return skillInfo;
     }
 }
 

@@ -31,7 +31,7 @@ public class SkillLevelUpList : AssetData<SkillLevelUpData>
     protected override object ConvertData(object go)
     {
         Hashtable data = go as Hashtable;
-        SkillLevelUpData temp =
+        SkillLevelUpData levelUpData =
         new SkillLevelUpData()
         {
         	    id = data["id"] as string,
@@ -42,7 +42,7 @@ public class SkillLevelUpList : AssetData<SkillLevelUpData>
 		atkDistance = (int)data["atkDistance"]
             
         };
-        return temp;
+        return levelUpData;
     }
 }
 
