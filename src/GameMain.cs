@@ -1602,33 +1602,33 @@ public class GameMain : Photon.MonoBehaviour
 
 		int btnHsIndex = 0;
 		bool isCanDrop = false;
-		foreach (string tempID in itemNumDict.Keys)
+		foreach (string itemId in itemNumDict.Keys)
 		{
-			if (tempID == "fist" || tempID == "roll" )
+			if (itemId == "fist" || itemId == "roll" )
 			{
 				continue;
 			}
 
-			if ((int)itemNumDict[tempID] <= 0)
+			if ((int)itemNumDict[itemId] <= 0)
 			{
 				continue;
 			}
 
-			if (Singleton<DataManager>.Instance.itemDataList.itemDict[tempID].type == EnumItemType.Armor && durability > 0)
+			if (Singleton<DataManager>.Instance.itemDataList.itemDict[itemId].type == EnumItemType.Armor && durability > 0)
 			{
 				Hashtable btnHs = new Hashtable();
-				btnHs["id"] = tempID;
+				btnHs["id"] = itemId;
 				btnHs["n"] = durability;
 				packBtnHs.Add(btnHsIndex, btnHs);
 				isCanDrop = true;
 				btnHsIndex++;
 			}
-			else if (Singleton<DataManager>.Instance.itemDataList.itemDict[tempID].type == EnumItemType.Skill)
+			else if (Singleton<DataManager>.Instance.itemDataList.itemDict[itemId].type == EnumItemType.Skill)
 			{
-				for (int i = 0; i < itemNumDict[tempID]; i++)
+				for (int i = 0; i < itemNumDict[itemId]; i++)
 				{
 					Hashtable btnHs = new Hashtable();
-					btnHs["id"] = tempID;
+					btnHs["id"] = itemId;
 					btnHs["n"] = 1;
 					packBtnHs.Add(btnHsIndex, btnHs);
 					isCanDrop = true;
@@ -1638,8 +1638,8 @@ public class GameMain : Photon.MonoBehaviour
 			else
 			{
 				Hashtable btnHs = new Hashtable();
-				btnHs["id"] = tempID;
-				btnHs["n"] = (int)itemNumDict[tempID];
+				btnHs["id"] = itemId;
+				btnHs["n"] = (int)itemNumDict[itemId];
 				packBtnHs.Add(btnHsIndex, btnHs);
 				isCanDrop = true;
 				btnHsIndex++;
