@@ -281,20 +281,20 @@ public class GameResult_NGUI : MonoBehaviour {
         }
         if (isWin)
         {
-            string aName1 = string.Empty;
-            string aName2 = string.Empty;
+            string weapon1 = string.Empty;
+            string weapon2 = string.Empty;
             if (GameMain.Instance.localPlayerActor.roleData.weaponIconStateDict[2] != string.Empty)
             {
-                aName1 += GameMain.Instance.localPlayerActor.roleData.weaponIconStateDict[2];
+                weapon1 += GameMain.Instance.localPlayerActor.roleData.weaponIconStateDict[2];
             }
             if (GameMain.Instance.localPlayerActor.roleData.weaponIconStateDict[3] != string.Empty)
             {
-                aName2 += GameMain.Instance.localPlayerActor.roleData.weaponIconStateDict[3];
+                weapon2 += GameMain.Instance.localPlayerActor.roleData.weaponIconStateDict[3];
             }
 
             var umDict = new Dictionary<string, object>();
-            umDict.Add("weapon1", aName1);
-            umDict.Add("weapon2", aName2);
+            umDict.Add("weapon1", weapon1);
+            umDict.Add("weapon2", weapon2);
             AnalyticsWrapper.Instance.LogEvent(Const.um_win_use_weapon, umDict);
         }
         else
@@ -352,8 +352,8 @@ public class GameResult_NGUI : MonoBehaviour {
         if (count > 0)
         {
             string path = Const.prefab_rank_info + ((count == 4) ? 3 : count);
-            GameObject config = ResourceLoader.Load(path) as GameObject;
-            GameObject go = NGUITools.AddChild(rankInfo.gameObject,config);
+            GameObject prefab = ResourceLoader.Load(path) as GameObject;
+            GameObject go = NGUITools.AddChild(rankInfo.gameObject,prefab);
             GameResultRankInfo item = go.GetComponent<GameResultRankInfo>();
             item.InitData(count,rank);
         }
