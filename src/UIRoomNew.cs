@@ -224,15 +224,15 @@ public class UIRoomNew : Photon.MonoBehaviour
                 if (_costTime >= 1)
                 {
                     _costTime -= 1;
-                    foreach (var item in PhotonNetwork.playerList)
+                    foreach (var player in PhotonNetwork.playerList)
                     {
-                        if (string.IsNullOrEmpty(item.NickName))
+                        if (string.IsNullOrEmpty(player.NickName))
                             continue;
-                        string[] items = item.NickName.Split(',');
+                        string[] nameParts = player.NickName.Split(',');
                         int pos;
-                        if (items.Length < 2 || !int.TryParse(items[1], out pos))
+                        if (nameParts.Length < 2 || !int.TryParse(nameParts[1], out pos))
                             continue;
-                        ShowRoomItem(pos, items[0]);
+                        ShowRoomItem(pos, nameParts[0]);
                     }
 
                     if (!_isLoadingMap)
