@@ -842,7 +842,7 @@ public class AIActor : Role
     /// <summary>
     /// 当前应该使用的武器
     /// </summary>
-    public string CurrentUseWeapon(float viewDistance, out float minAtkDistance)
+    public string CurrentUseWeapon(float targetDistanceSqr, out float minAtkDistance)
     {
         string useItemID = string.Empty;
         //射程
@@ -858,7 +858,7 @@ public class AIActor : Role
             }
         }
         //手雷
-        if (weaponDataDict.ContainsKey("grenade") && weaponDataDict["grenade"].skillInfo.atkDistance * weaponDataDict["grenade"].skillInfo.atkDistance >= viewDistance)
+        if (weaponDataDict.ContainsKey("grenade") && weaponDataDict["grenade"].skillInfo.atkDistance * weaponDataDict["grenade"].skillInfo.atkDistance >= targetDistanceSqr)
         {
             int p = UnityEngine.Random.Range(1, 100);
             if (weaponDataDict["grenade"].IsCanShoot() && p <= robotTypeData.grenadeP)
@@ -869,7 +869,7 @@ public class AIActor : Role
         }
         foreach (AIWeaponData weaponData in weaponDataDict.Values)
         {
-            if (weaponData.itemID != "grenade" && weaponData.IsCanShoot() && weaponData.skillInfo.atkDistance * weaponData.skillInfo.atkDistance >= viewDistance)
+            if (weaponData.itemID != "grenade" && weaponData.IsCanShoot() && weaponData.skillInfo.atkDistance * weaponData.skillInfo.atkDistance >= targetDistanceSqr)
             {
                 if (useItemID == string.Empty)
                 {
